@@ -4,8 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using GarreRen.DentalView;
-using GarreRen.ListViewTools;
 using System.Drawing.Printing;
 
 namespace GarreRen.AllaRa

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
-using GarreRen.DentalLibrary;
 using GarreRen.AllaRa;
 
 namespace GarreRen.AllaRa

@@ -1,5 +1,3 @@
-using DennoKarte.DailyActivity;
-using DennoKarte.Mastering;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -157,12 +155,12 @@ namespace GarreRen.AllaRa
         {
             this._btnOK = new System.Windows.Forms.Button();
             this._paLeft = new System.Windows.Forms.Panel();
-            this._as = new DennoKarte.DailyActivity.ActivitySelector();
+            this._as = new ActivitySelector();
             this._dtpUnset = new System.Windows.Forms.DateTimePicker();
             this._laUnset = new GarreRen.AllaRa.ExtendedLabel();
             this._dtpSet = new System.Windows.Forms.DateTimePicker();
             this._laDate = new GarreRen.AllaRa.ExtendedLabel();
-            this._ds = new DennoKarte.DailyActivity.DiagnosisSelector();
+            this._ds = new DiagnosisSelector();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this._btnCancel = new System.Windows.Forms.Button();
             this._paLeft.SuspendLayout();
@@ -260,7 +258,7 @@ namespace GarreRen.AllaRa
             // 
             // _ds
             // 
-            this._ds.AdditionalType = DennoKarte.DailyActivity.AdditionalType.None;
+            this._ds.AdditionalType = AdditionalType.None;
             this._ds.CureDate = new System.DateTime(((long)(0)));
             this._ds.Dock = System.Windows.Forms.DockStyle.Fill;
             this._ds.Karte = null;

@@ -3,7 +3,6 @@ namespace GarreRen.AllaRa
 	using System;
 	using System.Xml.Serialization;
     using System.Linq;
-    using OGScript;
     using System.Diagnostics;
 
     /// <summary>

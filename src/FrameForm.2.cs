@@ -1,4 +1,4 @@
-using Karte;
+using static GarreRen.AllaRa.Karte;
 using System;
 using System.Collections;
 using System.Collections.Generic;

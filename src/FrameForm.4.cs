@@ -9,7 +9,6 @@ using System.Threading;
 using System.Diagnostics;
 using System.Collections;
 
-using GarreRen.AllaRa.Ctgdll;
 using GarreRen.AllaRa.DentalTax;
 using GarreRen.AllaRa.GovernmentMaster;
 

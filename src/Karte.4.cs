@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GarreRen.Kanja;
-using GarreRen.Common;
-using GarreRen.Drug;
 
 namespace GarreRen.AllaRa
 {

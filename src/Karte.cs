@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using GarreRen.AllaRa.MasterBase;
 using GarreRen.AllaRa.GovernmentMaster;
 using GarreRen.AllaRa.Properties;
 

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
-using GarreRen.AllaRa.KarteReturn;
-using GarreRen.AllaRa.Software;
 
 namespace GarreRen.AllaRa {
 	public class QuickPrintNo1KarteForm : StandardForm {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections;
 
-using GarreRen.ToriPlus.Reports;
 
 namespace GarreRen.AllaRa
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Ude;
 using System.Drawing.Imaging;
 using System.Security.Permissions;
 

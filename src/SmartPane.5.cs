@@ -8,10 +8,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 
-using DocMan;
-using Infared;
-using DentalDatabase;
-using DentalDatabase.SpecialMasters;
 using Microsoft.Win32;
 
 namespace GarreRen.AllaRa

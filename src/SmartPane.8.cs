@@ -3,9 +3,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
-using GarreRen.Windows.Forms;
 using System.Collections;
-using GarreRen.Text;
 using Microsoft.VisualBasic;
 using System.Diagnostics;
 

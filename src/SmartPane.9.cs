@@ -6,10 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using System.ComponentModel;
-using GarreRen.Docking;
-using GarreRen.IO;
-using GarreRen.Reporting;
-using GarreRen.Docking.UI;
 
 namespace GarreRen.AllaRa
 {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using GarreRen.ToothCraft;
 
 namespace GarreRen.AllaRa
 {

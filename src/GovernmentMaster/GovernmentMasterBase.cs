@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using GarreRen.AllaRa;
-using GarreRen.AllaRa.Master;
 
 namespace GarreRen.AllaRa.GovernmentMaster
 {
