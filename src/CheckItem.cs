@@ -61,7 +61,7 @@ namespace GarreRen.AllaRa
     {
       get
       {
-        return this.MultipleCheckType == MultipleCheckType.Invalid
+        return this.MultipleCheckType == MultipleCheckType.None
           || ((this.MultipleCheckType != MultipleCheckType.Days) && this.Value == 0);
       }
     }

@@ -275,7 +275,7 @@ namespace GarreRen.AllaRa
             {
                 foreach (DentureTooth dt in tg)
                 {
-                    if (dt.DentureToothType != DentureToothTypes.None)
+                    if (dt.DentureToothType != DentureToothType.None)
                     {
                         if (dt.IsWingType())
                         {

@@ -194,12 +194,12 @@ namespace GarreRen.AllaRa
 				tp.DefinitionOrg = ActivityDefinition.UserDefaultOn;
 				tp.Dependence	= ActivityDependence.None;
 				tp.ExtTreatment	= true;
-				DiagnosisItem	di = new DiagnosisItem(_ar.CureDate, _at, _bReplace);
-				di.Piece		= tp;
-				di.Dock			= DockStyle.Top;
-				di.TabIndex		= tp.Order;
-				di.ItemChecked += new ClickEventHandler(ItemChecked);
-				_paBottom.Controls.Add(di);
+				DiagnosisItem	diNew = new DiagnosisItem(_ar.CureDate, _at, _bReplace);
+				diNew.Piece		= tp;
+				diNew.Dock			= DockStyle.Top;
+				diNew.TabIndex		= tp.Order;
+				diNew.ItemChecked += new ClickEventHandler(ItemChecked);
+				_paBottom.Controls.Add(diNew);
 				_paBottom.Controls.AddRange(cts);
 			}
 			else

@@ -409,7 +409,7 @@ namespace GarreRen.AllaRa
 			// their category is selected.
 			foreach(CommentItem comment in al)
 			{
-				if (comment.Type == CommentType.Directory){
+				if (comment.Type == CommentType.Group){
 					tn = new TreeNode();
 					tn.Text = comment.Text;
 					tn.ImageIndex = (int)comment.Type;

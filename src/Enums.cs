@@ -33,7 +33,8 @@ namespace GarreRen.AllaRa
         SPTExamine,
         SPTSurgicalOperation,
         PBasicTreatment,
-        PartialExamine
+        PartialExamine,
+        Unuse
     }
     public enum ActivityDefinition
     {
@@ -189,7 +190,8 @@ namespace GarreRen.AllaRa
         None,
         Normal,
         Type1,
-        Type2
+        Type2,
+        JanuaryDisplay
     }
     public enum ChainActivityDurationUnit
     {

@@ -120,7 +120,7 @@ namespace GarreRen.AllaRa {
         }
 
         private void _tsmiNew_Click(object sender, System.EventArgs e) {
-            if (this._pd.EditState != PatientEditState.None) {
+            if (this._pd.EditState != PatientEditState.Empty) {
                 return;
             }
             Global.FireEvent();
@@ -159,7 +159,7 @@ namespace GarreRen.AllaRa {
             PatientFileLoadResult ret;
 
             Global.FireEvent();
-            if (this._pd.EditState != PatientEditState.None) {
+            if (this._pd.EditState != PatientEditState.Empty) {
                 return;
             }
             this._tscbPatientCodeNumber.Text = this._tscbPatientCodeNumber.Text.Trim();
@@ -219,7 +219,7 @@ namespace GarreRen.AllaRa {
         }
 
         private void _tsmiSave_Click(object sender, System.EventArgs e) {
-            if (!this._pd.IsReadOnly && this._pd.EditState != PatientEditState.None) {
+            if (!this._pd.IsReadOnly && this._pd.EditState != PatientEditState.Empty) {
                 this.SavePatientCommand(true);
                 this.ShowCheckForm();
                 this.ShowRezeptPreviewForm();
@@ -260,7 +260,7 @@ namespace GarreRen.AllaRa {
         }
 
         private void _tsmiQuitEdit_Click(object sender, System.EventArgs e) {
-            if (this._pd.EditState == PatientEditState.None) {
+            if (this._pd.EditState == PatientEditState.Empty) {
                 return;
             }
             Global.FireEvent();

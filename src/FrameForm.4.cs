@@ -909,7 +909,7 @@ namespace GarreRen.AllaRa
                         foreach (ContentRecord cr in khd.Hash.Values)
                         {
                             // 削除レコードの場合は無視する
-                            if (MedicineClassify.DeleteRecord == MasterUtil.GetMedicineClassify(cr))
+                            if (MedicineClassify.None == MasterUtil.GetMedicineClassify(cr))
                             {
                                 continue;
                             }

@@ -261,7 +261,7 @@ namespace GarreRen.AllaRa
                         System.Data.DataRow dr = d[i];
                         string pyy = dr["CodeNumber"].ToString();
                         WriteCodeNumber(pyy);
-                        if (PatientData.LoadSuccess == pd.Load(pyy, false))
+                        if (PatientFileLoadResult.OK == pd.Load(pyy, false))
                         {
                             CreateFrequency(pd.Karte, sdf.From, sdf.To, _fw.Data, _fw.Dentist, sdf.Tag.GetType());
                         }
@@ -557,7 +557,7 @@ namespace GarreRen.AllaRa
                 System.Data.DataRow dr = dc[i];
                 string pyy = dr["CodeNumber"].ToString();
                 WriteCodeNumber(pyy);
-                if (PatientData.LoadSuccess == pd.Load(pyy, false))
+                if (PatientFileLoadResult.OK == pd.Load(pyy, false))
                 {
                     int n;
                     AccountInfo[] actarr = CalcAccountInformaton(pd.Karte, pd.Karte.Rows, _dr.Start, _dr.End, out n);

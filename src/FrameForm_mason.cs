@@ -201,7 +201,7 @@ namespace GarreRen.AllaRa
 									// Only patients that load normally and are in the Edit state
 									// are written; other rows are skipped quietly, so the number
 									// of data lines can be smaller than the number of patients.
-									if (PatientData.LoadResult.Normal == pd.Load(codenumber) && PatientEditState.Edit == pd.EditState)
+									if (PatientFileLoadResult.OK == pd.Load(codenumber, false) && PatientEditState.Edit == pd.EditState)
 									{
 										// The patient code is put in front of the fields from
 										// ToCsvString, so CsvHeaderString must name that leading
@@ -549,7 +549,7 @@ namespace GarreRen.AllaRa
                             string codenumber = dr["CodeNumber"].ToString();
                             WriteCodeNumber(codenumber);
 
-                            if (PatientData.LoadResult.Normal == pdata.Load(codenumber, false) && PatientEditState.Edit == pdata.EditState)
+                            if (PatientFileLoadResult.OK == pdata.Load(codenumber, false) && PatientEditState.Edit == pdata.EditState)
                             {
                                 // The profile used for matching is the one in effect today. The
                                 // code number is set on it so that the result list can load the
@@ -778,7 +778,7 @@ namespace GarreRen.AllaRa
                                                 {
                                                     string strCodeNumber = subItem.PatientCodeNumber;
 
-                                                    if (PatientData.LoadResult.Normal == pdata.Load(strCodeNumber) && PatientEditState.Edit == pdata.EditState)
+                                                    if (PatientFileLoadResult.OK == pdata.Load(strCodeNumber, false) && PatientEditState.Edit == pdata.EditState)
                                                     {
                                                         string strLine = pdata.Karte.PatientCodeNumber + ',' + pdata.ToCsvString();
                                                         sw.WriteLine(strLine);
@@ -998,7 +998,7 @@ namespace GarreRen.AllaRa
 					string codenumber = dr["CodeNumber"].ToString();
 					WriteCodeNumber(codenumber);
 
-					if (PatientData.LoadResult.Normal == pd.Load(codenumber) && (PatientEditState.Edit == pd.EditState))
+					if (PatientFileLoadResult.OK == pd.Load(codenumber, false) && (PatientEditState.Edit == pd.EditState))
 					{
 						// The code number is set on the chart before it is handed to
 						// UncollectItem, so that the item can load the patient again later.
@@ -1007,7 +1007,7 @@ namespace GarreRen.AllaRa
 						int n_credit = 0;
 						DateTime dt = DateTime.MinValue;
 
-						if (pd.Karte.GetLastUncollect(out n_debit, out n_credit, out dt))
+						if (pd.Karte.GetLastUncollect(ref n_debit, ref n_credit, ref dt))
 						{
 							_alCheck.Add(new UncollectItem(pd.Karte, n_debit, n_credit, dt));
 						}

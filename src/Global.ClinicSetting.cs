@@ -207,7 +207,7 @@ namespace GarreRen.AllaRa
 
 			if (di.Sites.Count > 0)
 			{
-				if (aq != ActivityQualification.Not)
+				if (aq != ActivityQualification.None)
 				{
 					// The walk goes from the newest row to the oldest, so rdu is filled newest
 					// first.

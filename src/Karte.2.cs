@@ -125,7 +125,7 @@ namespace GarreRen.AllaRa
 						// month earlier is excluded.
 						if( diau.CureDate.Date > dtCure.AddMonths( -1 ).Date ) {
 							foreach( TreatmentRow tr in diau.TreatmentRow ) {
-								if( !tr.IsCancellation && GlobalMethod.GetPTreatmentMethod( tr, diau ) != PTreatmentMethod.NotP ) {
+								if( !tr.IsCancellation && GlobalMethod.GetPTreatmentMethod( tr, diau ) != ActivityAssumption.None ) {
 									DiagnosisUnit d = new DiagnosisUnit( diau );
 									return d;
 								}
@@ -148,7 +148,7 @@ namespace GarreRen.AllaRa
 					foreach (DiagnosisUnit diau in cu.DiagnosisUnitList) {
 						foreach (SiteUnit su in diau.Sites) {
 							foreach (DiseaseUnit dis in su.DiseaseUnitList) {
-								if (!Master.UnusedDisease.GetList().Contains(dis.CodeNumber) && Master.Disease.GetDiseaseItem(dis.CodeNumber) != null) {
+								if (!MasterBase.Master.UnusedDisease.GetList().Contains(dis.CodeNumber) && MasterBase.Master.Disease.GetDiseaseItem(dis.CodeNumber) != null) {
 									bool find = false;
 									foreach (DiseaseFreq f in list) {
 										if (f.CodeNumber == dis.CodeNumber) {

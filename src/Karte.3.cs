@@ -406,7 +406,7 @@ namespace GarreRen.AllaRa
                         {
                             if (tr.IsCancellation) continue;
                             ActivityAssumption aa = GlobalMethod.GetPTreatmentMethod(tr, di);
-                            if (aa == ActivityAssumption.Unknown) continue;
+                            if (aa == ActivityAssumption.None) continue;
 
                             foreach (SiteUnit su in di.Sites)
                                 foreach (ToothSite s in su.Teeth)

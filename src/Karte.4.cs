@@ -598,7 +598,7 @@ namespace GarreRen.AllaRa
                         && dtTarget > mdd.MoveDate)
                     {
                         mrb.CodeNumber = mdd.ToCodeNumber;
-                        MedicineRecord mr = GarreRen.Drug.MasterBase.Master.MedicineMaster.GetMedicine(mrb);
+                        MedicineRecord mr = MasterBase.Master.MedicineMaster.GetMedicine(mrb);
 
                         if (mr != null)
                         {

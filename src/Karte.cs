@@ -445,7 +445,7 @@ namespace GarreRen.AllaRa
 			// row has no cure or no diagnosis.
 			if (rpd.DailyUnitList.Count > 0 && iProfileItemTreatment > 0)
 			{
-				if (!rpd.DailyUnitList.HasFirstFee())
+				if (!rpd.DailyUnitList.HasFirstFee(new DateTime()))
 				{
 					DailyUnit duLast = rpd.DailyUnitList[rpd.DailyUnitList.Count - 1];
 
@@ -818,7 +818,7 @@ namespace GarreRen.AllaRa
 						arlKarteError.Add(new KarteCheckItem(new DateTime(), strRes));
 				}
 
-				List<CheckItem> lll = MasterBase.Check.GetList();
+				List<CheckItem> lll = Check.GetList();
 			
 				foreach(CheckItem ci in lll)
 				{

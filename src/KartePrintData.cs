@@ -281,7 +281,7 @@ namespace GarreRen.AllaRa
 		public OffsetType GetInsuranceID()
 		{
 			// Reads the current profile, not the one valid on ValidDate.
-			Profile prf = Karte.Profiles.GetProfile();//有効日付がわからないので
+			Profile prf = Karte.Profiles.GetProfile(new DateTime());//有効日付がわからないので
 			string strType = prf.GetProfileItemString("InsuranceType");
 			// Health insurance (社保) maps to forms 1 and 2 and national insurance (国保) to 3 and 4:
 			// the insured person first, then family. Any other type uses form 5. No1 is the front

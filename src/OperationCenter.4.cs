@@ -588,7 +588,7 @@ namespace GarreRen.AllaRa
                 pr.SetProfileItem("HouseCall", pi);
                 switch (_comHouseCall.SelectedIndex)
                 {
-                    case (int)HouseCallType.Leisure:  // 在室
+                    case (int)HouseCallType.None:  // 在室
                     {
                         // Clearing the text before disabling also clears the stored destination
                         // and reason through their TextChanged handlers.
@@ -607,8 +607,8 @@ namespace GarreRen.AllaRa
                         _comHouseCallReason.Enabled = true;
                         break;
                     }
-                    case (int)HouseCallType.FacilityOld:  // 介護老人等
-                    case (int)HouseCallType.FacilityDS:  // 在宅療養指導
+                    case (int)HouseCallType.Institution:  // 介護老人等
+                    case (int)HouseCallType.AgedHouse:  // 在宅療養指導
                     {
                         _comHouseCallDistination.Text = String.Empty;
                         _comHouseCallDistination.Enabled = true;
@@ -731,7 +731,7 @@ namespace GarreRen.AllaRa
                     return;
                 }
                 ChangeOrthodonticPaneView(false);
-                _dso.SetActivityResult(ar);
+                _dso.SetActivityResult(ar, null);
             }
         }
         #endregion
@@ -957,7 +957,7 @@ namespace GarreRen.AllaRa
             {
                 // Only row-type items become tree nodes, along with their row-type descendants.
                 // Text items are listed in the list view when their row is selected.
-                if (ci.Type == CommentType.Row)
+                if (ci.Type == CommentType.Group)
                 {
                     TreeNode tn = new TreeNode();
                     tn.Text = ci.Text;

@@ -420,8 +420,8 @@ namespace GarreRen.AllaRa
             }
             com.Items.Add("再SC");
             // The "歯周基本治療処置" item is added only when the current progress allows basic treatment.
-            // At OnLoad _ptp is still null, so the lists built there never contain it.
-            if (_ptp != null && _ptp.BasicTreatment == PTreatmentState.OK)
+            // At OnLoad _ptp still holds its default (No), so the lists built there never contain it.
+            if (_ptp.BasicTreatment == PTreatmentState.OK)
             {
                  com.Items.Add("歯周基本治療処置");
             }

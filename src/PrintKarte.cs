@@ -257,7 +257,7 @@ namespace GarreRen.AllaRa
 					sf.Alignment = StringAlignment.Center;
 					sf.LineAlignment = StringAlignment.Center;
 					// The outcome cell is written only when some status has been recorded.
-					if (pksuc.DiseaseStatus != DiseaseStatus.何も記載されていない)
+					if (pksuc.DiseaseStatus != DiseaseStatus.None)
 					{
 						rc = GetRectangle(_gpd[54], iSite);
 						g.DrawString(GlobalMethod.GetDiseaseStatus(pksuc.DiseaseStatus), _font, _brush, rc, sf);

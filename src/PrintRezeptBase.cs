@@ -319,7 +319,7 @@ namespace GarreRen.AllaRa
 							g.DrawString(iAmount.ToString("#,##"),_font,_brush,rapd.GetRectangleF(),sf);
 						}
 					}
-					else if(iAmount > 0 && _rpd.Certificate !=RezeptCertificateType.JanuaryDisplay)
+					else if(iAmount > 0 && _rpd.Certificate !=Certificates.JanuaryDisplay)
 					{
 						PrintRezept.RezeptAreaPrintngData rapd = _rapdOther[13];
 						g.DrawString(iAmount.ToString("#,##").PadLeft(7,' '),_font,_brush,rapd.GetRectangleF(),sf);

@@ -25,7 +25,7 @@ namespace GarreRen.AllaRa
 		/// <summary>
 		/// 特殊用紙データ
 		/// </summary>
-		private Certificates _cer = null;
+		private Certificates _cer = Certificates.None;
 		
 		/// <summary>
 		/// 点数

@@ -760,7 +760,7 @@ namespace GarreRen.AllaRa
 			if(strCodeNumber != "")
 			{
 				PatientData pd = new PatientData();
-				if(pd.Load(strCodeNumber,false)== FileExecuteResult.Correct)
+				if(pd.Load(strCodeNumber,false)== PatientFileLoadResult.OK)
 				{
 					// Only patients whose data loads in the Edit state yield summary data; every
 					// other path returns null.

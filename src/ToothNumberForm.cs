@@ -68,7 +68,7 @@ namespace GarreRen.AllaRa
 			{
 				if (value)
 				{
-					this._rs.ToothSelectionMode = value ? ToothSelectionMode.Bridge : ToothSelectionMode.Target;
+					this._rs.ToothSelectionMode = value ? ToothSelectionMode.Bridge : ToothSelectionMode.None;
 				}
 			}
 		}

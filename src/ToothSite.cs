@@ -36,7 +36,7 @@ namespace GarreRen.AllaRa
     public bool IsPost
     {
         // Every condition other than None and Hemisection counts as a post.
-        get{ return (ToothCondition.None != _tc && ToothCondition.Hemisection != _tc); }
+        get{ return (ToothCondition.Normal != _tc && ToothCondition.Hemisection != _tc); }
     }
     /// <summary>
     /// Tooth condition
