@@ -293,14 +293,6 @@ namespace GarreRen.AllaRa
                         case RegionShapes.BottomRight:
                             t = 3;
                             break;
-                        case RegionShapes.Eight:
-                            break;
-                        case RegionShapes.Nine:
-                            break;
-                        case RegionShapes.Twelve:
-                            break;
-                        case RegionShapes.Thirteen:
-                            break;
                         case RegionShapes.All:
                             break;
                     }
@@ -327,12 +319,6 @@ namespace GarreRen.AllaRa
 
                     switch (rs)
                     {
-                        case RegionShapes.Eight:
-                        case RegionShapes.Nine:
-                        case RegionShapes.Twelve:
-                        case RegionShapes.Thirteen:
-                            break;
-
                         case RegionShapes.TopLeft:
                         case RegionShapes.TopRight:
                         case RegionShapes.BottomRight:

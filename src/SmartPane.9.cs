@@ -284,6 +284,16 @@ namespace GarreRen.AllaRa
 	[Serializable()]
 	public class TreatmentItem
 	{
+		// 基本診療料に付ける加算などの処置コード
+		public const int Infant			= 5;	// 乳幼児加算 (初診)
+		public const int InfantRevisit	= 55;	// 乳幼児加算 (再診)
+		public const int DiseaseFund	= 13;	// 歯科外来診療環境体制加算 (初診)
+		public const int Complex		= 78;	// 歯科外来診療環境体制加算 (再診, 改定後)
+		public const int ExceptIja		= 90;	// 明細書発行体制等加算
+		// 125点の定期処置とその差し替え先: コード不明のため仮の番号 (どの処置とも一致しない)
+		public const int Evisceration	= 9001;
+		public const int Regular		= 9002;
+
 		DateTime		_dtChange		= new DateTime();
 		string			_strOldName		= "";
 		string			_strBaseName	= "";

@@ -96,7 +96,7 @@ namespace GarreRen.AllaRa
 			this._rs.BackColor = System.Drawing.SystemColors.Control;
 			this._rs.Dock = System.Windows.Forms.DockStyle.Top;
 			this._rs.Location = new System.Drawing.Point(0, 0);
-			this._rs.Mode = GarreRen.DentalView.ToothView.InputMode.Normal;
+			this._rs.Mode = GarreRen.AllaRa.ToothView.InputMode.Normal;
 			this._rs.Name = "_rs";
 			this._rs.Orthodontic = false;
 			this._rs.Size = new System.Drawing.Size(473, 120);
@@ -170,7 +170,7 @@ namespace GarreRen.AllaRa
 			this._rs.AllowException = true;
 		}
 
-		public void SetData(GarreRen.DentalView.ToothView.InputMode im, 
+		public void SetData(GarreRen.AllaRa.ToothView.InputMode im, 
 			ToothCollection tsTarget, ToothCollection tsException, ToothCollection tsDone, ToothCollection tsMT)
 		{
 			_rs.SetData(im, tsTarget, tsException, tsDone, tsMT);

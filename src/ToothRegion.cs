@@ -308,9 +308,6 @@ namespace GarreRen.AllaRa
 								nSecond = nThird = 0;
 								break;
 							case RegionShapes.Top | RegionShapes.Bottom:
-							case RegionShapes.Top | RegionShapes.Right | RegionShapes.Bottom:
-							case RegionShapes.Right | RegionShapes.Left:
-							case RegionShapes.Top | RegionShapes.Right | RegionShapes.Left:
 							case RegionShapes.All:
 								nFirst = nSecond = nThird = 0;
 								break;
@@ -337,9 +334,6 @@ namespace GarreRen.AllaRa
 							// These combined shapes are not drawn here; CalcRegionShape already
 							// turns Top with Bottom, and Right with Left, into All.
 							case RegionShapes.Top | RegionShapes.Bottom:
-							case RegionShapes.Top | RegionShapes.Right | RegionShapes.Bottom:
-							case RegionShapes.Right | RegionShapes.Left:
-							case RegionShapes.Top | RegionShapes.Right | RegionShapes.Left:
 								break;
 							#region draw corner
 							case RegionShapes.TopLeft:

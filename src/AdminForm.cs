@@ -1,0 +1,62 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GarreRen.AllaRa
+{
+	/// <summary>
+	/// 現在の管理者パスワードを入力します。照合は呼び出し側(Global.PermitPassword)が行います。
+	/// </summary>
+	public class AdminForm : StandardForm
+	{
+		private Label _la;
+		private TextBox _tb;
+		private Button _btnOK;
+		private Button _btnCancel;
+
+		public AdminForm()
+		{
+			InitializeComponent();
+		}
+
+		public string Password
+		{
+			get { return this._tb.Text; }
+		}
+
+		private void InitializeComponent()
+		{
+			this._la = new Label();
+			this._tb = new TextBox();
+			this._btnOK = new Button();
+			this._btnCancel = new Button();
+			this.SuspendLayout();
+			this.ClientSize = new Size(276, 80);
+			this._la.AutoSize = true;
+			this._la.Location = new Point(12, 15);
+			this._la.Text = "パスワード";
+			this._tb.Location = new Point(90, 12);
+			this._tb.Size = new Size(174, 19);
+			this._tb.UseSystemPasswordChar = true;
+			this._btnOK.DialogResult = DialogResult.OK;
+			this._btnOK.Location = new Point(109, 45);
+			this._btnOK.Size = new Size(75, 27);
+			this._btnOK.Text = "OK";
+			this._btnCancel.DialogResult = DialogResult.Cancel;
+			this._btnCancel.Location = new Point(190, 45);
+			this._btnCancel.Size = new Size(75, 27);
+			this._btnCancel.Text = "キャンセル";
+			this.AcceptButton = this._btnOK;
+			this.CancelButton = this._btnCancel;
+			this.Controls.AddRange(new Control[] { this._la, this._tb, this._btnOK, this._btnCancel });
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "AdminForm";
+			this.StartPosition = FormStartPosition.CenterScreen;
+			this.Text = "管理者パスワード";
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+	}
+}

@@ -1,0 +1,239 @@
+using System;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace GarreRen.AllaRa
+{
+	public partial class FrameForm : Form
+	{
+		#region レセプト印刷
+		/// <summary>
+		/// Makes a fresh print object for the target month, with the layout data of that month
+		/// loaded. It is always rebuilt, because the CSV and preview flags differ between callers.
+		/// A zero target date means no claim data, and then no layout is loaded.
+		/// </summary>
+		private void EnsurePrintRezept(DateTime dtTarget, bool bToCsv, bool bPreview, bool bListOnly)
+		{
+			_pr = new PrintRezept(dtTarget, bToCsv, bPreview, bListOnly);
+			if (dtTarget.Ticks > 0)
+			{
+				_pr.Load(dtTarget);
+			}
+		}
+
+		private void SetRezeptPreview(bool bPreview)
+		{
+			_pr.SetRezeptPreview(bPreview);
+		}
+
+		/// <summary>
+		/// Prints the claims in _alRezeptPrintData, one page per call. PrintRezept.Print returns
+		/// true while the current claim has pages left. The index goes back to 0 after the last
+		/// page, so printing from the preview starts again at the first claim.
+		/// </summary>
+		private void Rezept_PrintPage(object sender, PrintPageEventArgs e)
+		{
+			_pr.SetRezeptPrintData((RezeptPrintData)_alRezeptPrintData[_iRezeptPrintData]);
+			if (!_pr.Print(e.Graphics))
+			{
+				++_iRezeptPrintData;
+			}
+			e.HasMorePages = _iRezeptPrintData < _alRezeptPrintData.Count;
+			if (!e.HasMorePages)
+			{
+				_iRezeptPrintData = 0;
+			}
+		}
+
+		private void PrintSocialInsuranceSummary(bool bPreview, PrintDocument pd)
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// Prints or previews the national insurance summary through
+		/// NationalInsuranceSummary_PrintPage. The handler is detached afterwards, because the same
+		/// document may also serve the social insurance summary.
+		/// </summary>
+		private void PrintNationalInsuranceSummary(bool bPreview, PrintDocument pd)
+		{
+			PrintPageEventHandler h = new PrintPageEventHandler(NationalInsuranceSummary_PrintPage);
+			pd.PrintPage += h;
+			try
+			{
+				if (bPreview)
+				{
+					PrintPreviewDialog ppd = new PrintPreviewDialog();
+					ppd.Document = pd;
+					ppd.WindowState = FormWindowState.Maximized;
+					ppd.ShowDialog();
+				}
+				else
+				{
+					pd.Print();
+				}
+			}
+			catch
+			{
+				GlobalMethod.ShowNoPrinter(PrinterDocumentType.Default);
+			}
+			finally
+			{
+				pd.PrintPage -= h;
+			}
+		}
+		#endregion
+
+		#region 患者の表示
+		/// <summary>
+		/// Ends the current patient: the data goes back to Empty, both panes are emptied and the
+		/// patient bar is reset. LoadPatient enables the profile pane again.
+		/// </summary>
+		private void ClearPatientData()
+		{
+			_pd.Clear();
+			_strPatientNameOrg = "";
+			_strPatientPhoneticOrg = "";
+			_pp.SetPatientData(_pd);
+			_pp.Enabled = false;
+			// A null patient disables the chart view.
+			_kv.SetPatientData(null);
+
+			_tscbPatientCodeNumber.SelectedIndexChanged -= new EventHandler(_tscbPatientCodeNumber_SelectedIndexChanged);
+			_tscbPatientCodeNumber.Text = "";
+			_tscbPatientCodeNumber.SelectedIndexChanged += new EventHandler(_tscbPatientCodeNumber_SelectedIndexChanged);
+			_tscbPatientCodeNumber.Enabled = true;
+			_tsbCreatePatient.Enabled = true;
+			_tsbSearch.Enabled = true;
+			_tslPatientName.Text = "";
+			_tslAge.Text = "";
+			_tslInsuraceType.Text = "";
+
+			ColorScheme.ChangeColorScheme();
+			Invalidate(true);
+			ShowDiseaseStatus();
+			ShowExcludeUnset();
+			UpdateToolbar();
+		}
+
+		/// <summary>
+		/// 1 shows the 1号カルテ (profile) tab, any other value the 2号カルテ (chart) tab.
+		/// </summary>
+		private void ChangeKarteView(int iKarte)
+		{
+			_tc.SelectedTab = (1 == iKarte) ? _tp1 : _tp2;
+		}
+
+		/// <summary>
+		/// The red label shows the outcome (治癒/死亡/中止) and the occupational reason, if any.
+		/// </summary>
+		private void ShowDiseaseStatus()
+		{
+			string str = "";
+			if (null != _pd.Karte)
+			{
+				str = (GlobalMethod.GetDiseaseStatus(_pd.Karte.DiseaseStatus) + " " + _pd.Karte.Reason).Trim();
+			}
+			_tslDiseaseStatus.Text = str;
+		}
+
+		/// <summary>
+		/// Shows the month excluded from the unset-claim list; MinValue means none.
+		/// </summary>
+		private void ShowExcludeUnset()
+		{
+			DateTime dt = (null != _pd.Karte) ? _pd.Karte.ExcludeUnset : DateTime.MinValue;
+			_tslExludeUnset.Text = (dt.Ticks > 0) ? "未来院請求除外 " + Util.EraYearMonth(dt) : "";
+		}
+
+		/// <summary>
+		/// The patient buttons work only while a patient is open, following the same rules as the
+		/// file menu; the medicine buttons also need the chart tab.
+		/// </summary>
+		private void UpdateToolbar()
+		{
+			bool bEdit = (PatientEditState.Empty != _pd.EditState);
+			_tsbSave.Enabled = bEdit && !_pd.IsReadOnly;
+			_tsbCancel.Enabled = bEdit;
+			_tsbAddCertificate.Enabled = bEdit;
+			_tsddbPrintMenu.Enabled = bEdit;
+			_tsbMedicine.Enabled = bEdit && (_tc.SelectedTab == _tp2);
+			_tsbPrescription.Enabled = _tsbMedicine.Enabled;
+		}
+
+		/// <summary>
+		/// Puts the current patient at the top of the code combo as "code name", the form that
+		/// _tscbPatientCodeNumber_SelectedIndexChanged splits at the first space.
+		/// </summary>
+		private void UpdatePatientCodeNumberList()
+		{
+			if (null == _pd.Karte || string.IsNullOrEmpty(_pd.Karte.PatientCodeNumber))
+			{
+				return;
+			}
+			string strCode = _pd.Karte.PatientCodeNumber;
+			for (int i = _tscbPatientCodeNumber.Items.Count - 1; i >= 0; --i)
+			{
+				if (_tscbPatientCodeNumber.Items[i].ToString().Split(' ')[0] == strCode)
+				{
+					_tscbPatientCodeNumber.Items.RemoveAt(i);
+				}
+			}
+			_tscbPatientCodeNumber.Items.Insert(0, strCode + " " + _pd.Karte.Profiles.GetProfileItemString("Name", new DateTime()));
+		}
+
+		/// <summary>
+		/// Shows the 院内投薬 and 処方せん buttons only when the clinic options allow them.
+		/// </summary>
+		private void ShowMedicineToolbarButton()
+		{
+			bool bMedicine = Global.Setting.Clinic.AllowMedicine;
+			bool bPrescription = Global.Setting.Clinic.AllowPrescription;
+			_tsbMedicine.Visible = bMedicine;
+			_tsbPrescription.Visible = bPrescription;
+			_tssMedicine.Visible = bMedicine || bPrescription;
+		}
+
+		private void ShowLicense()
+		{
+			DateTime dt = EagleLicense.GetValidDate();
+			_tslLicense.Text = (dt.Ticks > 0) ? "ライセンス有効期限 " + Util.EraYearMonthDay(dt) : "ライセンスキーがありません";
+		}
+		#endregion
+
+		#region マスター
+		private void ShowActivityMasterForm(bool bUserDefined)
+		{
+			ActivityForm frm = new ActivityForm(bUserDefined);
+			frm.ShowDialog();
+		}
+
+		private void ShowCompanionItemMaster(CompanionItemMaster cim, string strCaption)
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
+		/// DiseaseItemForm saves the masters itself when OK is pressed.
+		/// </summary>
+		private void ShowEditDiseaseMaster(DiseaseMaster dm, DiseaseMaster dmu, bool bUserDefined)
+		{
+			Global.FireEvent();
+			Cursor = Cursors.WaitCursor;
+			DiseaseItemForm frm = new DiseaseItemForm(dm, dmu, bUserDefined);
+			Cursor = Cursors.Default;
+			frm.ShowDialog();
+		}
+		#endregion
+
+		private void FrameForm_Activated(object sender, EventArgs e)
+		{
+			throw new NotImplementedException();
+		}
+
+		private void FrameForm_Deactivate(object sender, EventArgs e)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}
