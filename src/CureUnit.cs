@@ -188,19 +188,91 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 点数と患者負担額を求める
+		/// 点数と患者負担額を求める。
+		/// 点数 = 診察料 + 各診療ブロック（公費対象外を除く）の処置 + 投薬 + 加算。取消行は数えない。
+		/// 金額 = 点数 × 10 円 × 負担率、10 円未満四捨五入。免除なら 0、回数制限つきの上限額は一回ごとに適用し、
+		/// 「初回のみ」（制限回数 200）なら初回以外は 0。月の上限額と未来院請求は Karte.GetFee が扱う
 		/// </summary>
 		public void GetFee(bool bFirstTime, DateTime dt, BurdenData bd, CalculateMode cm, Hashtable ht, bool bInfant, out int iScore, out int iAmount)
 		{
-			throw new NotImplementedException();
+			iScore = this._trsBasicFee.GetScores(dt, cm, ht, this._ft, bInfant);
+			foreach (DiagnosisUnit di in this._dus)
+			{
+				if (!di.ExcludePublicInsuranceTarget)
+					iScore += di.TreatmentRow.GetScores(dt, cm, ht, this._ft, bInfant);
+			}
+			iScore += this._trsMedicine.GetScores(dt, cm, ht, this._ft, bInfant);
+			iScore += GetExtraScore(dt, cm, ht);
+
+			// 点数 × 10 円 × 負担率(%) を 10 円単位に四捨五入（例: 123 点 3 割 = 369 円 → 370 円）
+			iAmount = (iScore * bd.BurdenRate + 50) / 100 * 10;
+			if (bd.EnableExemption)
+				iAmount = 0;
+			else if (bd.EnableLimit && bd.LimitTimes > 0)
+			{
+				if (bd.IsFirstTimeOnly && !bFirstTime)
+					iAmount = 0;
+				else
+					iAmount = Math.Min(iAmount, bd.LimitPayment);
+			}
 		}
 
 		/// <summary>
-		/// 加算の点数
+		/// 処置・手術の時間外・休日・深夜加算の点数。加算行（ExtraFeeRow）の種類の割合
+		/// （GlobalMethod.GetExtraFeeItem の Numerator/100）を、時間外加算を許可された処置項目
+		/// （TreatmentItem.PermitExtraFee）ごとに掛け、1 点未満を四捨五入して合計する。
+		/// 取消行と公費対象外の診療ブロックは数えない。ht には処置項目と同じ明細書の区分で集める
 		/// </summary>
 		public int GetExtraScore(DateTime dt, CalculateMode cm, Hashtable ht)
 		{
-			throw new NotImplementedException();
+			ExtraFeeType eft = GetExtraFeeType();
+			if (eft == ExtraFeeType.None)
+				return 0;
+			ExtraFeeItem efi = GlobalMethod.GetExtraFeeItem(eft);
+			int iScore = 0;
+			foreach (DiagnosisUnit di in this._dus)
+			{
+				if (di.ExcludePublicInsuranceTarget)
+					continue;
+				foreach (TreatmentRow tr in di.TreatmentRow)
+				{
+					if (tr.IsCancellation)
+						continue;
+					foreach (TreatmentUnit tu in tr.TreatmentUnitList)
+					{
+						TreatmentItem ti = MasterBase.Master.Treatment.GetTreatmentItem(tu.CodeNumber);
+						if (ti == null || !ti.PermitExtraFee)
+							continue;
+						int iExtra = (tu.Score * tu.Multiple * efi.Numerator + 50) / 100;
+						switch (cm)
+						{
+							case CalculateMode.Simple:
+								GlobalMethod.CollectReceiptDetails(cm, ht, GlobalMethod.GetReceiptName(ti.ReceiptGroup), iExtra);
+								break;
+							case CalculateMode.Complex:
+								ReceiptDetailItem rdi = new ReceiptDetailItem(tu, GlobalMethod.GetReceiptName(ti.ReceiptGroup));
+								rdi.Text = efi.Text + "(" + tu.Text + ")";
+								rdi.Score = iExtra;
+								rdi.Multiple = 1;
+								GlobalMethod.CollectReceiptDetails(cm, ht, rdi.Text, rdi);
+								break;
+						}
+						iScore += iExtra;
+					}
+				}
+			}
+			return iScore;
+		}
+
+		/// <summary>
+		/// 加算行の種類（取消されていない最初の加算行、なければ None）
+		/// </summary>
+		private ExtraFeeType GetExtraFeeType()
+		{
+			foreach (TreatmentRow tr in this._trsExtraFee)
+				if (!tr.IsCancellation && tr.ExtraData is ExtraFeeType)
+					return (ExtraFeeType)tr.ExtraData;
+			return ExtraFeeType.None;
 		}
 
 		/// <summary>
@@ -226,11 +298,19 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 時間外・休日・深夜の加算があるか
+		/// 時間外・休日・深夜の加算があるか（診察料の加算項目、または訪問診療などで加算項目を付けない加算行）
 		/// </summary>
 		public bool HasExtraFee(DateTime dt)
 		{
-			throw new NotImplementedException();
+			foreach (TreatmentRow tr in this._trsBasicFee)
+			{
+				if (tr.IsCancellation)
+					continue;
+				foreach (TreatmentUnit tu in tr.TreatmentUnitList)
+					if (GlobalMethod.IsExtraFee(tu.CodeNumber))
+						return true;
+			}
+			return GetExtraFeeType() != ExtraFeeType.None;
 		}
 
 		/// <summary>

@@ -28,14 +28,22 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 取消されていない処置項目（診察料など）を持つ診療があるか。
-		/// メモや会計だけの日は数えない
+		/// 取消されていない診察料（初診・再診の項目、GlobalMethod.IsFeeItem）を持つ診療があるか。
+		/// 来院日数に数える日。メモや会計だけの日、診察料のない日は数えない
 		/// </summary>
 		public bool HasFeeItem()
 		{
 			foreach (CureUnit cu in this)
-				if (cu.HasTreatmentItem())
-					return true;
+			{
+				foreach (TreatmentRow tr in cu.BasicFeeRow)
+				{
+					if (tr.IsCancellation)
+						continue;
+					foreach (TreatmentUnit tu in tr.TreatmentUnitList)
+						if (GlobalMethod.IsFeeItem(tu.CodeNumber))
+							return true;
+				}
+			}
 			return false;
 		}
 	}

@@ -87,15 +87,13 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 例外を出さずに内容が同じか比べる（null は等しくない）
+		/// 例外を出さずに、印刷される内容（テキストと☆の歯）が同じか比べる（null は等しくない）
 		/// </summary>
 		public bool EqualNoException(KarteComment kc)
 		{
 			if (kc == null)
 				return false;
-			if (this.Text != kc.Text || this.TextType != kc.TextType || this.ID != kc.ID
-				|| this.PrintSummary != kc.PrintSummary
-				|| this.GovernmentMasterCodenumber != kc.GovernmentMasterCodenumber)
+			if (this.Text != kc.Text)
 				return false;
 			if (this._sus == null || kc.Sites == null)
 				return this._sus == kc.Sites || (this._sus ?? kc.Sites).Count == 0;

@@ -57,7 +57,20 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 部位・歯（状態も）・病名・フラグが全て同じか
+		/// 同じ病名が同じ順に並び、修飾語（「の疑い」など）も同じか
+		/// </summary>
+		private static bool SameDiseases(DiseaseUnitCollection dus1, DiseaseUnitCollection dus2)
+		{
+			if (!dus1.Equal(dus2))
+				return false;
+			for (int i = 0; i < dus1.Count; i++)
+				if (dus1[i].Prefix != dus2[i].Prefix || dus1[i].Appendix != dus2[i].Appendix)
+					return false;
+			return true;
+		}
+
+		/// <summary>
+		/// 部位・歯（状態も）・病名（修飾語も）・フラグが全て同じか
 		/// </summary>
 		public bool ExactlySame(SiteUnitCollection sus)
 		{
@@ -68,7 +81,7 @@ namespace GarreRen.AllaRa
 				SiteUnit su1 = this[i];
 				SiteUnit su2 = sus[i];
 				if (!su1.Teeth.ExactlySame(su2.Teeth)
-					|| !su1.DiseaseUnitList.Equal(su2.DiseaseUnitList)
+					|| !SameDiseases(su1.DiseaseUnitList, su2.DiseaseUnitList)
 					|| su1.Series != su2.Series
 					|| su1.Auxiliary != su2.Auxiliary
 					|| su1.Appendix != su2.Appendix)
@@ -78,7 +91,7 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 病名と部位の構成が同じか。bIgnoreTeeth が真なら歯は比べない
+		/// 病名（修飾語も）と部位の構成が同じか。bIgnoreTeeth が真なら歯は比べない
 		/// </summary>
 		public bool Equal(SiteUnitCollection sus, bool bIgnoreTeeth)
 		{
@@ -89,7 +102,7 @@ namespace GarreRen.AllaRa
 				SiteUnit su1 = this[i];
 				SiteUnit su2 = sus[i];
 				if ((!bIgnoreTeeth && !su1.Teeth.Equal(su2.Teeth))
-					|| !su1.DiseaseUnitList.Equal(su2.DiseaseUnitList)
+					|| !SameDiseases(su1.DiseaseUnitList, su2.DiseaseUnitList)
 					|| su1.Auxiliary != su2.Auxiliary
 					|| su1.Appendix != su2.Appendix)
 					return false;

@@ -198,7 +198,7 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 処置項目の表示文字列（名称×回数）
+		/// 処置項目の表示文字列（名称×回数、投薬行は薬剤名も）
 		/// </summary>
 		public string GetText()
 		{
@@ -210,6 +210,15 @@ namespace GarreRen.AllaRa
 				str += tu.Text;
 				if (tu.Multiple > 1)
 					str += "×" + tu.Multiple.ToString();
+			}
+			if (this._objExtra is MedicineRecordBaseCollection)
+			{
+				foreach (MedicineRecordBase mrb in (MedicineRecordBaseCollection)this._objExtra)
+				{
+					if (str != "")
+						str += " ";
+					str += mrb.Text;
+				}
 			}
 			return str;
 		}

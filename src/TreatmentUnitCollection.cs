@@ -53,11 +53,30 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// レセプト用に並べ替える
+		/// レセプト用に並べ替える。bOrder が真なら順序（TreatmentUnit.Order: 診療単位・診療ブロックの順、
+		/// 対にする項目は同じ順序）、偽なら処置コードの順。同じ値の項目は元の並びを保つ
 		/// </summary>
-		public void Sort(bool b)
+		public void Sort(bool bOrder)
 		{
-			throw new NotImplementedException();
+			// 挿入ソート（安定）
+			for (int i = 1; i < Count; i++)
+			{
+				TreatmentUnit tu = this[i];
+				int j = i - 1;
+				while (j >= 0 && Compare(this[j], tu, bOrder) > 0)
+				{
+					InnerList[j + 1] = InnerList[j];
+					j--;
+				}
+				InnerList[j + 1] = tu;
+			}
+		}
+
+		private static int Compare(TreatmentUnit tu1, TreatmentUnit tu2, bool bOrder)
+		{
+			if (bOrder)
+				return tu1.Order.CompareTo(tu2.Order);
+			return tu1.CodeNumber.CompareTo(tu2.CodeNumber);
 		}
 	}
 }
