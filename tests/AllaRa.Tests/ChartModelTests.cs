@@ -7,7 +7,10 @@ namespace GarreRen.AllaRa.Tests
 	/// <summary>
 	/// The 2号カルテ model (issue 7): a visit saved and loaded through PatientData, and the rules the
 	/// chart jobs rest on.
+	/// The tests that move the user data folder share a collection so they never run at the same
+	/// time as each other.
 	/// </summary>
+	[Collection("UserDataFolder")]
 	public class ChartModelTests
 	{
 		/// <summary>
@@ -126,16 +129,16 @@ namespace GarreRen.AllaRa.Tests
 				Assert.Equal(PatientEditState.Edit, pdLoaded.EditState);
 				Karte k = pdLoaded.Karte;
 
-				Assert.Equal(1, k.Rows.Count);
+				Assert.Single(k.Rows);
 				DailyUnit du = k.Rows[0];
 				Assert.Equal(new DateTime(2024, 5, 13), du.CureDate);
-				Assert.Equal(1, du.CureUnitList.Count);
+				Assert.Single(du.CureUnitList);
 				CureUnit cu = du.CureUnitList[0];
 				Assert.Equal("歯科 太郎", cu.Dentist);
 				Assert.Equal(FeeType.Handicapped, cu.FeeType);
 				Assert.Equal(pd.Karte.Rows[0].GetRowCount(), du.GetRowCount());
 
-				Assert.Equal(1, cu.BasicFeeRow.Count);
+				Assert.Single(cu.BasicFeeRow);
 				TreatmentUnit tuFee = cu.BasicFeeRow[0].TreatmentUnitList[0];
 				Assert.Equal(new int[] { 1, 1, 267 }, new int[] { tuFee.CodeNumber, tuFee.Multiple, tuFee.Score });
 				Assert.Equal("初診", tuFee.Text);
@@ -177,6 +180,107 @@ namespace GarreRen.AllaRa.Tests
 				Assert.Equal("返金", ai.AdjustmentFeeComment);
 				Assert.Equal("ホワイトニング", ai.OwnExpenseMemo1);
 			});
+		}
+
+		[Fact(Skip = "GetScores needs GlobalMethod.ReplaceRealData (issue 8) and the treatment master (issue 6); run it once both are in")]
+		public void VisitFeeTotalLeavesOutCancelledRowsAndChargesTheRoundedShare()
+		{
+			if (MasterBase.Master == null)
+				MasterBase.Load();
+			Karte karte = new Karte();
+			CureUnit cu = AddVisit(karte, new DateTime(2024, 5, 13)).CureUnitList[0];
+			cu.FeeType = FeeType.None;
+			cu.ExtraFeeRow.Clear();
+			int iScore, iAmount;
+
+			// 267 (basic fee) + 106 x 2 (treatment); the cancelled 158 is left out.
+			// 479 points x 10 yen x 30% = 1437 yen, charged as 1440.
+			cu.GetFee(true, new DateTime(2024, 5, 13), new BurdenData(30), CalculateMode.Quick, null, false, out iScore, out iAmount);
+			Assert.Equal(479, iScore);
+			Assert.Equal(1440, iAmount);
+
+			// A public scheme with a per-visit limit of 500 yen for four visits a month.
+			BurdenData bd = new BurdenData(30);
+			bd.LimitPayment = 500;
+			bd.LimitTimes = 4;
+			cu.GetFee(true, new DateTime(2024, 5, 13), bd, CalculateMode.Quick, null, false, out iScore, out iAmount);
+			Assert.Equal(500, iAmount);
+
+			// Exempt (limit 0 yen): nothing to pay, the points stay.
+			bd.LimitPayment = 0;
+			bd.LimitTimes = 0;
+			cu.GetFee(true, new DateTime(2024, 5, 13), bd, CalculateMode.Quick, null, false, out iScore, out iAmount);
+			Assert.Equal(479, iScore);
+			Assert.Equal(0, iAmount);
+		}
+
+		[Fact]
+		public void CancelledRowsAreLeftOutOfTheCounts()
+		{
+			Karte karte = new Karte();
+			// 13 May: a live visit. 20 May: its basic fee and its treatment were cancelled.
+			AddVisit(karte, new DateTime(2024, 5, 13));
+			DailyUnit duCancelled = AddVisit(karte, new DateTime(2024, 5, 20));
+			CureUnit cu = duCancelled.CureUnitList[0];
+			cu.BasicFeeRow[0].IsCancellation = true;
+			cu.DiagnosisUnitList[0].TreatmentRow[0].IsCancellation = true;
+
+			// Visit days of the month: the cancelled day does not count.
+			Assert.Equal(1, karte.GetDays(new DateTime(2024, 5, 1)));
+			Assert.False(duCancelled.ContainTreatment(2300));
+			Assert.True(karte.Rows[0].ContainTreatment(2300));
+
+			// On the claim the day is skipped once its cancelled rows are stripped from a copy;
+			// the live day keeps its basic fee and the live treatment row.
+			Assert.Equal(0, new DailyUnit(duCancelled).StripCancelTreatment());
+			Assert.Equal(2, new DailyUnit(karte.Rows[0]).StripCancelTreatment());
+
+			// A month whose only visit holds nothing but cancelled rows has no record.
+			Karte karteJune = new Karte();
+			DailyUnit duJune = AddVisit(karteJune, new DateTime(2024, 6, 3));
+			duJune.CureUnitList[0].BasicFeeRow[0].IsCancellation = true;
+			duJune.CureUnitList[0].DiagnosisUnitList[0].TreatmentRow[0].IsCancellation = true;
+			Assert.False(karteJune.HasRecord(new DateTime(2024, 6, 1)));
+			Assert.Equal(0, karteJune.GetDays(new DateTime(2024, 6, 1)));
+		}
+
+		[Fact]
+		public void CopyOfAVisitSharesNoRowsWithTheStoredChart()
+		{
+			Karte karte = new Karte();
+			DailyUnit du = AddVisit(karte, new DateTime(2024, 5, 13));
+			CureUnit cu = du.CureUnitList[0];
+			DiagnosisUnit di = cu.DiagnosisUnitList[0];
+
+			// What GenerateRezeptData does to its copy, and more.
+			DailyUnit duCopy = new DailyUnit(du);
+			Assert.Equal(2, duCopy.StripCancelTreatment());
+			CureUnit cuCopy = duCopy.CureUnitList[0];
+			DiagnosisUnit diCopy = cuCopy.DiagnosisUnitList[0];
+			diCopy.TreatmentRow[0].Comment.Text += "（レセプト）";
+			diCopy.TreatmentRow[0].Comment.Sites[0].Teeth.Clear();
+			diCopy.TreatmentRow[0].TreatmentUnitList[0].Multiple = 5;
+			diCopy.TreatmentRow[0].TreatmentUnitList.Add(new TreatmentUnit() { CodeNumber = 4264, Multiple = 1 });
+			diCopy.Sites[0].Teeth.Clear();
+			diCopy.Sites[0].DiseaseUnitList[0].Appendix = "";
+			cuCopy.BasicFeeRow[0].TreatmentUnitList.Clear();
+			cuCopy.GetAccountInfo().InsuranceFee = 0;
+			cuCopy.PlanRow.Clear();
+			cuCopy.DiagnosisUnitList.Insert(0, new DiagnosisUnit());
+
+			Assert.Equal(2, di.TreatmentRow.Count);
+			Assert.True(di.TreatmentRow[1].IsCancellation);
+			Assert.Equal("☆ 二次う蝕", di.TreatmentRow[0].Comment.Text);
+			Assert.Single(di.TreatmentRow[0].Comment.Sites[0].Teeth);
+			Assert.Single(di.TreatmentRow[0].TreatmentUnitList);
+			Assert.Equal(2, di.TreatmentRow[0].TreatmentUnitList[0].Multiple);
+			Assert.Equal(2, di.Sites[0].Teeth.Count);
+			Assert.Equal("の疑い", di.Sites[0].DiseaseUnitList[0].Appendix);
+			Assert.Single(cu.BasicFeeRow[0].TreatmentUnitList);
+			Assert.Equal(1440, cu.GetAccountInfo().InsuranceFee);
+			Assert.Single(cu.PlanRow);
+			Assert.Single(cu.DiagnosisUnitList);
+			Assert.NotSame(cu.ExtraFeeRow[0], cuCopy.ExtraFeeRow[0]);
 		}
 	}
 }
