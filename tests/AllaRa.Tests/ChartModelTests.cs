@@ -10,7 +10,7 @@ namespace GarreRen.AllaRa.Tests
 	/// The tests that move the user data folder share a collection so they never run at the same
 	/// time as each other.
 	/// </summary>
-	[Collection("UserDataFolder")]
+	[Collection("UserFolder")]
 	public class ChartModelTests
 	{
 		/// <summary>
@@ -87,7 +87,7 @@ namespace GarreRen.AllaRa.Tests
 			return du;
 		}
 
-		private static string WithDataFolder(Action<string> job)
+		private static void WithDataFolder(Action job)
 		{
 			// The user data folder is moved the way the program allows it: the pointer file, here
 			// kept under a temporary local application data folder (XDG_DATA_HOME under Mono).
@@ -96,24 +96,27 @@ namespace GarreRen.AllaRa.Tests
 			try
 			{
 				Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(strTemp, "local"));
+				Assert.StartsWith(strTemp, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
 				PointerFolder.SetFolder(Path.Combine(strTemp, "data"));
 				DataFolder.CreateFolder();
-				job(strTemp);
+				job();
 			}
 			finally
 			{
 				Environment.SetEnvironmentVariable("XDG_DATA_HOME", strXdg);
-				foreach (string strFile in Directory.GetFiles(strTemp, "*", SearchOption.AllDirectories))
-					File.SetAttributes(strFile, FileAttributes.Normal);
-				Directory.Delete(strTemp, true);
+				if (Directory.Exists(strTemp))
+				{
+					foreach (string strFile in Directory.GetFiles(strTemp, "*", SearchOption.AllDirectories))
+						File.SetAttributes(strFile, FileAttributes.Normal);
+					Directory.Delete(strTemp, true);
+				}
 			}
-			return strTemp;
 		}
 
 		[Fact]
 		public void PatientWithVisitSavedAndLoadedBackKeepsTheChart()
 		{
-			WithDataFolder(delegate(string strTemp)
+			WithDataFolder(delegate()
 			{
 				PatientData pd = new PatientData();
 				Assert.Equal(PatientFileLoadResult.OK, pd.Load("1001", true));
