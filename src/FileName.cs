@@ -38,6 +38,12 @@ namespace GarreRen.AllaRa
 			get { return Path.Combine(MasterFolder.MasterPath, "zip.csv"); }
 		}
 
+		/// <summary>診療報酬改定の世代と開始日 (Global.RevisionHistory; XML, マスターと一緒に配布)</summary>
+		public static string RevisionHistory
+		{
+			get { return Path.Combine(MasterFolder.MasterPath, "revision.xml"); }
+		}
+
 		/// <summary>保険者番号と記号の辞書 (CSV, Shift_JIS, 見出し行つき)</summary>
 		public static string SymbolDictionary
 		{

@@ -125,15 +125,7 @@ namespace GarreRen.AllaRa
 		private static DateTime _dtToday = new DateTime();
 		private static bool? _bHasMeirio = null;
 
-		/// <summary>
-		/// One entry per fee-schedule generation in date order: the start date picks the
-		/// folder master\&lt;Generation&gt;. Every two-slot cache is indexed by GetGenerationIndex.
-		/// </summary>
-		private static RevisionHistory[] _rhs = new RevisionHistory[]
-		{
-			new RevisionHistory("g1", new DateTime(2008, 4, 1)),
-			new RevisionHistory("g2", new DateTime(2010, 4, 1)),
-		};
+		private static RevisionHistory[] _rhs = null;
 
 		public static string ProductName
 		{
@@ -182,9 +174,47 @@ namespace GarreRen.AllaRa
 			set { _ois = value; }
 		}
 
+		/// <summary>
+		/// One entry per fee-schedule generation in date order, read from FileName.RevisionHistory
+		/// (shipped with the masters) on first use: the start date picks the folder
+		/// master\&lt;Generation&gt;. Every two-slot cache is indexed by GetGenerationIndex.
+		/// </summary>
 		public static RevisionHistory[] RevisionHistory
 		{
-			get { return _rhs; }
+			get
+			{
+				if (_rhs == null)
+				{
+					_rhs = LoadRevisionHistory(FileName.RevisionHistory);
+				}
+				return _rhs;
+			}
+		}
+
+		/// <summary>
+		/// The caches indexed by GetGenerationIndex have two slots, so the file must list exactly
+		/// two generations, the older first. Without it no master can be chosen, so a missing or
+		/// bad file throws.
+		/// </summary>
+		private static RevisionHistory[] LoadRevisionHistory(string strPathName)
+		{
+			RevisionHistory[] rhs;
+			try
+			{
+				using (Stream s = File.OpenRead(strPathName))
+				{
+					rhs = (RevisionHistory[])new XmlSerializer(typeof(RevisionHistory[])).Deserialize(s);
+				}
+			}
+			catch (Exception ex)
+			{
+				throw new InvalidDataException("診療報酬改定の世代を読み込めませんでした。" + strPathName, ex);
+			}
+			if (rhs == null || rhs.Length != 2 || rhs[0] == null || rhs[1] == null || rhs[0].Date >= rhs[1].Date)
+			{
+				throw new InvalidDataException("診療報酬改定の世代は開始日の順に二つ必要です。" + strPathName);
+			}
+			return rhs;
 		}
 
 		/// <summary>
@@ -210,7 +240,8 @@ namespace GarreRen.AllaRa
 		/// </summary>
 		public static bool IsAfterChange(DateTime dt)
 		{
-			return dt.Date >= _rhs[_rhs.Length - 1].Date;
+			RevisionHistory[] rhs = RevisionHistory;
+			return dt.Date >= rhs[rhs.Length - 1].Date;
 		}
 
 		public static int GetGenerationIndex(DateTime dt)
@@ -285,13 +316,16 @@ namespace GarreRen.AllaRa
 
 		/// <summary>
 		/// Reads Setting from FileName.Setting; a missing or unreadable file gives the defaults.
+		/// A missing file is written with them, so the user folder holds its settings from the
+		/// first start on. An unreadable one is left as it is: Save replaces it.
 		/// </summary>
 		public static void Load()
 		{
 			Setting setting = null;
+			bool bExists = File.Exists(FileName.Setting);
 			try
 			{
-				if (File.Exists(FileName.Setting))
+				if (bExists)
 				{
 					using (Stream s = File.OpenRead(FileName.Setting))
 					{
@@ -303,6 +337,10 @@ namespace GarreRen.AllaRa
 			{
 			}
 			_setting = (setting != null) ? setting : new Setting();
+			if (!bExists)
+			{
+				Save();
+			}
 		}
 
 		public static void Save()
@@ -339,19 +377,112 @@ namespace GarreRen.AllaRa
 			return string.IsNullOrEmpty(str) || str == strPassword;
 		}
 
+		/// <summary>
+		/// 国の公費負担医療の法別番号 (公費負担者番号の上2桁): 結核, 生活保護, 戦傷病者, 自立支援医療,
+		/// 原爆, 精神保健, 麻薬, 養育医療, 中国残留邦人, 老人保健, 感染症, 医療観察, 肝炎治療,
+		/// 特定疾患, 小児慢性特定疾患, 児童福祉施設, 難病, 石綿, 障害児施設。ほかの法別番号は地方公共団体の単独事業。
+		/// </summary>
+		private static readonly string[] _GovernmentPublicLaws = new string[] {
+			"10", "11", "12", "13", "14", "15", "16", "17", "18", "19", "20", "21", "22", "23", "24", "25",
+			"27", "28", "29", "30", "38", "51", "52", "53", "54", "66", "79" };
+
+		/// <summary>
+		/// The law number (法別番号) of an 8-digit insurer or public number, "" for any other text.
+		/// </summary>
+		private static string GetLawNumber(string strNumber)
+		{
+			return IsDigits(strNumber, 8) ? strNumber.Substring(0, 2) : "";
+		}
+
+		private static bool IsDigits(string str, int iLength)
+		{
+			if (str == null || str.Length != iLength)
+			{
+				return false;
+			}
+			foreach (char c in str)
+			{
+				if (c < '0' || c > '9')
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// A public number of a local single program (地方単独の公費): 8 digits under a law number
+		/// that no national program uses. It is not counted as a payer of the claim.
+		/// </summary>
 		public static bool IsSpecialPublic(string strPublicNumber)
 		{
-			throw new NotImplementedException();
+			string strLaw = GetLawNumber(strPublicNumber);
+			return strLaw != "" && Array.IndexOf(_GovernmentPublicLaws, strLaw) < 0;
 		}
 
+		/// <summary>
+		/// A public number of a national program (国の公費負担医療), by its law number.
+		/// </summary>
 		public static bool IsGovomentPublic(string strPublicNumber)
 		{
-			throw new NotImplementedException();
+			return Array.IndexOf(_GovernmentPublicLaws, GetLawNumber(strPublicNumber)) >= 0;
 		}
 
+		/// <summary>
+		/// The print order of a claim by its insurance type (Outline 35) and insurer number: the
+		/// social insurers in the order of the social summary rows (協会・政管, 船員, 日雇, 共済,
+		/// 組合, 自衛官, 特例退職), then 国保, 退職者, 後期高齢者 and 公費単独. 0 when the number does
+		/// not fit the type, so that the claim is printed first and listed for checking.
+		/// </summary>
 		public static int GetDivision(RezeptPrintItem rpi)
 		{
-			throw new NotImplementedException();
+			string strInsuranceNumber = rpi.GetOutlineItem(RezeptOutlineType.InsuranceNumber);
+			string strLaw = GetLawNumber(strInsuranceNumber);
+			switch (rpi.GetOutlineItem(RezeptOutlineType.InsuranceType))
+			{
+				case "1社":
+					if (IsDigits(strInsuranceNumber, 4))
+					{
+						return 1;
+					}
+					switch (strLaw)
+					{
+						case "01": return 1;
+						case "02": return 2;
+						case "03": return 3;
+						case "04": return 4;
+						case "31": case "32": case "33": case "34": return 5;
+						case "06": return 6;
+						case "07": return 7;
+						case "63": case "72": case "73": case "74": case "75": return 8;
+					}
+					break;
+				case "1国":
+					if (IsDigits(strInsuranceNumber, 6))
+					{
+						return 9;
+					}
+					break;
+				case "4退職":
+					if (strLaw == "67")
+					{
+						return 10;
+					}
+					break;
+				case "3後期":
+					if (strLaw == "39")
+					{
+						return 11;
+					}
+					break;
+				case "2公費":
+					if (strInsuranceNumber == "")
+					{
+						return 12;
+					}
+					break;
+			}
+			return 0;
 		}
 
 		public static string EncryptString(string str)

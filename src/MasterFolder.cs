@@ -6,12 +6,13 @@ namespace GarreRen.AllaRa
     public static class MasterFolder
     {
         /// <summary>
-        /// All shipped masters sit under "master" next to the executable. The user copies are under
+        /// All shipped masters sit under "master" next to the executable (the application base,
+        /// which is also right when the code is hosted, as by the tests). The user copies are under
         /// the user data folder.
         /// </summary>
         public static string MasterPath
         {
-            get { return Path.Combine(Application.StartupPath, "master"); }
+            get { return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "master"); }
         }
 
         public static string GovernmentDiseasePathName
