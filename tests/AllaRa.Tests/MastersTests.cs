@@ -1,0 +1,245 @@
+using System;
+using System.Collections;
+using System.IO;
+using Xunit;
+
+namespace GarreRen.AllaRa.Tests
+{
+	/// <summary>
+	/// The masters shipped in src/master (copied beside the program), read by the program's own
+	/// loaders. The user folder is pointed at a temporary folder through the pointer file, which is
+	/// restored afterwards.
+	/// </summary>
+	[Collection("UserFolder")]
+	public class MastersTests : IDisposable
+	{
+		private readonly string _strFolder;
+		private readonly string _strOldPointer;
+
+		public MastersTests()
+		{
+			_strOldPointer = PointerFolder.GetFolder();
+			_strFolder = Path.Combine(Path.GetTempPath(), "masters-" + Guid.NewGuid().ToString("N"));
+			PointerFolder.SetFolder(_strFolder);
+			DataFolder.CreateFolder();
+			if (Global.Setting == null)
+			{
+				Global.Setting = new Setting();
+			}
+		}
+
+		public void Dispose()
+		{
+			if (_strOldPointer.Length > 0)
+			{
+				PointerFolder.SetFolder(_strOldPointer);
+			}
+			else
+			{
+				PointerFolder.Delete();
+			}
+			try
+			{
+				Directory.Delete(_strFolder, true);
+			}
+			catch (IOException)
+			{
+			}
+		}
+
+		private static readonly object _lock = new object();
+		private static bool _bLoaded;
+
+		/// <summary>
+		/// The shipped files as the build copies them beside the test assembly. The program finds
+		/// them beside its executable (MasterFolder.MasterPath), which under the test host is the
+		/// host's own folder.
+		/// </summary>
+		private static string Shipped(string strName)
+		{
+			// CodeBase, not Location: the test runner may run a shadow copy of the assembly.
+			string strFolder = Path.GetDirectoryName(new Uri(typeof(MastersTests).Assembly.CodeBase).LocalPath);
+			return Path.Combine(Path.Combine(strFolder, "master"), strName);
+		}
+
+		/// <summary>
+		/// Starts the masters as the program does, then reads the shipped files into them through
+		/// the same loaders. MasterBase.Load appends the activity masters on every call, so this
+		/// runs once.
+		/// </summary>
+		private static bool LoadOnce()
+		{
+			lock (_lock)
+			{
+				if (!_bLoaded)
+				{
+					bool b = MasterBase.Load();
+					Master m = MasterBase.Master;
+					b &= m.Treatment.Load(Shipped("treatment.xml"));
+					b &= m.Disease.Load(Shipped("disease.xml"));
+					b &= m.DiseaseGroup.Load(Shipped("diseasegroup.xml"));
+					foreach (Activity a in MasterBase.Activities)
+					{
+						b &= a.Load(Shipped(Path.Combine(a.RevisionHistory.Generation, "activity.xml")), null);
+					}
+					_bLoaded = b;
+				}
+				return _bLoaded;
+			}
+		}
+
+		[Fact]
+		public void ShippedMastersLoadAndHoldWhatTheCodeAsksFor()
+		{
+			Assert.True(File.Exists(Shipped("treatment.xml")), Shipped("treatment.xml"));
+			Assert.True(LoadOnce());
+
+			Master m = MasterBase.Master;
+			Assert.Equal(Global.RevisionHistory.Length, MasterBase.Activities.Count);
+			// The basic fees BasicFeeForm offers are in the treatment master.
+			foreach (int code in new int[] { 1, 51, 39, 40, 73, 74, 75, 76, 77, 4356, 4702, 2, 52, 5, 55, 13, 78, 90, 208, 209, 213 })
+			{
+				Assert.NotNull(m.Treatment.GetTreatmentItem(code));
+			}
+			Assert.Equal("歯科初診料", m.Treatment.GetName(Global.Today, 1, MasterName.Base));
+			Assert.True(m.Treatment.GetScore(Global.Today, 51, AdditionalType.None) > 0);
+			Assert.NotNull(m.GetDiseaseItem(4));
+
+			foreach (Activity a in MasterBase.Activities)
+			{
+				// Every code a shipped activity names is in the treatment master, and every
+				// description a pack lists exists.
+				foreach (ActivityCureDescription acd in a.CureDescriptionList)
+				{
+					foreach (int code in acd.Treatment)
+					{
+						Assert.True(m.Treatment.GetTreatmentItem(code) != null, a.RevisionHistory.Generation + " " + acd.Name + " " + code);
+					}
+				}
+				foreach (ActivityPack ap in a.GetActivityList())
+				{
+					foreach (ActivityCureDescriptionItem item in ap.CureDescription)
+					{
+						Assert.True(a.GetCureDescription(item) != null, ap.ActivityName + " " + item.Name);
+					}
+				}
+				// The packs the code asks for by name.
+				foreach (string str in new string[] { "在宅急性対応加算", "訪問衛生指導", "歯科疾患在宅療養管理料", "PActivity-PRegeneration", "抜歯", "難抜歯", "X線撮影" })
+				{
+					Assert.NotNull(a.GetActivityPack(str));
+				}
+			}
+			// One periodontal pack per assumption the panes ask for; the last generation adds the
+			// partial re-examination and the basic treatment.
+			Activity g2 = MasterBase.Activities[MasterBase.Activities.Count - 1];
+			foreach (ActivityAssumption aa in Enum.GetValues(typeof(ActivityAssumption)))
+			{
+				if (g2.IsPActivity(aa))
+				{
+					Assert.True(g2.GetPActivity(aa) != null, aa.ToString());
+				}
+			}
+		}
+
+		[Fact]
+		public void UserSeedsLoadFromTheUserFolder()
+		{
+			// What Master.Load copies from master\user on a first start.
+			File.Copy(Shipped("user/comment.xml"), UserDefinedFolder.CommentMasterPathName);
+			File.Copy(Shipped("user/variousmaster.xml"), UserDefinedFolder.VariousMasterPathName);
+			File.Copy(Shipped("user/diseasegroup.xml"), UserDefinedFolder.MostRecentUseDiseaseGroupPathName);
+			Master m = new Master();
+			Assert.True(m.Load());
+
+			CommentItem ci = m.Comment.GetCommentItem("訪問診療");
+			Assert.NotNull(ci);
+			Assert.NotEmpty(ci.GetChildCommentItem("訪問先").Child);
+			Assert.NotEmpty(ci.GetChildCommentItem("訪問理由").Child);
+			Assert.NotEmpty(m.VariousMaster.Select("Relation"));
+			Assert.NotNull(m.MostRecentUseDiseaseGroup.GetDiseaseGroup("よく使う傷病名"));
+		}
+
+		[Fact]
+		public void PeriodontalExaminePackYieldsTheExamineCodeForTheToothCount()
+		{
+			Assert.True(LoadOnce());
+			DateTime dt = Global.RevisionHistory[Global.RevisionHistory.Length - 1].Date.AddDays(10);
+			PatientData pd = new PatientData();
+			pd.LoadFromFile(Path.Combine(_strFolder, "new.xml"), true);
+			Activity activity = MasterBase.GetActivityMaster(dt);
+			activity.SetPatientData(pd);
+
+			SiteUnit su = new SiteUnit();
+			ToothTypes[] types = { ToothTypes.T1, ToothTypes.T2, ToothTypes.T3, ToothTypes.T4, ToothTypes.T5, ToothTypes.T6 };
+			foreach (JawParts jp in new JawParts[] { JawParts.TopLeft, JawParts.TopRight })
+			{
+				foreach (ToothTypes tt in types)
+				{
+					su.Teeth.Add(new ToothSite(jp, tt));
+				}
+			}
+			DiagnosisUnit di = new DiagnosisUnit(su, pd.Karte.GenerateCureID());
+			ActivityPack ap = new ActivityPack(activity.GetPActivity(ActivityAssumption.PExamine));
+			ActivityResult ar = activity.Collect(di, ap, dt, false, false, AdditionalType.None, true, null);
+
+			Assert.NotNull(ar);
+			System.Collections.Generic.List<int> al = new System.Collections.Generic.List<int>();
+			TreatmentPiece tpBasic = null;
+			foreach (TreatmentPiece tp in ar.TreatmentList)
+			{
+				al.Add(tp.CodeNumber);
+				if (tp.CodeNumber == 519)
+				{
+					tpBasic = tp;
+				}
+			}
+			// 12 teeth: the basic examination for 10 to 19 teeth, checked, with the precise one
+			// offered unchecked beside it.
+			Assert.NotNull(tpBasic);
+			Assert.True(tpBasic.Checked);
+			Assert.Contains(524, al);
+			Assert.DoesNotContain(518, al);
+			Assert.DoesNotContain(520, al);
+			Assert.Equal(MasterBase.Master.Treatment.GetScore(dt, 519, AdditionalType.None), tpBasic.Score);
+		}
+
+		[Fact]
+		public void DiseaseGroupsNamedByTheCodeAreFound()
+		{
+			Assert.True(LoadOnce());
+			DiseaseGroupMaster dgm = MasterBase.Master.DiseaseGroup;
+			foreach (string str in new string[] { "P", "G", "不適合", "不適合(義歯)" })
+			{
+				Assert.NotEmpty(dgm.GetDiseaseCodeNumbers(str));
+			}
+			int iP = dgm.GetDiseaseCodeNumbers("P")[0];
+			Assert.Equal("P", dgm.GetGroupDivision(dgm.GetDiseaseCodeNumbers("G")[0]));
+			Assert.Equal("MT", dgm.GetGroupDivision(dgm.GetDiseaseCodeNumbers("不適合(義歯)")[0]));
+
+			// An activity's disease groups come from the activity master of the generation.
+			ActivityPack ap = MasterBase.CurrentActivityMaster.GetActivityPack("抜歯");
+			Assert.Contains(iP, ap.GetDiseaseList().ToArray());
+		}
+
+		[Fact]
+		public void VariousMasterFindsAPartByItsColumnName()
+		{
+			VariousMaster vm = new VariousMaster();
+			VariousMasterRecord empty = new VariousMasterRecord("Office", 3);
+			VariousMasterRecord office = new VariousMasterRecord("Office", 3);
+			office.Items[0] = "見本歯科";
+			office.Items[2] = "03-0000-0000";
+			vm.Add(empty);
+			vm.Add(office);
+			VariousMasterRecord dentist = new VariousMasterRecord("Dentist", 1);
+			dentist.Items[0] = "見本 太郎";
+			vm.Add(dentist);
+
+			Assert.Equal("03-0000-0000", vm.SelectString("Office", "電話"));
+			Assert.Equal("見本歯科", vm.SelectString("Office", "名称"));
+			Assert.Equal("", vm.SelectString("Office", "住所"));
+			Assert.Equal("", vm.SelectString("Office", "担当医"));
+			Assert.Equal("見本 太郎", vm.SelectString("Dentist", "担当医"));
+		}
+	}
+}
