@@ -43,6 +43,8 @@ namespace GarreRen.AllaRa
 						continue;
 					ToothSet tset = new ToothSet(ts);
 					tset.OriginData = ch;
+					// IsPost follows the condition, so each half carries its own.
+					tset.Condition = halves[h] == 1 ? ToothCondition.Post : ToothCondition.Normal;
 					// 全角数字・英字、ポストの永久歯は丸数字
 					tset.Character = (char)(ch + ((halves[h] == 1 && ch <= '9') ? POSTDIFF : GetCharDiff(ch)));
 					// 分割歯の外側 (正中から遠い側) の半分: 左の象限では左半分

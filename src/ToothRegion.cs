@@ -307,7 +307,6 @@ namespace GarreRen.AllaRa
 								nFirst = 3;
 								nSecond = nThird = 0;
 								break;
-							case RegionShapes.Top | RegionShapes.Bottom:
 							case RegionShapes.All:
 								nFirst = nSecond = nThird = 0;
 								break;
@@ -331,10 +330,6 @@ namespace GarreRen.AllaRa
 						int xt = rectToothList.X;
 						switch(rs)
 						{
-							// These combined shapes are not drawn here; CalcRegionShape already
-							// turns Top with Bottom, and Right with Left, into All.
-							case RegionShapes.Top | RegionShapes.Bottom:
-								break;
 							#region draw corner
 							case RegionShapes.TopLeft:
 							case RegionShapes.TopRight:
@@ -775,15 +770,15 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// The result is based only on sets 0, 2, 3 and 5. Opposite sides, top with bottom or right
-		/// with left, always give All.
+		/// The result is based only on the quadrant sets 0, 2, 3 and 5, each one corner. Diagonal
+		/// corners always give All; two neighbouring corners give a side, as in RenderRegion.
 		/// </summary>
 		private RegionShapes CalcRegionShape(ChinSet[] cs)
 		{
-			RegionShapes rsFirst = 0 < cs[0].AlChin.Count ? RegionShapes.Top : 0;
-			RegionShapes rsSecond = 0 < cs[2].AlChin.Count ? RegionShapes.Right : 0;
-			RegionShapes rsThird = 0 < cs[3].AlChin.Count ? RegionShapes.Bottom : 0;
-			RegionShapes rsFourth = 0 < cs[5].AlChin.Count ? RegionShapes.Left : 0;
+			RegionShapes rsFirst = 0 < cs[0].AlChin.Count ? RegionShapes.TopLeft : 0;
+			RegionShapes rsSecond = 0 < cs[2].AlChin.Count ? RegionShapes.TopRight : 0;
+			RegionShapes rsThird = 0 < cs[3].AlChin.Count ? RegionShapes.BottomRight : 0;
+			RegionShapes rsFourth = 0 < cs[5].AlChin.Count ? RegionShapes.BottomLeft : 0;
 			if(0 != rsFirst && 0 != rsThird)
 			{
 				return RegionShapes.All;

@@ -15,6 +15,10 @@ namespace GarreRen.AllaRa
 		private CompanionItem _ci;
 		private int _iDiseaseCodeNumber;
 		private PatientData _pd;
+		// Set by SetPMode: the disease list holds periodontal diseases only, and the done teeth
+		// given to SetSpecialTeeth become the first selection.
+		private bool _bPMode;
+		private ToothCollection _tcOutline;
 		private System.ComponentModel.IContainer components;
 		private RegionSelector _rs;
 		private ListBox _lbDisease;
@@ -56,7 +60,11 @@ namespace GarreRen.AllaRa
 		}
 		public ToothCollection Outline
 		{
-			set { this._rs.Outline = value; }
+			set
+			{
+				this._tcOutline = value;
+				this._rs.Outline = value;
+			}
 		}
 		public bool PrimaryTooth
 		{
@@ -69,8 +77,9 @@ namespace GarreRen.AllaRa
 		{
 			get
 			{
+				// A copy, so the committed site does not share the list's item.
 				if (this._lbDisease.SelectedItem != null)
-					return (DiseaseUnit)this._lbDisease.SelectedItem;
+					return new DiseaseUnit((DiseaseUnit)this._lbDisease.SelectedItem);
 				if (this._iDiseaseCodeNumber > 0)
 					return new DiseaseUnit(this._iDiseaseCodeNumber, MasterBase.Master.Disease.GetName(this._iDiseaseCodeNumber, MasterName.Karte));
 				return null;
@@ -114,6 +123,7 @@ namespace GarreRen.AllaRa
 		public void Clear()
 		{
 			this._rs.Clear();
+			this._tcOutline = null;
 			this._lbDisease.ClearSelected();
 			this._tbAppendix.Text = "";
 			this._cbSeries.Checked = false;
@@ -158,28 +168,68 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 傷病名の一覧、付記、連続と顎の欠損ボタンを表示するかどうか (P の欄では隠します)。
+		/// 付記、連続と顎の欠損ボタンを表示するかどうか (P の欄では隠します。P の部位はいつも連続で、
+		/// 傷病名の一覧は SetPMode が歯周病に絞ります)。
 		/// </summary>
 		public void VisibleControls(bool bVisible)
 		{
 			this._rs.VisibleControls(bVisible, true, true);
-			this._lbDisease.Visible = bVisible;
 			this._laAppendix.Visible = bVisible;
 			this._tbAppendix.Visible = bVisible;
 			this._cbSeries.Visible = bVisible;
 		}
 
-		public void SetPMode(bool bPMode, bool bAgeOver16OrPDisease, bool b3, bool b4)
+		/// <summary>
+		/// P の処置の部位を選ぶ形にします (bPMode が false なら ResetPMode)。
+		/// 傷病名の一覧は歯周病 (傷病名グループ P) に、bAllowG (検査・スケーリング) のときは歯肉炎 (G) も加え、
+		/// DiseaseCodeNumber の傷病名、なければ bAgeOver16OrPDisease なら P の、そうでなければ G の最初の傷病名を選んでおきます。
+		/// bOutlineGiven でないとき (呼び出し側が外形を渡さず P の歯をすべて選んだとき) は、選ばれている歯を外形にして、
+		/// 外した歯をまた選べるようにします。
+		/// </summary>
+		public void SetPMode(bool bPMode, bool bAgeOver16OrPDisease, bool bOutlineGiven, bool bAllowG)
 		{
-			throw new NotImplementedException();
+			if (!bPMode)
+			{
+				this.ResetPMode();
+				return;
+			}
+			this._bPMode = true;
+			this._rs.ToothSelectionMode = ToothSelectionMode.P;
+			if (!bOutlineGiven)
+				this.Outline = new ToothCollection(this._rs.Teeth);
+			this._lbDisease.BeginUpdate();
+			this._lbDisease.Items.Clear();
+			int iSelect = -1;
+			foreach (string strGroup in bAllowG ? new string[] { "P", "G" } : new string[] { "P" })
+			{
+				DiseaseGroup dg = MasterBase.Master.DiseaseGroup.GetDiseaseGroup(strGroup);
+				if (dg == null)
+					continue;
+				bool bPreferred = (strGroup == "P") == bAgeOver16OrPDisease;
+				foreach (int i in dg.List)
+				{
+					int index = this._lbDisease.Items.Add(new DiseaseUnit(i, MasterBase.Master.Disease.GetName(i, MasterName.Karte)));
+					if (i == this._iDiseaseCodeNumber || (iSelect < 0 && bPreferred))
+						iSelect = index;
+				}
+			}
+			if (iSelect < 0 && this._lbDisease.Items.Count > 0)
+				iSelect = 0;
+			this._lbDisease.SelectedIndex = iSelect;
+			this._lbDisease.EndUpdate();
 		}
 
 		/// <summary>
-		/// 歯の選び方を通常に戻します。
+		/// 歯の選び方を通常に戻し、P の形だったときは傷病名の一覧を読み直します。
 		/// </summary>
 		public void ResetPMode()
 		{
 			this._rs.ToothSelectionMode = ToothSelectionMode.None;
+			if (this._bPMode)
+			{
+				this._bPMode = false;
+				this.SetData();
+			}
 		}
 
 		public ToothSelectionMode GetToothSelectionMode()
@@ -187,9 +237,21 @@ namespace GarreRen.AllaRa
 			return this._rs.ToothSelectionMode;
 		}
 
+		/// <summary>
+		/// 除外歯、済みの歯、欠損歯を設定します。P の形で何も選ばれていなければ、済みの歯 (前回の P の処置歯) の
+		/// うち外形にあって除外歯でない歯を初めから選んでおきます。
+		/// </summary>
 		public void SetSpecialTeeth(ToothCollection exception, ToothCollection done = null, ToothCollection mt = null)
 		{
 			this._rs.SetSpecialTeeth(exception, done, mt);
+			if (this._bPMode && done != null && this.Teeth.Count == 0)
+			{
+				foreach (ToothSite ts in done)
+				{
+					if ((exception == null || !exception.Contain(ts)) && (this._tcOutline == null || this._tcOutline.Contain(ts)))
+						this.Teeth.Add(new ToothSite(ts.JawPart, ts.ToothType));
+				}
+			}
 		}
 
 		protected override void Dispose(bool disposing)
@@ -309,7 +371,8 @@ namespace GarreRen.AllaRa
 		{
 			DiseaseUnit du = this._lbDisease.SelectedItem as DiseaseUnit;
 			DiseaseItem dit = du == null ? null : MasterBase.Master.GetDiseaseItem(du.CodeNumber);
-			if (dit == null)
+			// P 部位は P の選び方のまま、いつも連続
+			if (dit == null || this._bPMode)
 				return;
 			this._rs.ToothSelectionMode = dit.ToothSelectionMode;
 			this._rs.AllowHemisection = dit.AllowHemisection;
