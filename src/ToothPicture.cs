@@ -250,7 +250,10 @@ namespace GarreRen.AllaRa
 				return al;
 			int xMid = rc.X + rc.Width / 2;
 			int yMid = rc.Y + rc.Height / 2;
-			int lh = Math.Min(this.GetLabelFont().Height + 2, rh / 3);
+			Font font = this.GetLabelFont();
+			int lh = Math.Min(font.Height + 2, rh / 3);
+			if (font != this.Font)
+				font.Dispose();
 			// A row needs no more than a label, a crown and roots one and a half crowns long, so a
 			// tall picture stays gathered around the occlusal line.
 			rh = Math.Min(rh, lh + 8 + (cw - 6) * 5 / 2);
