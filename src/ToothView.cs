@@ -125,8 +125,7 @@ namespace GarreRen.AllaRa
 			set { this._im = value; this.Invalidate(); }
 		}
 		/// <summary>
-		/// Alive は欠損歯を選べず、MT は欠損歯だけを選べます (欠損歯が一本も分からないときは制限しません)。
-		/// Bridge は右クリックで支台歯 (ポスト) にします。
+		/// Alive は欠損歯を選べません。Bridge は右クリックで支台歯 (ポスト) にします。
 		/// </summary>
 		public ToothSelectionMode ToothSelectionMode
 		{
@@ -397,16 +396,6 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 欠損歯が一本でも分かっているか (MT の選び方はそのときだけ欠損歯に限ります)
-		/// </summary>
-		private bool HasMissingTeeth()
-		{
-			if (this._tcMT != null && this._tcMT.Count > 0)
-				return true;
-			return this.GetStatusTeeth() != null && this.GetStatusTeeth().GetMT().Count > 0;
-		}
-
-		/// <summary>
 		/// まだ選ばれていない歯を選べるか (選ばれている歯はいつでも外せます)
 		/// </summary>
 		private bool CanPick(ToothSite ts)
@@ -420,8 +409,6 @@ namespace GarreRen.AllaRa
 			if (this._im == InputMode.Normal)
 			{
 				if (this._tsm == ToothSelectionMode.Alive && this.IsMissing(ts))
-					return false;
-				if (this._tsm == ToothSelectionMode.MT && !this.IsMissing(ts) && this.HasMissingTeeth())
 					return false;
 			}
 			return true;

@@ -214,16 +214,15 @@ namespace GarreRen.AllaRa.Tests
 		}
 
 		[Fact]
-		public void DentureModeOffersOnlyMissingTeethAndJawButtonGivesFullDenture()
+		public void JawButtonGivesFullDentureAndKeepsTheOtherJaw()
 		{
 			using (RegionSelector rs = new RegionSelector())
 			{
 				rs.CreateControl();
 				rs.Teeth = new ToothCollection();
 				rs.ToothSelectionMode = ToothSelectionMode.MT;
-				rs.SetSpecialTeeth(null, null, Teeth(JawParts.BottomRight, ToothTypes.T4));
 				ToothView tv = Find<ToothView>(rs);
-				Click(tv, JawParts.BottomRight, 3);
+				Click(tv, JawParts.TopRight, 3);
 				Click(tv, JawParts.BottomRight, 4);
 				tv.SetUpperMT();
 
