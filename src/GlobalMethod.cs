@@ -168,30 +168,379 @@ namespace GarreRen.AllaRa
 			return i > 0 ? (MedicineClassify)i : MedicineClassify.None;
 		}
 
-		public static string BuildMedicineString(DateTime dt, MedicineRecordBase mrb) { throw new NotImplementedException(); }
-		public static string BuildMedicineString(DateTime dt, MedicineRecordBase mrb, bool bTreatmentSpace, bool b, out int iScore, out string strScore) { throw new NotImplementedException(); }
-		public static int CalcMixedDrug(DateTime dt, MedicineRecordBaseCollection mrbs, out string str) { throw new NotImplementedException(); }
-		public static int CalcMixedDrug(DateTime dt, MedicineRecordBaseCollection mrbs) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 空でない部分を空白一つで繋ぐ
+		/// </summary>
+		private static string JoinParts(params string[] parts)
+		{
+			string str = "";
+			foreach (string s in parts)
+			{
+				if (string.IsNullOrEmpty(s))
+					continue;
+				str += (str == "" ? "" : " ") + s;
+			}
+			return str;
+		}
 
+		/// <summary>
+		/// 数量と単位 ("3錠")。OA は数量を持たない (レセ電の IY レコードも数量を書かない)
+		/// </summary>
+		private static string BuildQuantityString(MedicineRecordBase mrb)
+		{
+			if (mrb.Classify == MedicineClassify.OA || mrb.Value == 0)
+				return "";
+			return mrb.Value.ToString("0.###") + mrb.Unit;
+		}
+
+		/// <summary>
+		/// 日数・回数: 内服は "5日分"、頓服は "3回分"、ほかは 2 以上のとき "×2"
+		/// </summary>
+		private static string BuildMultipleString(MedicineRecordBase mrb)
+		{
+			switch (mrb.Classify)
+			{
+				case MedicineClassify.Internal:
+					return mrb.Multiple.ToString() + "日分";
+				case MedicineClassify.Once:
+					return mrb.Multiple.ToString() + "回分";
+			}
+			return mrb.Multiple > 1 ? "×" + mrb.Multiple.ToString() : "";
+		}
+
+		/// <summary>
+		/// 点数欄の表示: 1 回 (1 日) 分の点数と回数 ("7×5")。0 点は空
+		/// </summary>
+		private static string BuildScoreString(int iScore, int iMultiple)
+		{
+			if (iScore == 0)
+				return "";
+			return iMultiple > 1 ? iScore.ToString() + "×" + iMultiple.ToString() : iScore.ToString();
+		}
+
+		/// <summary>
+		/// 薬価の合計 (円) からの点数。MedicineRecordBase.GetScore と同じ区分ごとの規則:
+		/// 特定薬剤・歯周特定薬剤・OAct は 40 円を超えた分を 10 円ごとに 1 点、OA は 0 点、
+		/// ほかは 15 円以下 1 点、超えた分は 10 円ごとに 1 点を加える。
+		/// </summary>
+		private static int ScoreFromPrice(MedicineClassify mc, float fYen)
+		{
+			switch (mc)
+			{
+				case MedicineClassify.Special:
+				case MedicineClassify.Perio:
+				case MedicineClassify.OAct:
+					return (int)Math.Ceiling((Math.Max(0, fYen - 40) / 10));
+				case MedicineClassify.OA:
+				case MedicineClassify.None:
+					return 0;
+			}
+			return (int)Math.Ceiling((Math.Max(0, fYen - 15) / 10) + 1);
+		}
+
+		/// <summary>
+		/// 処方せん・薬剤情報の一行: 薬剤名、数量、日数 ("ロキソニン錠60mg 3錠 5日分")。用法は別の行に印刷される。
+		/// </summary>
+		public static string BuildMedicineString(DateTime dt, MedicineRecordBase mrb)
+		{
+			return JoinParts(mrb.Text, BuildQuantityString(mrb), BuildMultipleString(mrb));
+		}
+
+		/// <summary>
+		/// カルテ・明細書の一行と点数。bTreatmentSpace が false (院外処方、処置の点数がない OAct) なら点数は付けない。
+		/// bComment で用法 (Comment) も入れる。iScore は回数を掛けた点数、strScore は点数欄の表示 ("7×5")。
+		/// </summary>
+		public static string BuildMedicineString(DateTime dt, MedicineRecordBase mrb, bool bTreatmentSpace, bool bComment, out int iScore, out string strScore)
+		{
+			iScore = 0;
+			strScore = "";
+			if (bTreatmentSpace)
+			{
+				int iUnit = mrb.GetScore(dt);
+				iScore = iUnit * mrb.Multiple;
+				strScore = BuildScoreString(iUnit, mrb.Multiple);
+			}
+			return JoinParts(mrb.Text, BuildQuantityString(mrb), bComment ? mrb.Comment : "", BuildMultipleString(mrb));
+		}
+
+		/// <summary>
+		/// 複数の薬剤を一つの調剤として: 薬価の合計から先頭の薬剤の区分の規則で 1 日 (1 回) 分の点数を出す。
+		/// 日数は最後の薬剤の回数 (レセ電では最後の IY レコードが合算の点数と回数を持つ)。
+		/// </summary>
+		private static int CalcMixedDrugUnit(DateTime dt, MedicineRecordBaseCollection mrbs, out int iMultiple)
+		{
+			iMultiple = 0;
+			if (mrbs.Count == 0)
+				return 0;
+			float fYen = 0;
+			foreach (MedicineRecordBase mrb in mrbs)
+			{
+				fYen += mrb.GetPrice(dt) * mrb.Value;
+				if (mrb.Classify == MedicineClassify.OAct)
+					fYen += mrb.BaseScore;
+			}
+			iMultiple = mrbs[mrbs.Count - 1].Multiple;
+			return ScoreFromPrice(mrbs[0].Classify, fYen);
+		}
+
+		/// <summary>
+		/// 調剤した薬剤の点数 (日数を掛けたもの)。str は点数欄の表示 ("7×5")。
+		/// </summary>
+		public static int CalcMixedDrug(DateTime dt, MedicineRecordBaseCollection mrbs, out string str)
+		{
+			int iMultiple;
+			int iUnit = CalcMixedDrugUnit(dt, mrbs, out iMultiple);
+			str = BuildScoreString(iUnit, iMultiple);
+			return iUnit * iMultiple;
+		}
+
+		/// <summary>
+		/// 調剤した薬剤の 1 日 (1 回) 分の点数。レセ電の IY レコードが回数と並べて書く。
+		/// </summary>
+		public static int CalcMixedDrug(DateTime dt, MedicineRecordBaseCollection mrbs)
+		{
+			int iMultiple;
+			return CalcMixedDrugUnit(dt, mrbs, out iMultiple);
+		}
+
+		/// <summary>
+		/// 調剤した薬剤を一行に一剤ずつ (dyRow の高さで) 書き、右の括弧の後に点数 ("7×5") を書く。
+		/// 印刷で文字が行より高いときは行に合わせて縮める。Paginate では書かずに大きさだけを返す。
+		/// strScore は点数欄の表示、iLines は使った行数。
+		/// </summary>
 		public static SizeF RenderMixedDrug(Graphics g, RectangleF rect, MedicineRecordBaseCollection mrbs, float dyRow, Font font, Pen pen, Brush brush,
 			KarteRenderType krt, DateTime dt, out string strScore, out int iLines)
 		{
-			throw new NotImplementedException();
+			CalcMixedDrug(dt, mrbs, out strScore);
+			iLines = mrbs.Count;
+
+			StringFormat sf = new StringFormat(StringFormat.GenericTypographic);
+			sf.FormatFlags |= StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
+			sf.Alignment = StringAlignment.Near;
+			sf.LineAlignment = StringAlignment.Center;
+
+			Font fontRow = font;
+			if (IsPrintKarte(krt))
+			{
+				float dyFont = g.MeasureString("W", font, PointF.Empty, sf).Height;
+				if (dyFont > dyRow && dyRow > 0)
+					fontRow = new Font(font.FontFamily, font.Size * dyRow / dyFont, font.Style, font.Unit);
+			}
+
+			string[] rgstr = new string[mrbs.Count];
+			float dxText = 0;
+			for (int i = 0; i < mrbs.Count; i++)
+			{
+				rgstr[i] = JoinParts(mrbs[i].Text, BuildQuantityString(mrbs[i]));
+				dxText = Math.Max(dxText, g.MeasureString(rgstr[i], fontRow, PointF.Empty, sf).Width);
+			}
+			// The brace is as wide as half a letter, with the same gap before it.
+			float dxBrace = g.MeasureString("W", fontRow, PointF.Empty, sf).Width / 2;
+			SizeF szScore = g.MeasureString(strScore, fontRow, PointF.Empty, sf);
+			float dyAll = dyRow * mrbs.Count;
+			SizeF szAll = new SizeF(dxText + dxBrace * 2 + szScore.Width, dyAll);
+
+			if (!IsPaginate(krt) && mrbs.Count > 0)
+			{
+				for (int i = 0; i < rgstr.Length; i++)
+				{
+					g.DrawString(rgstr[i], fontRow, brush, new RectangleF(rect.X, rect.Y + i * dyRow, dxText, dyRow), sf);
+				}
+				float x0 = rect.X + dxText + dxBrace / 2;
+				float x1 = x0 + dxBrace / 2;
+				float yTop = rect.Y + dyRow * 0.15f;
+				float yBottom = rect.Y + dyAll - dyRow * 0.15f;
+				float yMiddle = rect.Y + dyAll / 2;
+				g.DrawLine(pen, x0, yTop, x1, yTop);
+				g.DrawLine(pen, x1, yTop, x1, yBottom);
+				g.DrawLine(pen, x0, yBottom, x1, yBottom);
+				g.DrawLine(pen, x1, yMiddle, x1 + dxBrace / 2, yMiddle);
+				g.DrawString(strScore, fontRow, brush, new RectangleF(rect.X + dxText + dxBrace * 2, rect.Y, szScore.Width, dyAll), sf);
+			}
+
+			if (fontRow != font)
+				fontRow.Dispose();
+			sf.Dispose();
+			return szAll;
 		}
 
-		public static void BuildMedicineControl(MedicineRecordBase mrb, Panel pa, bool b, EventHandler eh) { throw new NotImplementedException(); }
+		/// <summary>
+		/// MedicineItem の入力欄: 薬剤名、数量と単位、日数 (回数)。数量の欄、日数の欄の順に置く
+		/// (MedicineItem.SetMedicineRecordBase がこの順で値を入れる)。入力で mrb を書き換えて eh を呼ぶ (sender は入力した TextBox)。
+		/// bReadOnly なら入力できない。
+		/// </summary>
+		public static void BuildMedicineControl(MedicineRecordBase mrb, Panel pa, bool bReadOnly, EventHandler eh)
+		{
+			pa.SuspendLayout();
+			pa.Controls.Clear();
+			int dy = pa.ClientSize.Height;
+			int x = pa.ClientSize.Width;
 
+			string strMultipleUnit;
+			switch (mrb.Classify)
+			{
+				case MedicineClassify.Internal:
+					strMultipleUnit = "日分";
+					break;
+				case MedicineClassify.Once:
+					strMultipleUnit = "回分";
+					break;
+				default:
+					strMultipleUnit = "回";
+					break;
+			}
+
+			Label laMultiple = NewMedicineLabel(strMultipleUnit, dy);
+			TextBox tbMultiple = NewMedicineTextBox(mrb.Multiple.ToString(), dy, bReadOnly);
+			Label laUnit = NewMedicineLabel(mrb.Unit, dy);
+			TextBox tbValue = NewMedicineTextBox(mrb.Value.ToString("0.###"), dy, bReadOnly);
+
+			// Right to left: "日分", its box, the unit, the quantity box; the name takes the rest.
+			Control[] rgc = new Control[] { laMultiple, tbMultiple, laUnit, tbValue };
+			foreach (Control c in rgc)
+			{
+				x -= c.Width;
+				c.Left = x;
+			}
+			Label laName = NewMedicineLabel(mrb.Text, dy);
+			laName.AutoSize = false;
+			laName.AutoEllipsis = true;
+			laName.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			laName.SetBounds(0, 0, Math.Max(0, x), dy);
+
+			tbValue.TextChanged += delegate(object sender, EventArgs e)
+			{
+				float f;
+				if (float.TryParse(tbValue.Text, out f))
+				{
+					mrb.Value = f;
+					if (eh != null)
+						eh(sender, e);
+				}
+			};
+			tbMultiple.TextChanged += delegate(object sender, EventArgs e)
+			{
+				int i;
+				if (int.TryParse(tbMultiple.Text, out i))
+				{
+					mrb.Multiple = i;
+					if (eh != null)
+						eh(sender, e);
+				}
+			};
+
+			pa.Controls.Add(laName);
+			pa.Controls.Add(tbValue);
+			pa.Controls.Add(laUnit);
+			pa.Controls.Add(tbMultiple);
+			pa.Controls.Add(laMultiple);
+			pa.ResumeLayout(false);
+		}
+
+		private static Label NewMedicineLabel(string str, int dy)
+		{
+			Label la = new Label();
+			la.Text = str;
+			la.TextAlign = ContentAlignment.MiddleLeft;
+			la.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			la.SetBounds(0, 0, TextRenderer.MeasureText(str, la.Font).Width + 2, dy);
+			return la;
+		}
+
+		private static TextBox NewMedicineTextBox(string str, int dy, bool bReadOnly)
+		{
+			TextBox tb = new TextBox();
+			tb.Text = str;
+			tb.Width = 44;
+			tb.Top = Math.Max(0, (dy - tb.Height) / 2);
+			tb.TextAlign = HorizontalAlignment.Right;
+			tb.ReadOnly = bReadOnly;
+			tb.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			return tb;
+		}
+
+		/// <summary>
+		/// 処方せん (bPrescription) または薬剤情報提供文書を、交付日などを MedicineDocumentForm で確かめてから
+		/// プレビューまたは印刷する。前回の mdd があればその値から始める。使った値を返し、取り消しなら null。
+		/// </summary>
 		public static MedicineDocumentData PrintMedicineDocument(Karte karte, DateTime dt, MedicineDocumentData mdd, MedicineRecordBaseCollection mrbs, bool bPrescription)
 		{
-			throw new NotImplementedException();
+			MedicineDocumentData mddNew;
+			if (mdd != null)
+			{
+				mddNew = new MedicineDocumentData(mdd);
+			}
+			else
+			{
+				mddNew = new MedicineDocumentData();
+				mddNew.PrintDate = dt.Date;
+				mddNew.Dentist = karte.Profiles.GetProfile(dt).GetProfileItemString("Dentist");
+				if (mddNew.Dentist == "")
+					mddNew.Dentist = Global.OfficeInfoSetting.GetOfficeInfo(PrintDocumentType.Receipt).Dentist;
+			}
+
+			MedicineDocumentForm mdf = new MedicineDocumentForm(mddNew, bPrescription);
+			if (DialogResult.OK != mdf.ShowDialog())
+				return null;
+			mddNew = mdf.Data;
+
+			Global.FireEvent();
+			System.Drawing.Printing.PrintDocument pd = mdf.GetPrintDocument();
+			if (bPrescription)
+			{
+				PrintPrescription pp = new PrintPrescription();
+				pp.PrintDate = mddNew.PrintDate;
+				pp.ValidDate = mddNew.ValidDate;
+				pp.Dentist = mddNew.Dentist;
+				pp.Comment = mddNew.Comment;
+				pp.AllowGeneric = mddNew.AllowGeneric;
+				pp.Execute(mdf.Preview, dt, mrbs, karte, pd);
+			}
+			else
+			{
+				PrintMedicineInfomation pmi = new PrintMedicineInfomation();
+				pmi.PrintDate = mddNew.PrintDate;
+				pmi.Dentist = mddNew.Dentist;
+				pmi.Comment = mddNew.Comment;
+				pmi.Execute(dt, mdf.Preview, karte.Profiles.GetProfileItemString("Name", dt), mrbs, pd);
+			}
+			return mddNew;
 		}
 
-		public static string BuildGasString(LaughingGas lg, KarteRenderType krt, out int iScore) { throw new NotImplementedException(); }
+		private const float NitrousOxideGramPerLiter = 1.965f;	// 亜酸化窒素 1 L の重さ (g)
+		private const float OxygenCorrection = 1.3f;			// 酸素の補正率
 
+		/// <summary>
+		/// 笑気吸入鎮静の一行と点数 (亜酸化窒素の薬剤料と酸素の点数の和)
+		/// </summary>
+		public static string BuildGasString(LaughingGas lg, KarteRenderType krt, out int iScore)
+		{
+			float fGas, fSevoHalane, fEther, fDesflurane, fEsflurane;
+			int iTotalAmount, iInducePrice;
+			CalcLaughingGas(new PrintLaughingGas(lg), out fGas, out fSevoHalane, out fEther, out fDesflurane, out fEsflurane, out iTotalAmount, out iInducePrice);
+			iScore = iTotalAmount + iInducePrice;
+			string str = "笑気吸入鎮静 " + lg.Density.ToString("0.#") + "% " + lg.LiterPerMinute.ToString("0.#") + "L/分 " + lg.Duration.ToString("0.#") + "分";
+			if (lg.OxygenInhalation)
+				str += " 酸素吸入";
+			return str;
+		}
+
+		/// <summary>
+		/// 笑気の使用量と点数 (plg.Multiple 回分)。流量 × 時間が全体の量 fGas (L)、その濃度分が亜酸化窒素 fSevoHalane (L;
+		/// IY レコードは 1.965 を掛けて g にする)、残りが酸素 fDesflurane (L)。表にはエーテル類がないので fEther と fEsflurane は 0。
+		/// iTotalAmount は亜酸化窒素の薬剤料 (NitrogenPrice 円/g、15 円以下 1 点、超えた分は 10 円ごとに 1 点)、
+		/// iInducePrice は酸素の点数 (OxygenPrice 円/L × 補正率 1.3 ÷ 10、四捨五入)。
+		/// </summary>
 		public static void CalcLaughingGas(PrintLaughingGas plg, out float fGas, out float fSevoHalane, out float fEther, out float fDesflurane, out float fEsflurane,
 			out int iTotalAmount, out int iInducePrice)
 		{
-			throw new NotImplementedException();
+			fGas = plg.LiterPerMinute * plg.Duration * plg.Multiple;
+			fSevoHalane = fGas * plg.Density / 100f;
+			fDesflurane = fGas - fSevoHalane;
+			fEther = 0;
+			fEsflurane = 0;
+			iTotalAmount = fGas > 0 ? ScoreFromPrice(MedicineClassify.Internal, fSevoHalane * NitrousOxideGramPerLiter * plg.NitrogenPrice) : 0;
+			iInducePrice = (int)Math.Round(fDesflurane * plg.OxygenPrice * OxygenCorrection / 10, MidpointRounding.AwayFromZero);
 		}
 
 		#endregion
@@ -199,36 +548,241 @@ namespace GarreRen.AllaRa
 		#region 領収書・明細書
 
 		/// <summary>
-		/// 明細書の区分 (inferred: the sections of the dental receipt form; "麻酔" and "投薬" are used by name)
+		/// 領収証・明細書の区分 (TreatmentItem.ReceiptGroup の選択肢、厚生労働省の歯科の領収証の項目順)。
+		/// CollectReceiptDetails は投薬を "投薬"、注射を "注射"、笑気と OAct を "麻酔" に集める。
 		/// </summary>
 		public static readonly string[] ReceiptGroups = new string[] { "初・再診料", "医学管理等", "在宅医療", "検査", "画像診断", "投薬", "注射",
 			"リハビリテーション", "処置", "手術", "麻酔", "放射線治療", "歯冠修復及び欠損補綴", "歯科矯正", "病理診断", "その他" };
 
 		/// <summary>
-		/// B5 明細書での区分の表示順
+		/// B5 明細書に載せる区分とその順。どの処置も GetReceiptName でこのどれかになる。
 		/// </summary>
 		public static readonly string[] SimpleReceiptGroups = ReceiptGroups;
 
-		public static string GetReceiptName(string strReceiptGroup) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 処置の区分。区分が空か知らない名前なら "その他" (領収証の合計が処置の合計と合うように)。
+		/// </summary>
+		public static string GetReceiptName(string strReceiptGroup)
+		{
+			return GetReceiptGroupIndex(strReceiptGroup) >= 0 ? strReceiptGroup : ReceiptGroups[ReceiptGroups.Length - 1];
+		}
 
 		public static int GetReceiptGroupIndex(string strGroup)
 		{
 			return Array.IndexOf(ReceiptGroups, strGroup);
 		}
 
-		public static void CollectReceiptDetails(CalculateMode cm, Hashtable ht, string strKey, int iScore) { throw new NotImplementedException(); }
-		public static void CollectReceiptDetails(CalculateMode cm, Hashtable ht, string strKey, ReceiptDetailItem rdi) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 点数を集める。Simple: 区分 strKey ごとの点数の和 (int)。Complex: 名称 strKey の明細行。Quick と Rezept は集めない。
+		/// </summary>
+		public static void CollectReceiptDetails(CalculateMode cm, Hashtable ht, string strKey, int iScore)
+		{
+			if (ht == null)
+				return;
+			switch (cm)
+			{
+				case CalculateMode.Simple:
+					object o = ht[strKey];
+					ht[strKey] = (o == null ? 0 : (int)o) + iScore;
+					break;
+				case CalculateMode.Complex:
+					ReceiptDetailItem rdi = new ReceiptDetailItem();
+					rdi.Text = strKey;
+					rdi.Score = iScore;
+					rdi.Multiple = 1;
+					rdi.Group = GetReceiptName(strKey);
+					CollectReceiptDetails(cm, ht, strKey, rdi);
+					break;
+			}
+		}
 
+		/// <summary>
+		/// 明細行を集める。Complex: 同じ名称・点数・区分の行は回数を足して一行にする (同じ名称で点数の違う行は別の行)。
+		/// Simple: 行の点数 × 回数を区分ごとに足す。
+		/// </summary>
+		public static void CollectReceiptDetails(CalculateMode cm, Hashtable ht, string strKey, ReceiptDetailItem rdi)
+		{
+			if (ht == null)
+				return;
+			switch (cm)
+			{
+				case CalculateMode.Simple:
+					CollectReceiptDetails(cm, ht, rdi.Group, rdi.Score * rdi.Multiple);
+					break;
+				case CalculateMode.Complex:
+					string strSlot = strKey;
+					ReceiptDetailItem rdiOld = ht[strSlot] as ReceiptDetailItem;
+					if (rdiOld != null && (rdiOld.Score != rdi.Score || rdiOld.Group != rdi.Group))
+					{
+						strSlot = strKey + "\t" + rdi.Group + "\t" + rdi.Score.ToString();
+						rdiOld = ht[strSlot] as ReceiptDetailItem;
+					}
+					if (rdiOld != null)
+						rdiOld.Multiple += rdi.Multiple;
+					else
+						ht[strSlot] = rdi;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// はがき (sequence 10) または A5 (sequence 9) の領収証。領収証のオフセット (OffsetType.Receipt) で
+		/// オーバーレイを印刷するか、印字位置をずらす (mm)。データの番号は B5 明細書 (AccountForm) と同じものに加えて、
+		/// 101 から ReceiptGroups の順に区分ごとの点数 (RenderAmount)、121-123 自費のメモ、124-126 物販のメモ、
+		/// 131 調整金の名目、132 調整金、251 から医療機関 (PrintOfficeInformation)。
+		/// </summary>
 		public static void PrintSmallReceipt(PrintFormCompanion pfc, Graphics g, Karte karte, DateRange dr, DailyUnit du, CureUnit cu, AccountInfo ai,
 			int iLastOutstandingFee, DateTime dtPrint)
 		{
-			throw new NotImplementedException();
+			OffsetItem oi = Global.Setting.OffsetList.GetOffsetItem(OffsetType.Receipt);
+			if (oi.Overlay)
+				pfc.RenderOverlay(g);
+			else
+				g.TranslateTransform(oi.X, oi.Y);
+
+			Hashtable ht = new Hashtable();
+			int iScore;
+			int iInsuranceFee;
+			if (dr.IsRange)
+				karte.GetFee(dr, CalculateMode.Simple, ht, out iScore, out iInsuranceFee);
+			else
+				karte.GetFee(du, cu, CalculateMode.Simple, ht, out iScore, out iInsuranceFee);
+
+			pfc.Data.RenderData(g, 11, karte.PatientCodeNumber);
+			pfc.Data.RenderData(g, 12, karte.Profiles.GetProfileItemString("Name", du.CureDate));
+			string strTerm;
+			if (!dr.IsRange)
+				strTerm = Util.DateStringFromObject(du.CureDate, "D") + "分";
+			else
+				strTerm = Util.DateStringFromObject(dr.Start, "D") + "～" + Util.DateStringFromObject(dr.End, "D") + string.Format("({0}日分)", karte.GetDays(dr));
+			pfc.Data.RenderData(g, 21, strTerm);
+			pfc.Data.RenderData(g, 32, Util.DateStringFromObject(dtPrint, "D"));
+			BurdenData burden = karte.Profiles.GetProfile(du.CureDate).BurdenData;
+			pfc.Data.RenderData(g, 34, (burden.BurdenRate / 10) + "割");
+			pfc.Data.RenderData(g, 35, karte.Profiles.GetProfileItemString("FamilyType", du.CureDate));
+
+			for (int i = 0; i < ReceiptGroups.Length; i++)
+			{
+				object o = ht[ReceiptGroups[i]];
+				if (o != null)
+					RenderAmount(pfc, g, 101 + i, (int)o);
+			}
+			RenderAmount(pfc, g, 241, iScore);
+
+			int iOwnExpense;
+			int iGoods;
+			int iTotal;
+			if (dr.IsRange)
+			{
+				int iFee;
+				CalcBetween(karte, dr, out iFee, out iTotal, out iOwnExpense, out iGoods);
+			}
+			else
+			{
+				iOwnExpense = ai.OwnExpenseFee;
+				iGoods = ai.GoodsPrice;
+				iTotal = ai.GetTotal(iLastOutstandingFee);
+			}
+			RenderMoney(pfc, g, 243, iInsuranceFee);
+			RenderMoney(pfc, g, 246, iOwnExpense);
+			RenderMoney(pfc, g, 247, iGoods);
+			RenderMoney(pfc, g, 244, iLastOutstandingFee);
+			RenderMoney(pfc, g, 245, ai.OutstandingFee);
+			pfc.Data.RenderShapeData(g, 248, iTotal.ToString("#,##0") + " 円", 150, false, StringAlignment.Far, StringAlignment.Center);
+
+			string[] rgstrMemo = new string[] { ai.OwnExpenseMemo1, ai.OwnExpenseMemo2, ai.OwnExpenseMemo3, ai.GoodsMemo1, ai.GoodsMemo2, ai.GoodsMemo3 };
+			for (int i = 0; i < rgstrMemo.Length; i++)
+			{
+				pfc.Data.RenderData(g, 121 + i, rgstrMemo[i], 0, StringAlignment.Near);
+			}
+			if (ai.AdjustmentFee != 0)
+			{
+				pfc.Data.RenderData(g, 131, ai.AdjustmentFeeComment, 0, StringAlignment.Near);
+				RenderMoney(pfc, g, 132, ai.AdjustmentFee);
+			}
+
+			PrintOfficeInformation(pfc, g, dtPrint, 251);
 		}
 
-		public static void PrintOfficeInformation(PrintFormCompanion pfc, Graphics g, DateTime dt, int iShapeID) { throw new NotImplementedException(); }
-		public static void RenderAmount(PrintFormCompanion pfc, Graphics g, int iShapeID, int iPoints) { throw new NotImplementedException(); }
-		public static void RenderMoney(PrintFormCompanion pfc, Graphics g, int iShapeID, int iYen) { throw new NotImplementedException(); }
-		public static void CalcBetween(Karte karte, DateRange dr, out int iFee, out int iTotal, out int iOwnExpense, out int iGoods) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 医療機関の欄: iShapeID から住所、名称、電話、担当医 (なければ開設者)、医療機関コード (dt のライセンス)。
+		/// 領収証用の医療機関情報に名称がなければ医療機関 (Default) のものを使う。
+		/// </summary>
+		public static void PrintOfficeInformation(PrintFormCompanion pfc, Graphics g, DateTime dt, int iShapeID)
+		{
+			OfficeInfo oi = Global.OfficeInfoSetting.GetOfficeInfo(PrintDocumentType.Receipt);
+			if (oi.Name == "")
+				oi = Global.OfficeInfoSetting.GetOfficeInfo(PrintDocumentType.Default);
+			string strAddress = oi.Address;
+			if (oi.ZipCode != "")
+				strAddress = "〒" + oi.ZipCode + " " + strAddress;
+			pfc.Data.RenderData(g, iShapeID, strAddress, 0, StringAlignment.Near);
+			pfc.Data.RenderData(g, iShapeID + 1, oi.Name, 0, StringAlignment.Near);
+			pfc.Data.RenderData(g, iShapeID + 2, oi.Phone, 0, StringAlignment.Near);
+			pfc.Data.RenderData(g, iShapeID + 3, oi.Dentist != "" ? oi.Dentist : oi.Owner, 0, StringAlignment.Near);
+			pfc.Data.RenderData(g, iShapeID + 4, EagleLicense.GetID(dt).Trim(), 0, StringAlignment.Near);
+		}
+
+		/// <summary>
+		/// 点数の欄。Clinic.PrintScore なら点数のまま、でなければ金額 (1 点 10 円) で書く
+		/// (見出しの "保険点数" / "保険金額" は AccountForm が同じ設定で選ぶ)。
+		/// </summary>
+		public static void RenderAmount(PrintFormCompanion pfc, Graphics g, int iShapeID, int iPoints)
+		{
+			RenderNumber(pfc, g, iShapeID, Global.Setting.Clinic.PrintScore ? iPoints : iPoints * 10);
+		}
+
+		/// <summary>
+		/// 金額の欄 (円)
+		/// </summary>
+		public static void RenderMoney(PrintFormCompanion pfc, Graphics g, int iShapeID, int iYen)
+		{
+			RenderNumber(pfc, g, iShapeID, iYen);
+		}
+
+		/// <summary>
+		/// 桁区切りの数字を欄の右に寄せて書く
+		/// </summary>
+		private static void RenderNumber(PrintFormCompanion pfc, Graphics g, int iShapeID, int i)
+		{
+			pfc.Data.RenderData(g, iShapeID, i.ToString("#,##0"), 0, StringAlignment.Far);
+		}
+
+		/// <summary>
+		/// 期間の合計: iFee 点数、iTotal 請求額 (窓口負担 + 自費 + 物販 + 調整金 + 前回の未収金 - 今回の未収金)、
+		/// iOwnExpense 自費、iGoods 物販。窓口負担は保険の計算をし直し、ほかは会計 (AccountInfo) の値。
+		/// </summary>
+		public static void CalcBetween(Karte karte, DateRange dr, out int iFee, out int iTotal, out int iOwnExpense, out int iGoods)
+		{
+			iFee = 0;
+			iTotal = 0;
+			iOwnExpense = 0;
+			iGoods = 0;
+			foreach (DailyUnit du in karte.Rows)
+			{
+				if (!dr.InRange(du.CureDate))
+					continue;
+				foreach (CureUnit cu in du.CureUnitList)
+				{
+					int iScore;
+					int iAmount;
+					karte.GetFee(du, cu, CalculateMode.Quick, null, out iScore, out iAmount);
+					iFee += iScore;
+					AccountInfo ai = cu.GetAccountInfo();
+					if (ai == null)
+					{
+						iTotal += iAmount;
+						continue;
+					}
+					AccountInfo aiPrev = karte.GetPrevAccountInfo(cu);
+					AccountInfo aiNow = new AccountInfo(ai);
+					aiNow.InsuranceFee = iAmount;
+					iTotal += aiNow.GetTotal(aiPrev == null ? 0 : aiPrev.OutstandingFee);
+					iOwnExpense += ai.OwnExpenseFee;
+					iGoods += ai.GoodsPrice;
+				}
+			}
+		}
 
 		#endregion
 
@@ -237,26 +791,277 @@ namespace GarreRen.AllaRa
 		public static bool IsPrintKarte(KarteRenderType krt) { return krt != KarteRenderType.Render; }
 		public static bool IsPaginate(KarteRenderType krt) { return krt == KarteRenderType.Paginate; }
 
+		/// <summary>
+		/// 文字を測る書式: 折り返さず、末尾の空白も幅に入れる
+		/// </summary>
+		private static StringFormat GetMeasureFormat(StringFormat sf)
+		{
+			StringFormat sfMeasure = new StringFormat(sf);
+			sfMeasure.FormatFlags |= StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
+			sfMeasure.Alignment = StringAlignment.Near;
+			return sfMeasure;
+		}
+
+		/// <summary>
+		/// 歯式の大きさ。印刷は Paginate で測る (書かない)。画面の Render は測るだけの呼び方がないので、
+		/// 同じ単位の使い捨ての描画面に書いて測る。
+		/// </summary>
+		private static SizeF MeasureTeeth(Graphics g, RenderRegion rr, ToothCollection ts, Brush brush, Pen pen, float dy, KarteRenderType krt)
+		{
+			if (IsPrintKarte(krt))
+				return rr.Render(g, ts, brush, pen, new RectangleF(0, 0, 10000, dy), KarteRenderType.Paginate);
+			using (Bitmap bmp = new Bitmap(1, 1))
+			using (Graphics gMeasure = Graphics.FromImage(bmp))
+			{
+				gMeasure.PageUnit = g.PageUnit;
+				gMeasure.PageScale = g.PageScale;
+				return rr.Render(gMeasure, ts, brush, pen, new RectangleF(0, 0, 10000, dy), krt);
+			}
+		}
+
+		/// <summary>
+		/// str の先頭から幅 dxFree に収まる文字数
+		/// </summary>
+		private static int FitLength(Graphics g, string str, Font font, StringFormat sfMeasure, float dxFree)
+		{
+			int iLow = 0;
+			int iHigh = str.Length;
+			while (iLow < iHigh)
+			{
+				int iMid = (iLow + iHigh + 1) / 2;
+				if (g.MeasureString(str.Substring(0, iMid), font, PointF.Empty, sfMeasure).Width <= dxFree)
+					iLow = iMid;
+				else
+					iHigh = iMid - 1;
+			}
+			return iLow;
+		}
+
+		/// <summary>
+		/// コメントを行 (CommentLine) に割り付けて alOutLines に加える。n 番目の☆は kc.Sites[n] の歯式 (CommentRun.Site) になり、
+		/// 部位のない☆と文字は CommentRun.Text になる。1 行目の幅は dxFirstLine、2 行目からは dxWidth。改行でも行を変える。
+		/// 返す大きさは一番長い行の幅と、行の高さに行間 fLineGap を挟んだ和。
+		/// </summary>
 		public static SizeF FormatComment(Graphics g, KarteComment kc, Font font, Brush brush, Pen pen, StringFormat sf, RenderRegion rr,
 			float dxFirstLine, float dxWidth, ArrayList alOutLines, float fLineGap, KarteRenderType krt)
 		{
-			throw new NotImplementedException();
+			string strText = kc.Text == null ? "" : kc.Text.Replace("\r", "");
+			if (strText == "")
+				return new SizeF();
+
+			StringFormat sfMeasure = GetMeasureFormat(sf);
+			float dyText = g.MeasureString("☆", font, PointF.Empty, sfMeasure).Height;
+			SiteUnitCollection sus = kc.Sites;
+			int iSite = 0;
+			ArrayList alLines = new ArrayList();
+			CommentLine cl = new CommentLine();
+			cl.Height = dyText;
+			alLines.Add(cl);
+			float dxLine = dxFirstLine;
+
+			int ich = 0;
+			while (ich < strText.Length)
+			{
+				bool bNewLine = false;
+				char c = strText[ich];
+				if (c == '\n')
+				{
+					ich++;
+					bNewLine = true;
+				}
+				else if (c == '☆' && sus != null && iSite < sus.Count)
+				{
+					SiteUnit su = sus[iSite++];
+					SizeF sz = MeasureTeeth(g, rr, su.Teeth, brush, pen, dyText, krt);
+					if (cl.Runs.Count > 0 && cl.GetWidth() + sz.Width > dxLine)
+					{
+						cl = new CommentLine();
+						cl.Height = dyText;
+						alLines.Add(cl);
+						dxLine = dxWidth;
+					}
+					cl.Runs.Add(new CommentRun("☆", sz, su));
+					cl.Height = Math.Max(cl.Height, sz.Height);
+					ich++;
+				}
+				else
+				{
+					// Text up to the next line break or the next ☆ that has a site.
+					int ichEnd = ich;
+					int iSiteLeft = sus == null ? 0 : sus.Count - iSite;
+					while (ichEnd < strText.Length && strText[ichEnd] != '\n')
+					{
+						if (strText[ichEnd] == '☆')
+						{
+							if (iSiteLeft > 0)
+								break;
+						}
+						ichEnd++;
+					}
+					int n = FitLength(g, strText.Substring(ich, ichEnd - ich), font, sfMeasure, dxLine - cl.GetWidth());
+					if (n == 0 && cl.Runs.Count == 0 && dxLine >= dxWidth)
+					{
+						// Not even one letter fits a whole line: put one there anyway.
+						n = 1;
+					}
+					if (n > 0)
+					{
+						string str = strText.Substring(ich, n);
+						SizeF sz = g.MeasureString(str, font, PointF.Empty, sfMeasure);
+						cl.Runs.Add(new CommentRun(str, sz, null));
+						cl.Height = Math.Max(cl.Height, sz.Height);
+						ich += n;
+					}
+					bNewLine = ich < ichEnd;
+				}
+				if (bNewLine)
+				{
+					cl = new CommentLine();
+					cl.Height = dyText;
+					alLines.Add(cl);
+					dxLine = dxWidth;
+				}
+			}
+			sfMeasure.Dispose();
+
+			SizeF szAll = new SizeF();
+			foreach (CommentLine line in alLines)
+			{
+				szAll.Width = Math.Max(szAll.Width, line.GetWidth());
+				szAll.Height += line.Height;
+			}
+			szAll.Height += fLineGap * (alLines.Count - 1);
+			alOutLines.AddRange(alLines);
+			return szAll;
 		}
 
-		public static void DrawComment(Graphics g, KarteComment kc, Rectangle rect, RenderRegion rr) { throw new NotImplementedException(); }
-
-		public static void DrawComment(Graphics g, Font font, Brush brush, Pen pen, StringFormat sf, RenderRegion rr, RectangleF rect, ArrayList alLines,
-			KarteRenderType krt, bool b, float fMaxLen)
+		/// <summary>
+		/// コメント削除の見本: kc を rect の幅で割り付けて rr のフォントで上から書く
+		/// </summary>
+		public static void DrawComment(Graphics g, KarteComment kc, Rectangle rect, RenderRegion rr)
 		{
-			throw new NotImplementedException();
+			StringFormat sf = new StringFormat(StringFormat.GenericTypographic);
+			sf.LineAlignment = StringAlignment.Center;
+			Pen pen = ColorScheme.GetPen(EffectiveShapes.RegionFore);
+			Brush brush = ColorScheme.GetBrush(EffectiveShapes.RegionFore);
+			ArrayList al = new ArrayList();
+			FormatComment(g, kc, rr.RegionFont, brush, pen, sf, rr, rect.Width, rect.Width, al, 0, KarteRenderType.Render);
+			DrawComment(g, rr.RegionFont, brush, pen, sf, rr, rect, al, KarteRenderType.Render, false, 0);
+			pen.Dispose();
+			brush.Dispose();
+			sf.Dispose();
 		}
 
-		public static void DrawString(Graphics g, string str, Font font, Brush brush, RectangleF rect, StringFormat sf, KarteRenderType krt) { throw new NotImplementedException(); }
+		/// <summary>
+		/// FormatComment で割り付けた行を書く。bFitRect なら rect の高さを行数で等分して各行をその中に
+		/// (カルテの行に合わせる)、でなければ上から行の高さと行間 fLineGap で詰めて書く (PrintRezeptBase が
+		/// FormatComment に渡したのと同じ行間を渡す)。歯式は pen、文字は brush。Paginate では何も書かない。
+		/// </summary>
+		public static void DrawComment(Graphics g, Font font, Brush brush, Pen pen, StringFormat sf, RenderRegion rr, RectangleF rect, ArrayList alLines,
+			KarteRenderType krt, bool bFitRect, float fLineGap)
+		{
+			if (IsPaginate(krt) || alLines.Count == 0)
+				return;
+			StringFormat sfDraw = GetMeasureFormat(sf);
+			sfDraw.FormatFlags |= StringFormatFlags.NoClip;
+			float y = rect.Y;
+			foreach (CommentLine cl in alLines)
+			{
+				float dyLine = bFitRect ? rect.Height / alLines.Count : cl.Height;
+				float x = rect.X;
+				foreach (CommentRun run in cl.Runs)
+				{
+					if (run.Site != null)
+					{
+						float yRun = y + (dyLine - run.Size.Height) / 2;
+						rr.Render(g, run.Site.Teeth, brush, pen, new RectangleF(x, yRun, run.Size.Width, run.Size.Height), krt);
+					}
+					else
+					{
+						g.DrawString(run.Text, font, brush, new RectangleF(x, y, run.Size.Width, dyLine), sfDraw);
+					}
+					x += run.Size.Width;
+				}
+				y += dyLine + (bFitRect ? 0 : fLineGap);
+			}
+			sfDraw.Dispose();
+		}
 
+		/// <summary>
+		/// 画面ではそのまま、印刷では rect の幅に収まらなければ横に縮めて書く。Paginate では書かない。
+		/// </summary>
+		public static void DrawString(Graphics g, string str, Font font, Brush brush, RectangleF rect, StringFormat sf, KarteRenderType krt)
+		{
+			if (IsPaginate(krt))
+				return;
+			if (IsPrintKarte(krt) && rect.Width > 0)
+			{
+				float dx = g.MeasureString(str, font, PointF.Empty, sf).Width;
+				if (dx > rect.Width)
+				{
+					float f = rect.Width / dx;
+					System.Drawing.Drawing2D.Matrix m = g.Transform;
+					g.ScaleTransform(f, 1);
+					g.DrawString(str, font, brush, new RectangleF(rect.X / f, rect.Y, rect.Width / f, rect.Height), sf);
+					g.Transform = m;
+					return;
+				}
+			}
+			g.DrawString(str, font, brush, rect, sf);
+		}
+
+		// ToothSurface の書く順と文字
+		private static readonly ToothSurface[] _Surfaces = new ToothSurface[] { ToothSurface.M, ToothSurface.O, ToothSurface.I, ToothSurface.D,
+			ToothSurface.B, ToothSurface.L, ToothSurface.P, ToothSurface.CK, ToothSurface.FCK };
+
+		private static string GetSurfaceString(ToothSurfaceCollection tss)
+		{
+			string str = "";
+			if (tss == null)
+				return str;
+			ToothSurface tsAll = tss.GetSurface();
+			foreach (ToothSurface ts in _Surfaces)
+			{
+				if ((tsAll & ts) != 0)
+					str += ts.ToString();
+			}
+			return str;
+		}
+
+		/// <summary>
+		/// 窩洞面の表示 (TreatmentItem.ShowToothCavity): 処置名 str の後に tsExtra の歯ごとに歯式と窩洞面 ("MOD") を書き、
+		/// 処置名の後ろに使った幅を返す。Paginate では書かずに幅だけを返す。
+		/// </summary>
 		public static float ShowToothFace(Graphics g, string str, Font font, Brush brush, Pen pen, RectangleF rect, StringFormat sf, ToothCollection tsExtra,
 			RenderRegion rr, KarteRenderType krt)
 		{
-			throw new NotImplementedException();
+			if (tsExtra == null || tsExtra.Count == 0)
+				return 0;
+			StringFormat sfMeasure = GetMeasureFormat(sf);
+			sfMeasure.LineAlignment = StringAlignment.Center;
+			float dxGap = g.MeasureString(" ", font, PointF.Empty, sfMeasure).Width;
+			float x = rect.X + g.MeasureString(str, font, PointF.Empty, sfMeasure).Width + dxGap;
+			float dx = 0;
+			foreach (ToothSite ts in tsExtra)
+			{
+				ToothCollection tc = new ToothCollection();
+				tc.Add(ts);
+				SizeF szTeeth = MeasureTeeth(g, rr, tc, brush, pen, rect.Height, krt);
+				if (!IsPaginate(krt))
+					rr.Render(g, tc, brush, pen, new RectangleF(x + dx, rect.Y + (rect.Height - szTeeth.Height) / 2, szTeeth.Width, szTeeth.Height), krt);
+				dx += szTeeth.Width;
+				string strSurface = GetSurfaceString(ts.SurfaceList);
+				if (strSurface != "")
+				{
+					float dxSurface = g.MeasureString(strSurface, font, PointF.Empty, sfMeasure).Width;
+					if (!IsPaginate(krt))
+						g.DrawString(strSurface, font, brush, new RectangleF(x + dx, rect.Y, dxSurface, rect.Height), sfMeasure);
+					dx += dxSurface;
+				}
+				dx += dxGap;
+			}
+			sfMeasure.Dispose();
+			return dxGap + dx;
 		}
 
 		/// <summary>
@@ -267,8 +1072,24 @@ namespace GarreRen.AllaRa
 			return new RectangleF(rect.X / fZoom, rect.Y / fZoom, rect.Width / fZoom, rect.Height / fZoom);
 		}
 
-		public static string TreatmentStringFromMaster(string strText, int iMultiple) { throw new NotImplementedException(); }
-		public static string MergeScoreStringFromMaster(int iScore, int iMultiple, string strCurrent) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 処置名。2 回以上なら回数を付ける ("う蝕処置×2")
+		/// </summary>
+		public static string TreatmentStringFromMaster(string strText, int iMultiple)
+		{
+			return iMultiple > 1 ? strText + "×" + iMultiple.ToString() : strText;
+		}
+
+		/// <summary>
+		/// 点数欄に処置の点数を足す ("18×2+30")。0 点の処置は載せない。
+		/// </summary>
+		public static string MergeScoreStringFromMaster(int iScore, int iMultiple, string strCurrent)
+		{
+			string str = BuildScoreString(iScore, iMultiple);
+			if (str == "")
+				return strCurrent;
+			return strCurrent == "" ? str : strCurrent + "+" + str;
+		}
 
 		#endregion
 
@@ -328,19 +1149,209 @@ namespace GarreRen.AllaRa
 			}
 		}
 
-		public static int[] ParseDiseaseCompanionItem(string str) { throw new NotImplementedException(); }
-		public static string GetDateCommentString(Karte karte, int iCodeNumber, DateTime dt, bool b, ToothCollection ts) { throw new NotImplementedException(); }
-		public static string ShowDateCommentForm(Karte karte, int iCodeNumber, string strComment, DateTime dt, bool b) { throw new NotImplementedException(); }
-		public static string ShowDateCommentForm(Karte karte, string strLabel, string strComment, DateTime dt, bool b1, bool b2) { throw new NotImplementedException(); }
+
+		/// <summary>
+		/// CompanionItem の Source・Destination の傷病名コード。"," "、" ";" 改行で区切った各項目の数字 (名称付きの
+		/// "う蝕 1001" も可) を読み、数字のない項目は傷病名グループ名 ("P" など) としてその傷病名のコードにする。
+		/// </summary>
+		public static int[] ParseDiseaseCompanionItem(string str)
+		{
+			ArrayList al = new ArrayList();
+			if (str == null)
+				return new int[0];
+			foreach (string strItem in str.Split(new char[] { ',', '、', ';', '\n' }))
+			{
+				string strName = strItem.Trim();
+				if (strName == "")
+					continue;
+				System.Text.RegularExpressions.MatchCollection mc = System.Text.RegularExpressions.Regex.Matches(strName, "[0-9]+");
+				if (mc.Count > 0)
+				{
+					foreach (System.Text.RegularExpressions.Match m in mc)
+					{
+						int i;
+						if (int.TryParse(m.Value, out i))
+							al.Add(i);
+					}
+				}
+				else if (MasterBase.Master != null)
+				{
+					DiseaseGroup dg = MasterBase.Master.DiseaseGroup.GetDiseaseGroup(strName);
+					if (dg != null)
+						al.AddRange(dg.List);
+				}
+			}
+			return (int[])al.ToArray(typeof(int));
+		}
+
+		/// <summary>
+		/// 日付のコメントの見出し: 機械的歯面清掃 (122, 123) は前回の算定日、義歯 (157, 158 ほか) は装着日
+		/// </summary>
+		private static string GetDateCommentLabel(int iCodeNumber)
+		{
+			return (iCodeNumber == 122 || iCodeNumber == 123) ? "前回実施日 " : "装着日 ";
+		}
+
+		/// <summary>
+		/// 日付を求める処置のコメント。122, 123 は前回の機械的歯面清掃の日 (Karte.GetLastMachineCleaningDate)、
+		/// ほかは ts の義歯の装着日 (Karte.GetDentureSetDate; bStopAtFirstFee なら初診で打ち切る)。日がなければ ""。
+		/// </summary>
+		public static string GetDateCommentString(Karte karte, int iCodeNumber, DateTime dt, bool bStopAtFirstFee, ToothCollection ts)
+		{
+			DateTime dtFound;
+			if (iCodeNumber == 122 || iCodeNumber == 123)
+				dtFound = karte.GetLastMachineCleaningDate(dt);
+			else
+				dtFound = karte.GetDentureSetDate(dt, ts != null ? ts : new ToothCollection(), bStopAtFirstFee);
+			if (dtFound.Ticks == 0)
+				return "";
+			return GetDateCommentLabel(iCodeNumber) + Util.DateStringFromObject(dtFound, "D");
+		}
+
+		/// <summary>
+		/// 処置 iCodeNumber の日付のコメントを DateCommentForm で入力しなおす。dt から始め、取り消しなら strComment のまま。
+		/// </summary>
+		public static string ShowDateCommentForm(Karte karte, int iCodeNumber, string strComment, DateTime dt, bool bDay)
+		{
+			return ShowDateCommentForm(karte, GetDateCommentLabel(iCodeNumber), strComment, dt, bDay, false);
+		}
+
+		/// <summary>
+		/// 日付を DateCommentForm で聞き、strLabel と日付 (bDay なら年月日、でなければ年月) のコメントを返す。
+		/// bLastTreatment なら dt より前の最後の治療日から始める。取り消しなら strComment のまま。
+		/// </summary>
+		public static string ShowDateCommentForm(Karte karte, string strLabel, string strComment, DateTime dt, bool bDay, bool bLastTreatment)
+		{
+			DateTime dtStart = dt;
+			if (bLastTreatment)
+			{
+				DateTime dtLast = karte.GetTreatLastDate();
+				if (dtLast.Ticks > 0 && dtLast.Date < dt.Date)
+					dtStart = dtLast;
+			}
+			DateCommentForm dcf = new DateCommentForm(strLabel.Trim(), dtStart, bDay);
+			if (DialogResult.OK != dcf.ShowDialog())
+				return strComment;
+			return strLabel + Util.DateStringFromObject(dcf.Date, bDay ? "D" : "Y");
+		}
 
 		#endregion
 
 		#region 画面・その他
 
-		public static void ShowNoPrinter(PrinterDocumentType pdt) { throw new NotImplementedException(); }
-		public static void ShowAddTreatmentForm(ListBox lb) { throw new NotImplementedException(); }
-		public static TreatmentRowCollection ShowDentureForm(DateTime dt, DiagnosisUnit di, Karte karte, Font font) { throw new NotImplementedException(); }
-		public static bool ShowEditToothForm(EditToothForm.EditType et, PatientData pd) { throw new NotImplementedException(); }
+		// PrinterDocumentType の順の帳票名
+		private static readonly string[] _PrinterDocumentNames = new string[] { "帳票", "レセプト", "カルテ", "領収証", "処方せん", "薬剤情報", "検査表" };
+
+		/// <summary>
+		/// 印刷できなかったことを知らせる
+		/// </summary>
+		public static void ShowNoPrinter(PrinterDocumentType pdt)
+		{
+			int i = (int)pdt;
+			string strName = (i >= 0 && i < _PrinterDocumentNames.Length) ? _PrinterDocumentNames[i] : _PrinterDocumentNames[0];
+			Util.ShowErrorMessage(strName + "を印刷できませんでした。プリンター「" + PreferPrinters.GetPrinterName(pdt) + "」を確かめてください。");
+		}
+
+		/// <summary>
+		/// AddTreatmentForm で処置マスターから選んだ処置を lb に MasterInfo として加える。lb にある処置と使わない処置は出さない。
+		/// </summary>
+		public static void ShowAddTreatmentForm(ListBox lb)
+		{
+			ArrayList al = new ArrayList();
+			foreach (TreatmentItem ti in MasterBase.Master.Treatment.GetList())
+			{
+				if (ti.Disabled)
+					continue;
+				bool bUsed = false;
+				foreach (object o in lb.Items)
+				{
+					MasterInfo miUsed = o as MasterInfo;
+					if (miUsed != null && miUsed.CodeNumber == ti.CodeNumber)
+					{
+						bUsed = true;
+						break;
+					}
+				}
+				if (bUsed)
+					continue;
+				MasterInfo mi = new MasterInfo();
+				mi.CodeNumber = ti.CodeNumber;
+				mi.Text = ti.GetName(Global.Now, MasterName.Base);
+				mi.Score = ti.GetScore(Global.Now, AdditionalType.None);
+				al.Add(mi);
+			}
+
+			AddTreatmentForm atf = new AddTreatmentForm(al.ToArray());
+			if (DialogResult.OK == atf.ShowDialog())
+			{
+				foreach (MasterInfo mi in atf.CheckedItems)
+				{
+					lb.Items.Add(mi);
+				}
+			}
+		}
+
+		/// <summary>
+		/// 義歯の部位の新しい行為で、カルテに同じ顎の前の義歯がないとき、前回の義歯の新製年月を DateCommentForm で聞き、
+		/// 摘要に載せるコメントの行 ("☆新製 平成20年4月") を返す (レセプトはカルテにある前の義歯から同じコメントを作る)。
+		/// 聞かなかったか取り消したら null。
+		/// </summary>
+		public static TreatmentRowCollection ShowDentureForm(DateTime dt, DiagnosisUnit di, Karte karte, Font font)
+		{
+			if (di == null || di.Sites.Count == 0 || !IsDenture(di.Sites))
+				return null;
+			bool bUpper = di.Sites.IsUpperJaw();
+			foreach (DailyUnit du in karte.Rows)
+			{
+				if (du.CureDate.Date > dt.Date)
+					continue;
+				foreach (CureUnit cu in du.CureUnitList)
+				{
+					foreach (DiagnosisUnit diOld in cu.DiagnosisUnitList)
+					{
+						if (diOld.Sites.Count == 0 || diOld.Sites.IsUpperJaw() != bUpper)
+							continue;
+						foreach (TreatmentRow tr in diOld.TreatmentRow)
+						{
+							if (!tr.IsCancellation && IsDenture(tr))
+								return null;
+						}
+					}
+				}
+			}
+
+			DateCommentForm dcf = new DateCommentForm("前回の義歯の新製年月 (初めての義歯なら取消)", dt, false);
+			if (font != null)
+				dcf.Font = font;
+			if (DialogResult.OK != dcf.ShowDialog())
+				return null;
+			TreatmentRow trComment = new TreatmentRow();
+			trComment.Comment.Text = "☆新製 " + Util.DateStringFromObject(dcf.Date, "Y");
+			trComment.Comment.Sites = new SiteUnitCollection(di.Sites);
+			trComment.Comment.PrintSummary = true;
+			TreatmentRowCollection trs = new TreatmentRowCollection();
+			trs.Add(trComment);
+			return trs;
+		}
+
+		/// <summary>
+		/// 口腔内情報 (欠損歯、P除外歯、根管数、乳歯の表示) を EditToothForm で編集する。読み取り専用の患者は書き戻さない。変えたら true。
+		/// </summary>
+		public static bool ShowEditToothForm(EditToothForm.EditType et, PatientData pd)
+		{
+			if (pd == null || pd.Karte == null)
+				return false;
+			EditToothForm etf = new EditToothForm(et);
+			etf.SetTeethStatus(pd.Karte.TeethStatus);
+			etf.ExceptionTeeth = new ToothCollection(pd.Karte.ExceptionTeeth);
+			etf.ShowPrimaryTooth = pd.Karte.ShowPrimaryTooth;
+			if (DialogResult.OK != etf.ShowDialog() || pd.IsReadOnly)
+				return false;
+			pd.Karte.TeethStatus = etf.GetTeeth();
+			pd.Karte.ExceptionTeeth = etf.ExceptionTeeth;
+			pd.Karte.ShowPrimaryTooth = etf.ShowPrimaryTooth;
+			return true;
+		}
 
 		/// <summary>
 		/// 転帰の表示名
@@ -364,10 +1375,85 @@ namespace GarreRen.AllaRa
 			return Global.PrefecturesID.ToString("00");
 		}
 
-		public static string ToothTypeString(ToothSite ts) { throw new NotImplementedException(); }
-		public static string HookToothString(ToothSite ts) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 歯種の制限 (TreatmentItem の bool のプロパティ名): 1-3 前歯、4-5 小臼歯、6-8 大臼歯、A-C 乳前歯、D-E 乳臼歯。
+		/// TreatmentItem.IsMatchTooth は 4 を小臼歯でも受ける。該当なしは ""。
+		/// </summary>
+		public static string ToothTypeString(ToothSite ts)
+		{
+			switch (ts.ToothType)
+			{
+				case ToothTypes.T1:
+				case ToothTypes.T2:
+				case ToothTypes.T3:
+					return "ForeTooth";
+				case ToothTypes.T4:
+				case ToothTypes.T5:
+					return "Premolar";
+				case ToothTypes.T6:
+				case ToothTypes.T7:
+				case ToothTypes.T8:
+					return "Molar";
+				case ToothTypes.TA:
+				case ToothTypes.TB:
+				case ToothTypes.TC:
+					return "BabyForeTooth";
+				case ToothTypes.TD:
+				case ToothTypes.TE:
+					return "BabyPremolar";
+			}
+			return "";
+		}
 
-		public static bool CalcJawCount(ToothCollection ts, bool bTeethMap, out int iOneThirdJaw, out int iOneThirdJawPlus) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 鉤の歯種: 鉤では 3 が犬歯 (Activity は 3 と 4 に掛かる鉤を "犬歯・小臼歯" とする)。ほかは ToothTypeString と同じ。
+		/// </summary>
+		public static string HookToothString(ToothSite ts)
+		{
+			if (ts.ToothType == ToothTypes.T3)
+				return "DogTooth";
+			return ToothTypeString(ts);
+		}
+
+		/// <summary>
+		/// 3 分の 1 顎の数: 上下それぞれ右臼歯部、前歯部 (3 から 3、乳歯は C から C)、左臼歯部の 6 つのうち ts が掛かる数。
+		/// 最初の 1 つが iOneThirdJaw (3 分の 1 顎につき)、残りが iOneThirdJawPlus (3 分の 1 顎を増すごとに)。
+		/// bTeethMap (同じ日にもう最初の 1 つを算定した) ならすべて iOneThirdJawPlus。掛かる顎がなければ false。
+		/// </summary>
+		public static bool CalcJawCount(ToothCollection ts, bool bTeethMap, out int iOneThirdJaw, out int iOneThirdJawPlus)
+		{
+			bool[] rgbBlock = new bool[6];
+			foreach (ToothSite site in ts)
+			{
+				int iBlock;
+				switch (site.ToothType)
+				{
+					case ToothTypes.T1:
+					case ToothTypes.T2:
+					case ToothTypes.T3:
+					case ToothTypes.TA:
+					case ToothTypes.TB:
+					case ToothTypes.TC:
+						iBlock = 1;
+						break;
+					case ToothTypes.None:
+						continue;
+					default:
+						iBlock = site.IsLeft ? 2 : 0;
+						break;
+				}
+				rgbBlock[(site.IsUpper ? 0 : 3) + iBlock] = true;
+			}
+			int c = 0;
+			foreach (bool b in rgbBlock)
+			{
+				if (b)
+					c++;
+			}
+			iOneThirdJaw = (c > 0 && !bTeethMap) ? 1 : 0;
+			iOneThirdJawPlus = c - iOneThirdJaw;
+			return c > 0;
+		}
 
 		#endregion
 	}

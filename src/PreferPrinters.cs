@@ -1,66 +1,48 @@
 using System;
 using System.Drawing.Printing;
-using System.IO;
 
 namespace GarreRen.AllaRa
 {
 	/// <summary>
-	/// 帳票ごとに選んだプリンタ。端末ごとの設定なので、ユーザーフォルダではなく
-	/// Local Application Data\Eagle\printers.txt に "種類=プリンタ名" の行で保存する。
+	/// 帳票の種類 (PrinterDocumentType) ごとに選んだプリンター。設定 (Setting.PrinterNames) に
+	/// (int)PrinterDocumentType の順で持ち、Global.Save で保存する。
 	/// </summary>
 	public static class PreferPrinters
 	{
-		private static string[] _strNames;
-
-		private static string PathName
-		{
-			get { return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Eagle"), "printers.txt"); }
-		}
-
-		private static string[] Names
-		{
-			get
-			{
-				if (_strNames == null)
-				{
-					_strNames = new string[Enum.GetValues(typeof(PrinterDocumentType)).Length];
-					if (File.Exists(PathName))
-					{
-						foreach (string line in File.ReadAllLines(PathName))
-						{
-							int ich = line.IndexOf('=');
-							PrinterDocumentType pdt;
-							if (ich > 0 && Enum.TryParse(line.Substring(0, ich), out pdt) && (int)pdt < _strNames.Length)
-								_strNames[(int)pdt] = line.Substring(ich + 1);
-						}
-					}
-				}
-				return _strNames;
-			}
-		}
-
 		/// <summary>
-		/// 選ばれたプリンタ名。未設定なら既定のプリンタ名
-		/// (PrinterSettings.PrinterName に "" を入れると無効なプリンタになるため)。
+		/// 選ばれたプリンター名。未設定なら既定のプリンター名
+		/// (PrinterSettings.PrinterName に "" を入れると無効なプリンターになるため)。
 		/// </summary>
 		public static string GetPrinterName(PrinterDocumentType pdt)
 		{
-			string str = Names[(int)pdt];
+			string[] rgstr = Global.Setting.PrinterNames;
+			int i = (int)pdt;
+			string str = (rgstr != null && i < rgstr.Length) ? rgstr[i] : null;
 			return string.IsNullOrEmpty(str) ? new PrinterSettings().PrinterName : str;
 		}
 
 		/// <summary>
-		/// プリンタを記憶する。"" で既定のプリンタに戻す。
+		/// プリンターを覚えて設定を保存する。"" で既定のプリンターに戻す。
 		/// </summary>
 		public static void SetPrinterName(PrinterDocumentType pdt, string strPrinterName)
 		{
-			string[] names = Names;
-			names[(int)pdt] = strPrinterName ?? "";
-			string[] lines = new string[names.Length];
-			for (int i = 0; i < names.Length; i++)
-				lines[i] = ((PrinterDocumentType)i).ToString() + "=" + names[i];
-			Directory.CreateDirectory(Path.GetDirectoryName(PathName));
-			File.WriteAllLines(PathName, lines);
+			string[] rgstr = Global.Setting.PrinterNames;
+			int i = (int)pdt;
+			if (rgstr == null || rgstr.Length <= i)
+			{
+				string[] rgstrNew = new string[Math.Max(i + 1, Enum.GetValues(typeof(PrinterDocumentType)).Length)];
+				if (rgstr != null)
+					rgstr.CopyTo(rgstrNew, 0);
+				for (int j = 0; j < rgstrNew.Length; j++)
+				{
+					if (rgstrNew[j] == null)
+						rgstrNew[j] = "";
+				}
+				rgstr = rgstrNew;
+			}
+			rgstr[i] = strPrinterName ?? "";
+			Global.Setting.PrinterNames = rgstr;
+			Global.Save();
 		}
 	}
 }

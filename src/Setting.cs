@@ -179,6 +179,9 @@ namespace GarreRen.AllaRa
 		// CSV 出力のフォルダ ("" はマイドキュメント)
 		private string _strExportDefaultPath = "";
 		public string ExportDefaultPath { get { return this._strExportDefaultPath; } set { this._strExportDefaultPath = value; } }
+		// 帳票ごとのプリンター名 ((int)PrinterDocumentType の順、"" は既定のプリンター; PreferPrinters)
+		private string[] _rgstrPrinterNames = new string[0];
+		public string[] PrinterNames { get { return this._rgstrPrinterNames; } set { this._rgstrPrinterNames = value; } }
 
 		public Font GetPrintFont()
 		{
