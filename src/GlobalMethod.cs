@@ -334,8 +334,8 @@ namespace GarreRen.AllaRa
 				rgstr[i] = JoinParts(mrbs[i].Text, BuildQuantityString(mrbs[i]));
 				dxText = Math.Max(dxText, g.MeasureString(rgstr[i], fontRow, PointF.Empty, sf).Width);
 			}
-			// The brace is as wide as half a letter, with the same gap before it.
-			float dxBrace = g.MeasureString("W", fontRow, PointF.Empty, sf).Width / 2;
+			// The brace is as wide as a letter, with the same gap before it.
+			float dxBrace = g.MeasureString("W", fontRow, PointF.Empty, sf).Width;
 			SizeF szScore = g.MeasureString(strScore, fontRow, PointF.Empty, sf);
 			float dyAll = dyRow * mrbs.Count;
 			SizeF szAll = new SizeF(dxText + dxBrace * 2 + szScore.Width, dyAll);

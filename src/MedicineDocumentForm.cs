@@ -132,7 +132,7 @@ namespace GarreRen.AllaRa
 			this._eiPrintDate.Location = new System.Drawing.Point(104, 12);
 			this._eiPrintDate.Name = "_eiPrintDate";
 			this._eiPrintDate.ShowBorder = true;
-			this._eiPrintDate.Size = new System.Drawing.Size(218, 26);
+			this._eiPrintDate.Size = new System.Drawing.Size(264, 26);
 			this._eiPrintDate.TabIndex = 1;
 			// 
 			// _laValidDate
@@ -160,7 +160,7 @@ namespace GarreRen.AllaRa
 			this._eiValidDate.Location = new System.Drawing.Point(128, 46);
 			this._eiValidDate.Name = "_eiValidDate";
 			this._eiValidDate.ShowBorder = true;
-			this._eiValidDate.Size = new System.Drawing.Size(194, 26);
+			this._eiValidDate.Size = new System.Drawing.Size(240, 26);
 			this._eiValidDate.TabIndex = 4;
 			// 
 			// _laDentist
@@ -176,14 +176,14 @@ namespace GarreRen.AllaRa
 			// 
 			this._tbDentist.Location = new System.Drawing.Point(104, 80);
 			this._tbDentist.Name = "_tbDentist";
-			this._tbDentist.Size = new System.Drawing.Size(218, 25);
+			this._tbDentist.Size = new System.Drawing.Size(264, 25);
 			this._tbDentist.TabIndex = 6;
 			// 
 			// _cbAllowGeneric
 			// 
 			this._cbAllowGeneric.Location = new System.Drawing.Point(104, 112);
 			this._cbAllowGeneric.Name = "_cbAllowGeneric";
-			this._cbAllowGeneric.Size = new System.Drawing.Size(218, 24);
+			this._cbAllowGeneric.Size = new System.Drawing.Size(264, 24);
 			this._cbAllowGeneric.TabIndex = 7;
 			this._cbAllowGeneric.Text = "後発医薬品への変更可(&G)";
 			// 
@@ -201,19 +201,19 @@ namespace GarreRen.AllaRa
 			this._tbComment.Location = new System.Drawing.Point(104, 142);
 			this._tbComment.Multiline = true;
 			this._tbComment.Name = "_tbComment";
-			this._tbComment.Size = new System.Drawing.Size(218, 56);
+			this._tbComment.Size = new System.Drawing.Size(264, 56);
 			this._tbComment.TabIndex = 9;
 			// 
 			// _psc
 			// 
 			this._psc.Location = new System.Drawing.Point(8, 208);
 			this._psc.Name = "_psc";
-			this._psc.Size = new System.Drawing.Size(314, 60);
+			this._psc.Size = new System.Drawing.Size(360, 60);
 			this._psc.TabIndex = 10;
 			// 
 			// _btnPreview
 			// 
-			this._btnPreview.Location = new System.Drawing.Point(72, 278);
+			this._btnPreview.Location = new System.Drawing.Point(118, 278);
 			this._btnPreview.Name = "_btnPreview";
 			this._btnPreview.Size = new System.Drawing.Size(80, 28);
 			this._btnPreview.TabIndex = 11;
@@ -223,7 +223,7 @@ namespace GarreRen.AllaRa
 			// 
 			// _btnPrint
 			// 
-			this._btnPrint.Location = new System.Drawing.Point(158, 278);
+			this._btnPrint.Location = new System.Drawing.Point(204, 278);
 			this._btnPrint.Name = "_btnPrint";
 			this._btnPrint.Size = new System.Drawing.Size(80, 28);
 			this._btnPrint.TabIndex = 12;
@@ -234,7 +234,7 @@ namespace GarreRen.AllaRa
 			// _btnCancel
 			// 
 			this._btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this._btnCancel.Location = new System.Drawing.Point(244, 278);
+			this._btnCancel.Location = new System.Drawing.Point(290, 278);
 			this._btnCancel.Name = "_btnCancel";
 			this._btnCancel.Size = new System.Drawing.Size(78, 28);
 			this._btnCancel.TabIndex = 13;
@@ -245,7 +245,7 @@ namespace GarreRen.AllaRa
 			// 
 			this.AcceptButton = this._btnPrint;
 			this.CancelButton = this._btnCancel;
-			this.ClientSize = new System.Drawing.Size(332, 316);
+			this.ClientSize = new System.Drawing.Size(378, 316);
 			this.Controls.Add(this._btnCancel);
 			this.Controls.Add(this._btnPrint);
 			this.Controls.Add(this._btnPreview);

@@ -26,28 +26,35 @@ namespace GarreRen.AllaRa.Tests
 				if (Global.Setting == null)
 					Global.Setting = new Setting();
 				if (MasterBase.Master == null)
-				{
-					string strOld = PointerFolder.GetFolder();
-					string strTemp = Path.Combine(Path.GetTempPath(), "AllaRaGlobalMethod" + Guid.NewGuid().ToString("N"));
-					Directory.CreateDirectory(strTemp);
-					PointerFolder.SetFolder(strTemp);
-					try
-					{
-						MasterBase.Load();
-					}
-					finally
-					{
-						if (strOld == "")
-							PointerFolder.Delete();
-						else
-							PointerFolder.SetFolder(strOld);
-						Directory.Delete(strTemp, true);
-					}
-				}
+					InUserFolder(delegate { MasterBase.Load(); });
 				AddDrug(990000001, 16f, MedicineClassify.Internal);
 				AddDrug(990000002, 16f, MedicineClassify.Internal);
 				AddDrug(990000003, 35f, MedicineClassify.Internal);
 				AddDrug(990000004, 100f, MedicineClassify.Injection);
+			}
+		}
+
+		/// <summary>
+		/// Runs a job with the user data folder moved by the pointer file to a new temporary
+		/// folder, then puts the pointer back and removes the folder.
+		/// </summary>
+		private static void InUserFolder(Action job)
+		{
+			string strOld = PointerFolder.GetFolder();
+			string strTemp = Path.Combine(Path.GetTempPath(), "AllaRaGlobalMethod" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(strTemp);
+			PointerFolder.SetFolder(strTemp);
+			try
+			{
+				job();
+			}
+			finally
+			{
+				if (strOld == "")
+					PointerFolder.Delete();
+				else
+					PointerFolder.SetFolder(strOld);
+				Directory.Delete(strTemp, true);
 			}
 		}
 
@@ -339,6 +346,43 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal(0, iJaw);
 			Assert.Equal(3, iJawPlus);
 			Assert.False(GlobalMethod.CalcJawCount(new ToothCollection(), false, out iJaw, out iJawPlus));
+		}
+
+		[Fact]
+		public void CompanionItemTextNamesItsDiseaseCodes()
+		{
+			ChangeCompanionMaster ccm = new ChangeCompanionMaster(new DiseaseMaster(), new DiseaseGroupMaster());
+			CompanionItem ci = new CompanionItem();
+			ci.Source = "う蝕 1001、1002";
+			ci.DestinationList.Add("歯髄炎 1101,1102");
+			ccm.Add(ci);
+
+			Assert.Same(ci, ccm.GetCompanionItem(1002));
+			Assert.True(ccm.IsCompanionItem(1001, 1102));
+			Assert.False(ccm.IsCompanionItem(1001, 1002));
+			Assert.Null(ccm.GetCompanionItem(1101));
+		}
+
+		[Fact]
+		public void PrinterChoiceIsKeptWithTheSettings()
+		{
+			Setting settingOld = Global.Setting;
+			try
+			{
+				InUserFolder(delegate
+				{
+					Global.Setting = new Setting();
+					PreferPrinters.SetPrinterName(PrinterDocumentType.Receipt, "領収証のプリンター");
+					Global.Load();
+					Assert.Equal("領収証のプリンター", PreferPrinters.GetPrinterName(PrinterDocumentType.Receipt));
+					// A document type never chosen goes to the default printer.
+					Assert.Equal(new System.Drawing.Printing.PrinterSettings().PrinterName, PreferPrinters.GetPrinterName(PrinterDocumentType.Karte));
+				});
+			}
+			finally
+			{
+				Global.Setting = settingOld;
+			}
 		}
 	}
 }
