@@ -64,7 +64,7 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// Starts the masters as the program does, then reads the shipped files into them through
-		/// the same loaders. MasterBase.Load appends the activity masters on every call, so this
+		/// the same loaders. MasterBase.Load appends the activity masters on every call, so it runs only when no other test has loaded them, and this
 		/// runs once.
 		/// </summary>
 		private static bool LoadOnce()
@@ -73,7 +73,7 @@ namespace GarreRen.AllaRa.Tests
 			{
 				if (!_bLoaded)
 				{
-					bool b = MasterBase.Load();
+					bool b = MasterBase.Master != null || MasterBase.Load();
 					Master m = MasterBase.Master;
 					b &= m.Treatment.Load(Shipped("treatment.xml"));
 					b &= m.Disease.Load(Shipped("disease.xml"));
