@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
+using System.Collections;
 
 namespace GarreRen.AllaRa{
 	
@@ -34,9 +35,53 @@ namespace GarreRen.AllaRa{
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// Offers the diseases of the master that are not listed yet, as CureDescriptionForm does
+		/// for its follow diseases. Each checked disease becomes one entry whose Source is its code,
+		/// the form that DiseaseCheckItem.ContainDisease parses and the chart check names.
+		/// </summary>
 		private void _btnAddDisease_Click(object sender, System.EventArgs e) {
-			// Choosing diseases from the master is written with the check item editor.
-			throw new NotImplementedException();
+			DiseaseCheckItem dci=(DiseaseCheckItem)this.CheckItem;
+			ArrayList list=new ArrayList();
+			foreach(DiseaseItem di in MasterBase.Master.Disease.GetList()){
+				string strCode=di.CodeNumber.ToString();
+				bool bListed=false;
+				foreach(CompanionItem cpi in dci.DiseaseCompanionList){
+					if(cpi.Source==strCode){
+						bListed=true;
+						break;
+					}
+				}
+				if(!bListed){
+					MasterInfo mi=new MasterInfo();
+					mi.CodeNumber=di.CodeNumber;
+					mi.Text=di.BaseName;
+					list.Add(mi);
+				}
+			}
+
+			AddDiseaseForm adf=new AddDiseaseForm(list.ToArray());
+			if(DialogResult.OK==adf.ShowDialog()){
+				foreach(MasterInfo mi in adf.CheckedItems){
+					CompanionItem cpi=new CompanionItem();
+					cpi.Source=mi.CodeNumber.ToString();
+					// Appended to both in step, so deletion by index stays correct.
+					dci.DiseaseCompanionList.Add(cpi);
+					this._comDisease.Items.Add(cpi);
+					this._comDisease.SelectedIndex=this._comDisease.Items.Count-1;
+				}
+			}
+			adf.Dispose();
+		}
+
+		/// <summary>
+		/// Entries are shown as code and name; the Source alone is only the code.
+		/// </summary>
+		private void _comDisease_Format(object sender, ListControlConvertEventArgs e) {
+			CompanionItem cpi=e.ListItem as CompanionItem;
+			if(cpi!=null){
+				e.Value=Util.MakeDiseaseDisplayString(cpi.Source);
+			}
 		}
 
 		/// <summary>
@@ -97,6 +142,7 @@ namespace GarreRen.AllaRa{
 			this._comDisease.Name = "_comDisease";
 			this._comDisease.Size = new System.Drawing.Size(205,20);
 			this._comDisease.TabIndex = 5;
+			this._comDisease.Format += new System.Windows.Forms.ListControlConvertEventHandler(this._comDisease_Format);
 			// 
 			// _btnAddDisease
 			// 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Microsoft.VisualBasic;
 
 namespace GarreRen.AllaRa
 {
@@ -19,6 +21,7 @@ namespace GarreRen.AllaRa
 		private DataGridViewTextBoxColumn _colCode;
 		private DataGridViewTextBoxColumn _colNumeric;
 		private bool _bSetting = false;
+		private static readonly Regex _regAddition = new Regex(@"^[A-E][A-Z][0-9][0-9][0-9]$");
 		public event EventHandler ContentsChanged;
 
 		public UniversalMasterCode()
@@ -72,6 +75,64 @@ namespace GarreRen.AllaRa
 			return null;
 		}
 
+		/// <summary>
+		/// Only digits and backspace are typed into the code, as in the other number boxes of
+		/// EditTreatmentItemForm.
+		/// </summary>
+		private void _tbCode_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != '\b')
+				e.Handled = true;
+		}
+
+		/// <summary>
+		/// The rule of EditTreatmentItemForm: "0", an empty box, or exactly nine digits.
+		/// </summary>
+		private void _tbCode_Validating(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			string str = this._tbCode.Text;
+			if (str == "0" || str == "" || str.Length == 9)
+				return;
+			MessageBox.Show("診療行為コードは必ず半角数字9桁で入力してください。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			e.Cancel = true;
+		}
+
+		/// <summary>
+		/// Additional codes are upper-cased and must lie in AA001 to AE999, the rule of
+		/// EditTreatmentItemForm; an empty cell or "0" is let through (the row is then skipped).
+		/// </summary>
+		private void _dgv_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+		{
+			if (e.ColumnIndex != 0)
+				return;
+			string str = e.FormattedValue as string;
+			if (string.IsNullOrEmpty(str) || str == "0")
+				return;
+			string strUpper = Strings.StrConv(str.Trim(), VbStrConv.Uppercase, 1041);
+			if (!_regAddition.IsMatch(strUpper))
+			{
+				MessageBox.Show("コードは AA001 ～ AE999 の範囲で入力してください。", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				e.Cancel = true;
+			}
+		}
+
+		/// <summary>
+		/// A valid additional code is kept upper-cased, as it is checked.
+		/// </summary>
+		private void _dgv_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.ColumnIndex != 0)
+				return;
+			DataGridViewCell cell = this._dgv.Rows[e.RowIndex].Cells[0];
+			string str = cell.Value as string;
+			if (!string.IsNullOrEmpty(str))
+			{
+				string strUpper = Strings.StrConv(str.Trim(), VbStrConv.Uppercase, 1041);
+				if (strUpper != str)
+					cell.Value = strUpper;
+			}
+		}
+
 		private void Contents_Changed(object sender, EventArgs e)
 		{
 			if (!this._bSetting && this.ContentsChanged != null)
@@ -106,22 +167,24 @@ namespace GarreRen.AllaRa
 			this._laCode.Location = new System.Drawing.Point(3, 7);
 			this._laCode.Name = "_laCode";
 			this._laCode.TabIndex = 0;
-			this._laCode.Text = "コード";
+			this._laCode.Text = "診療行為コード";
 			// 
 			// _tbCode
 			// 
 			this._tbCode.ImeMode = System.Windows.Forms.ImeMode.Disable;
-			this._tbCode.Location = new System.Drawing.Point(60, 4);
+			this._tbCode.Location = new System.Drawing.Point(96, 4);
 			this._tbCode.MaxLength = 9;
 			this._tbCode.Name = "_tbCode";
 			this._tbCode.Size = new System.Drawing.Size(120, 19);
 			this._tbCode.TabIndex = 1;
 			this._tbCode.TextChanged += new System.EventHandler(this.Contents_Changed);
+			this._tbCode.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this._tbCode_KeyPress);
+			this._tbCode.Validating += new System.ComponentModel.CancelEventHandler(this._tbCode_Validating);
 			// 
 			// _laNumeric
 			// 
 			this._laNumeric.AutoSize = true;
-			this._laNumeric.Location = new System.Drawing.Point(200, 7);
+			this._laNumeric.Location = new System.Drawing.Point(236, 7);
 			this._laNumeric.Name = "_laNumeric";
 			this._laNumeric.TabIndex = 2;
 			this._laNumeric.Text = "算定回数";
@@ -129,7 +192,7 @@ namespace GarreRen.AllaRa
 			// _tbNumeric
 			// 
 			this._tbNumeric.ImeMode = System.Windows.Forms.ImeMode.Disable;
-			this._tbNumeric.Location = new System.Drawing.Point(270, 4);
+			this._tbNumeric.Location = new System.Drawing.Point(300, 4);
 			this._tbNumeric.Name = "_tbNumeric";
 			this._tbNumeric.Size = new System.Drawing.Size(60, 19);
 			this._tbNumeric.TabIndex = 3;
@@ -161,6 +224,8 @@ namespace GarreRen.AllaRa
 			this._dgv.RowHeadersWidth = 24;
 			this._dgv.Size = new System.Drawing.Size(447, 100);
 			this._dgv.TabIndex = 4;
+			this._dgv.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this._dgv_CellValidating);
+			this._dgv.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this._dgv_CellEndEdit);
 			this._dgv.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.Contents_Changed);
 			this._dgv.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.Contents_Changed);
 			// 
