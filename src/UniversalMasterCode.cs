@@ -31,7 +31,7 @@ namespace GarreRen.AllaRa
 
 		/// <summary>
 		/// Built from the boxes on each get. An empty or unreadable code gives CodeNumber 0 (IsEmpty),
-		/// an empty count gives null, and grid rows without a code are skipped.
+		/// an empty count gives null, and grid rows without a code (empty or "0") are skipped.
 		/// </summary>
 		public UniversalTreatmentRecord UniversalTreatmentRecord
 		{
@@ -45,7 +45,7 @@ namespace GarreRen.AllaRa
 				foreach (DataGridViewRow row in this._dgv.Rows)
 				{
 					string strCode = row.Cells[0].Value as string;
-					if (!row.IsNewRow && !string.IsNullOrEmpty(strCode))
+					if (!row.IsNewRow && !string.IsNullOrEmpty(strCode) && strCode.Trim() != "0")
 						list.Add(new UniversalTreatmentAdditionalCode(strCode.Trim(), ParseNumeric(row.Cells[1].Value as string)));
 				}
 				utr.UniversalTreatmentAdditionalCode = list.ToArray();
