@@ -1047,6 +1047,9 @@ namespace GarreRen.AllaRa
 			AcceptButton = _btnOK;
 			AutoScaleMode = AutoScaleMode.None;
 			CancelButton = _btnCancel;
+			// The title comes before ClientSize: Mono sizes a form without a control box as one
+			// without a caption while its text is empty, and the caption then takes the buttons' room.
+			Text = "領収証印刷";
 			ClientSize = new Size(752, 456);
 			ControlBox = false;
 			Controls.Add(_lPrinted);
@@ -1066,7 +1069,6 @@ namespace GarreRen.AllaRa
 			MinimizeBox = false;
 			Name = "AccountForm";
 			StartPosition = FormStartPosition.CenterScreen;
-			Text = "領収証印刷";
 			groupBox1.ResumeLayout(false);
 			groupBox1.PerformLayout();
 			groupBox2.ResumeLayout(false);

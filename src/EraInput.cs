@@ -160,7 +160,8 @@ namespace GarreRen.AllaRa
 														 "明治",
 														 "大正",
 														 "昭和",
-														 "平成"});
+														 "平成",
+														 "令和"});
 			this.cbEra.Location = new System.Drawing.Point(0, 0);
 			this.cbEra.Name = "cbEra";
 			this.cbEra.Size = new System.Drawing.Size(72, 20);

@@ -65,7 +65,9 @@ namespace GarreRen.AllaRa
 			// 2017.
 			if (dt.Day < 11)
 				dt = dt.AddMonths(-1);
-			// The value must land within 18 to 30, or the NumericUpDown setter throws.
+			// The box counts 平成 years on past 30 up to this year; a value above its maximum
+			// makes the NumericUpDown setter throw.
+			this._nudYear.Maximum = Global.Today.Year - 1988;
 			this._nudYear.Value = dt.Year - 1988;
 			this._nudMonth.Value = dt.Month;
 
@@ -254,6 +256,9 @@ namespace GarreRen.AllaRa
 			this.AcceptButton = this._btnOK;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.CancelButton = this._btnCancel;
+			// The title comes before ClientSize: Mono sizes a form without a control box as one
+			// without a caption while its text is empty, and the caption then takes the buttons' room.
+			this.Text = "未来院請求除外年月設定";
 			this.ClientSize = new System.Drawing.Size(316, 327);
 			this.ControlBox = false;
 			this.Controls.Add(this._l);
@@ -269,7 +274,6 @@ namespace GarreRen.AllaRa
 			this.MinimizeBox = false;
 			this.Name = "ExcludeUnsetDateForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			this.Text = "未来院請求除外年月設定";
 			((System.ComponentModel.ISupportInitialize)(this._nudMonth)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this._nudYear)).EndInit();
 			this.ResumeLayout(false);

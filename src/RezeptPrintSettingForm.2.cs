@@ -224,6 +224,9 @@ namespace GarreRen.AllaRa
 		public RezeptPrintSettingForm(Karte karte)
 		{
 			InitializeComponent();
+			// 平成 years go on from 27 up to this year, so every month up to now can be chosen.
+			for (int iYear = 27; iYear <= Global.Today.Year - 1988; iYear++)
+				_comYear.Items.Add(iYear.ToString());
 			// A copy is kept, so the karte's list is not changed here.
 			_list = new List<DateTime>( karte.IgnorePrintRezeptList );
 		}
