@@ -432,10 +432,15 @@ namespace GarreRen.AllaRa
 		/// The print order of a claim by its insurance type (Outline 35) and insurer number: the
 		/// social insurers in the order of the social summary rows (協会・政管, 船員, 日雇, 共済,
 		/// 組合, 自衛官, 特例退職), then 国保, 退職者, 後期高齢者 and 公費単独. 0 when the number does
-		/// not fit the type, so that the claim is printed first and listed for checking.
+		/// not fit the type, so that the claim is printed first and listed for checking. The
+		/// uninsured patients, listed only by the balance sheet, come last.
 		/// </summary>
 		public static int GetDivision(RezeptPrintItem rpi)
 		{
+			if (!rpi.IsInsurance)
+			{
+				return 13;
+			}
 			string strInsuranceNumber = rpi.GetOutlineItem(RezeptOutlineType.InsuranceNumber);
 			string strLaw = GetLawNumber(strInsuranceNumber);
 			switch (rpi.GetOutlineItem(RezeptOutlineType.InsuranceType))
