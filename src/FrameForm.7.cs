@@ -109,11 +109,13 @@ namespace GarreRen.AllaRa
 			_tslAge.Text = "";
 			_tslInsuraceType.Text = "";
 
-			ColorScheme.ChangeColorScheme();
+			// 患者がいないときは既定の配色に戻す
+			ColorScheme.ChangeColorScheme("", "");
 			Invalidate(true);
 			ShowDiseaseStatus();
 			ShowExcludeUnset();
 			UpdateToolbar();
+			_tscbPatientCodeNumber.Focus();
 		}
 
 		/// <summary>
@@ -226,14 +228,56 @@ namespace GarreRen.AllaRa
 		}
 		#endregion
 
-		private void FrameForm_Activated(object sender, EventArgs e)
+		#region 起動
+		/// <summary>
+		/// Runs once the window exists: the panes first (ProfilePane.Init makes the main
+		/// ProfileFrame that the chart view and the patient bar use), then the patient list, the
+		/// menus that follow the settings, the first-run wizard and an empty patient.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
 		{
-			throw new NotImplementedException();
+			base.OnLoad(e);
+			_pp.Init();
+			_kv.Init(_pp);
+			_pp.UpdatePatientManager += new UpdatePatientManagerEvnetHander(UpdatePatientManager);
+			_tc.Alignment = Global.Setting.TabAlignment;
+			_subitem.Init();
+			EnsureRowCount();
+			UpdatePatientCodeNumberList();
+			VisibleKartePrintCommand();
+			ShowLicense();
+			ClearPatientData();
+			// Shows the medicine buttons afterwards, whether or not the wizard runs.
+			ShowWelcomeWizard(true);
 		}
 
+		/// <summary>
+		/// The 1号カルテ reports name, age and insurance while it is edited.
+		/// </summary>
+		private void UpdatePatientManager(string strPatientName, string strAge, string strInsuranceType)
+		{
+			_tslPatientName.Text = strPatientName;
+			_tslAge.Text = strAge;
+			_tslInsuraceType.Text = strInsuranceType;
+		}
+		#endregion
+
+		/// <summary>
+		/// Another machine or an import may have added or deleted patients meanwhile. The chart
+		/// repaints its current cell in the active colour.
+		/// </summary>
+		private void FrameForm_Activated(object sender, EventArgs e)
+		{
+			EnsureRowCount();
+			_kv.SmartPane.Invalidate();
+		}
+
+		/// <summary>
+		/// The chart's current cell goes to the inactive colour while another window is active.
+		/// </summary>
 		private void FrameForm_Deactivate(object sender, EventArgs e)
 		{
-			throw new NotImplementedException();
+			_kv.SmartPane.Invalidate();
 		}
 	}
 }
