@@ -117,6 +117,7 @@ namespace GarreRen.AllaRa
 			for (int iRow = _iRowStart; iRow <= iRowLast; iRow++)
 			{
 				bool bData = iRow < cRowAll;
+				bool bEntry = null != _karte && iRow == cRowAll;
 				bool bZebra = bData && 1 == ((IList)_karte.Rows).IndexOf(_karte.GetDailyUnit(iRow)) % 2;
 				for (SmartPaneColumnTypes ct = SmartPaneColumnTypes.Date; ct <= SmartPaneColumnTypes.Score; ct++)
 				{
@@ -134,16 +135,16 @@ namespace GarreRen.AllaRa
 							rc = GetGroupRectangle(ct, rg[1], rc);
 						}
 					}
-					if (bZebra || iRow == cRowAll)
+					if (bZebra || bEntry)
 					{
-						FillZebra(g, rc, iRow == cRowAll);
+						FillZebra(g, rc, bEntry);
 					}
 					else
 					{
 						g.DrawRectangle(penGrid, rc.X, rc.Y, rc.Width, rc.Height);
 					}
 				}
-				if (0 < _fCols[(int)SmartPaneColumnTypes.Line] && iRow <= cRowAll)
+				if (0 < _fCols[(int)SmartPaneColumnTypes.Line] && (bData || bEntry))
 				{
 					DrawLineNumber(g, iRow, KarteFont.Brush, sf);
 				}
