@@ -12,8 +12,6 @@ namespace GarreRen.AllaRa
 		[STAThread]
 		static void Main()
 		{
-			// 和暦の入力と表示は日本語の書式で動く (EraInput ほか)
-			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ja-JP");
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			SplashForm.ShowSplash();
