@@ -164,8 +164,10 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// Puts the current patient at the top of the code combo as "code name", the form that
-		/// _tscbPatientCodeNumber_SelectedIndexChanged splits at the first space.
+		/// Puts the patient being closed at the top of the code combo as "code name", the form
+		/// that _tscbPatientCodeNumber_SelectedIndexChanged splits at the first space. The name is
+		/// the one the patient was called up with, since a cancelled edit leaves it on disk; a new
+		/// patient has only the name just entered.
 		/// </summary>
 		private void UpdatePatientCodeNumberList()
 		{
@@ -174,6 +176,7 @@ namespace GarreRen.AllaRa
 				return;
 			}
 			string strCode = _pd.Karte.PatientCodeNumber;
+			string strName = ("" != _strPatientNameOrg) ? _strPatientNameOrg : _pd.Karte.Profiles.GetProfileItemString("Name", new DateTime());
 			for (int i = _tscbPatientCodeNumber.Items.Count - 1; i >= 0; --i)
 			{
 				if (_tscbPatientCodeNumber.Items[i].ToString().Split(' ')[0] == strCode)
@@ -181,7 +184,7 @@ namespace GarreRen.AllaRa
 					_tscbPatientCodeNumber.Items.RemoveAt(i);
 				}
 			}
-			_tscbPatientCodeNumber.Items.Insert(0, strCode + " " + _pd.Karte.Profiles.GetProfileItemString("Name", new DateTime()));
+			_tscbPatientCodeNumber.Items.Insert(0, strCode + " " + strName);
 		}
 
 		/// <summary>

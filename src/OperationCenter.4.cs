@@ -196,7 +196,7 @@ namespace GarreRen.AllaRa
             _as.CureDate = _dtp.Value;
             // With no chart loaded, the age and primary-tooth flags are left unchanged and only
             // the date display and the data refresh run.
-            if (null != _pd.Karte)
+            if (null != _pd && null != _pd.Karte)
             {
                 bool bAge = 6 > _pd.Karte.Profiles.GetAge(_dtp.Value);
                 _ts.PrimaryTooth = bAge;
