@@ -290,9 +290,9 @@ namespace GarreRen.AllaRa
 		public const int DiseaseFund	= 13;	// 歯科外来診療環境体制加算 (初診)
 		public const int Complex		= 78;	// 歯科外来診療環境体制加算 (再診, 改定後)
 		public const int ExceptIja		= 90;	// 明細書発行体制等加算
-		// 125点の定期処置とその差し替え先: コード不明のため仮の番号 (どの処置とも一致しない)
-		public const int Evisceration	= 9001;
-		public const int Regular		= 9002;
+		// 訪問の患者に往診でなく再診料を算定するとき、引き継いだ訪問障害者加算を再診の加算に差し替える
+		public const int Evisceration	= 81;	// 訪問障害者加算
+		public const int Regular		= 56;	// 障害者加算 (再診)
 
 		DateTime		_dtChange		= new DateTime();
 		string			_strOldName		= "";
