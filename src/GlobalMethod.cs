@@ -36,7 +36,16 @@ namespace GarreRen.AllaRa
 		public static bool IsFirstFeeItem(TreatmentRow tr) { return AnyUnit(tr, IsFirstFeeItem); }
 		public static bool IsRegularFeeItem(int iCodeNumber) { return Array.IndexOf(_RegularFees, iCodeNumber) >= 0; }
 		public static bool IsRegularFeeItem(TreatmentRow tr) { return AnyUnit(tr, IsRegularFeeItem); }
-		public static bool IsFeeItem(int iCodeNumber) { return IsFirstFeeItem(iCodeNumber) || IsRegularFeeItem(iCodeNumber); }
+
+		/// <summary>
+		/// 初診料・再診料 (訪問診療料を除く)。訪問診療料は、点数を 0 にした初診料か再診料と並べて基本診療料の行に入る
+		/// (SmartPane.AddDailyUnit, BasicFeeForm)
+		/// </summary>
+		public static bool IsFeeItem(int iCodeNumber)
+		{
+			return (IsFirstFeeItem(iCodeNumber) || IsRegularFeeItem(iCodeNumber)) && !IsHouseCallBaseFee(iCodeNumber);
+		}
+
 		public static bool IsHouseCallBaseFee(int iCodeNumber) { return Array.IndexOf(_HouseCallFees, iCodeNumber) >= 0; }
 		public static bool IsHouseCallFee(TreatmentRow tr) { return AnyUnit(tr, IsHouseCallBaseFee); }
 		public static bool IsHygienistHouseCallFee(int iCodeNumber) { return Array.IndexOf(_HygienistHouseCallFees, iCodeNumber) >= 0; }
@@ -64,63 +73,336 @@ namespace GarreRen.AllaRa
 				case ExtraFeeType.Holiday: return bInfant ? (bFirst ? 30 : 69) : (bFirst ? 3 : 53);
 				case ExtraFeeType.Midnight: return bInfant ? (bFirst ? 31 : 70) : (bFirst ? 4 : 54);
 			}
-			throw new NotImplementedException();
+			throw new ArgumentOutOfRangeException("eft", eft, "基本診療料の加算コードがない種類です");
 		}
 
-		public static ExtraFeeItem GetExtraFeeItem(ExtraFeeType eft) { throw new NotImplementedException(); }
-		public static TreatmentUnit GetExtraFeeRow(CureUnit cu) { throw new NotImplementedException(); }
-		public static string BuildExtraFeeString(CureUnit cu, string strPrefix, DateTime dt) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 処置・手術の時間外・休日・深夜加算の名称と割合 (所定点数の Numerator/100)。ほかの種類は ExtraFeeType.None
+		/// </summary>
+		public static ExtraFeeItem GetExtraFeeItem(ExtraFeeType eft)
+		{
+			switch (eft)
+			{
+				case ExtraFeeType.AfterHour: return new ExtraFeeItem(eft, "時間外加算", 40);
+				case ExtraFeeType.Holiday: return new ExtraFeeItem(eft, "休日加算", 80);
+				case ExtraFeeType.Midnight: return new ExtraFeeItem(eft, "深夜加算", 80);
+			}
+			return new ExtraFeeItem(ExtraFeeType.None, "", 0);
+		}
+
+		/// <summary>
+		/// 時間外加算などの対象になる処置項目 (TreatmentItem.PermitExtraFee)。取消行と公費対象外の診療ブロックは除く
+		/// (CureUnit.GetExtraScore と同じ)
+		/// </summary>
+		private static TreatmentUnitCollection GetExtraFeeTargets(CureUnit cu)
+		{
+			TreatmentUnitCollection tus = new TreatmentUnitCollection();
+			foreach (DiagnosisUnit di in cu.DiagnosisUnitList)
+			{
+				if (di.ExcludePublicInsuranceTarget)
+					continue;
+				foreach (TreatmentRow tr in di.TreatmentRow)
+				{
+					if (tr.IsCancellation)
+						continue;
+					foreach (TreatmentUnit tu in tr.TreatmentUnitList)
+					{
+						TreatmentItem ti = MasterBase.Master.Treatment.GetTreatmentItem(tu.CodeNumber);
+						if (ti != null && ti.PermitExtraFee)
+							tus.Add(tu);
+					}
+				}
+			}
+			return tus;
+		}
+
+		/// <summary>
+		/// 電算レセプトの加算行に書く処置項目: その日の加算の対象になる最初の処置項目の複製。対象がなければ空の項目
+		/// (コード 0 はマスタにないので書き出されない)
+		/// </summary>
+		public static TreatmentUnit GetExtraFeeRow(CureUnit cu)
+		{
+			TreatmentUnitCollection tus = GetExtraFeeTargets(cu);
+			return tus.Count > 0 ? new TreatmentUnit(tus[0]) : new TreatmentUnit();
+		}
+
+		/// <summary>
+		/// 加算の対象になる処置を「名称 点数,」の形で strPrefix の後ろに並べる (回数が 2 以上なら「名称 点数×回数,」)。
+		/// 呼び出し側が最後の一文字を取る
+		/// </summary>
+		public static string BuildExtraFeeString(CureUnit cu, string strPrefix, DateTime dt)
+		{
+			string str = strPrefix;
+			foreach (TreatmentUnit tu in GetExtraFeeTargets(cu))
+			{
+				str += MasterBase.Master.Treatment.GetName(dt, tu.CodeNumber, MasterName.Rezept) + " " + tu.Score.ToString("#,##0");
+				if (tu.Multiple > 1)
+					str += "×" + tu.Multiple.ToString();
+				str += ",";
+			}
+			return str;
+		}
 
 		public static bool IsAcuteResponse(int iCodeNumber) { return Array.IndexOf(_AcuteResponses, iCodeNumber) >= 0; }
-		public static bool IsConsultancyFee(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsConsultancyFee(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static TreatmentUnit ReplaceRealData(FeeType ft, TreatmentUnit tu, bool bInfant, DateTime dt) { throw new NotImplementedException(); }
+
+		/// <summary>
+		/// 歯科疾患管理料 (処置マスタのグループ「歯科疾患管理料」)
+		/// </summary>
+		public static bool IsConsultancyFee(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "歯科疾患管理料"); }
+		public static bool IsConsultancyFee(TreatmentRow tr) { return AnyUnit(tr, IsConsultancyFee); }
+
+		/// <summary>
+		/// 請求する点数に置き換えた処置項目の複製。特別対応加算を全処置に付ける診療 (FeeType.Handicapped)、乳幼児、
+		/// 訪問診療の順に加算の種類を決め、加算で点数の変わる項目 (固定点数がなく電算コードから点数を出す項目) だけ
+		/// その種類で点数を出し直す。点数 0 の項目 (コメント、訪問診療料と並ぶ初診料・再診料) はそのまま
+		/// </summary>
+		public static TreatmentUnit ReplaceRealData(FeeType ft, TreatmentUnit tu, bool bInfant, DateTime dt)
+		{
+			TreatmentUnit ntu = new TreatmentUnit(tu);
+			AdditionalType at = AdditionalType.None;
+			if ((ft & FeeType.Handicapped) == FeeType.Handicapped)
+				at = AdditionalType.Handicapped;
+			else if (bInfant)
+				at = AdditionalType.Infant;
+			else if ((ft & FeeType.HouseCall) == FeeType.HouseCall)
+				at = AdditionalType.HouseCall;
+			if (at == AdditionalType.None || tu.Score == 0)
+				return ntu;
+
+			TreatmentItem ti = MasterBase.Master.Treatment.GetTreatmentItem(tu.CodeNumber);
+			if (ti != null && ti.Score == 0 && ti.UniversalTreatmentRecords != null && ti.UniversalTreatmentRecords.Length > 0)
+				ntu.Score = ti.GetScore(dt, at);
+			return ntu;
+		}
 
 		#endregion
 
-		#region 処置の種類
+		#region 処置の種類 (処置マスタの GroupName、またはコードが名指しする処置)
 
-		public static bool IsComment(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsComment(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsExtract(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsExtract(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsExtract(TreatmentRowCollection trs) { throw new NotImplementedException(); }
-		public static bool IsHemisection(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsRemove(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsRemove(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsCut(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsCut(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsDenture(SiteUnitCollection sus) { throw new NotImplementedException(); }
-		public static bool IsDenture(SiteUnit su) { throw new NotImplementedException(); }
-		public static bool IsDenture(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsDentureRepair(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsDateCommentTreatment(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsDirectCapping(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsCareInfomation(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsCareInfomation(TreatmentRow tr) { throw new NotImplementedException(); }
+		private static bool IsTreatmentGroup(int iCodeNumber, string strGroupName)
+		{
+			TreatmentItem ti = MasterBase.Master.Treatment.GetTreatmentItem(iCodeNumber);
+			return ti != null && ti.GroupName == strGroupName;
+		}
+
+		/// <summary>
+		/// 点数のないコメント項目 (グループ「コメント」)
+		/// </summary>
+		public static bool IsComment(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "コメント"); }
+
+		/// <summary>
+		/// コメント項目だけの行
+		/// </summary>
+		public static bool IsComment(TreatmentRow tr)
+		{
+			foreach (TreatmentUnit tu in tr.TreatmentUnitList)
+			{
+				if (!IsComment(tu.CodeNumber)) return false;
+			}
+			return tr.TreatmentUnitList.Count > 0;
+		}
+
+		public static bool IsExtract(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "抜歯"); }
+		public static bool IsExtract(TreatmentRow tr) { return AnyUnit(tr, IsExtract); }
+
+		/// <summary>
+		/// 取消されていない抜歯の行があるか
+		/// </summary>
+		public static bool IsExtract(TreatmentRowCollection trs)
+		{
+			foreach (TreatmentRow tr in trs)
+			{
+				if (!tr.IsCancellation && IsExtract(tr)) return true;
+			}
+			return false;
+		}
+
+		public static bool IsHemisection(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "ヘミセクション"); }
+		public static bool IsRemove(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "除去"); }
+		public static bool IsRemove(TreatmentRow tr) { return AnyUnit(tr, IsRemove); }
+		public static bool IsCut(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "切断"); }
+		public static bool IsCut(TreatmentRow tr) { return AnyUnit(tr, IsCut); }
+
+		/// <summary>
+		/// 義歯の部位: 傷病名マスタで義歯関連病名 (DiseaseItem.IsDenture) の傷病名がある部位
+		/// </summary>
+		public static bool IsDenture(SiteUnit su)
+		{
+			foreach (DiseaseUnit du in su.DiseaseUnitList)
+			{
+				DiseaseItem di = MasterBase.Master.GetDiseaseItem(du.CodeNumber);
+				if (di != null && di.IsDenture) return true;
+			}
+			return false;
+		}
+
+		public static bool IsDenture(SiteUnitCollection sus)
+		{
+			foreach (SiteUnit su in sus)
+			{
+				if (IsDenture(su)) return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 義歯を新製する行 (処置マスタの TreatmentItem.Denture)
+		/// </summary>
+		public static bool IsDenture(TreatmentRow tr)
+		{
+			foreach (TreatmentUnit tu in tr.TreatmentUnitList)
+			{
+				TreatmentItem ti = MasterBase.Master.Treatment.GetTreatmentItem(tu.CodeNumber);
+				if (ti != null && ti.Denture) return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// 義歯の修理 (PrintRezeptBase が 4321 を義歯の修理として摘要に書く)
+		/// </summary>
+		public static bool IsDentureRepair(int iCodeNumber) { return iCodeNumber == 4321; }
+
+		/// <summary>
+		/// 義歯の装着日のコメントを付ける行 (SmartPane が 157, 158 に日付のコメントを付ける)
+		/// </summary>
+		public static bool IsDateCommentTreatment(TreatmentRow tr) { return tr.Contain(157, 158); }
+
+		/// <summary>
+		/// 直接歯髄保護処置 (1136: 1 月以内の抜髄の差し替えと摘要の記載に使うコード)
+		/// </summary>
+		public static bool IsDirectCapping(int iCodeNumber) { return iCodeNumber == 1136; }
+
+		/// <summary>
+		/// 行のコメントを摘要の処置名の後ろに書く情報提供の項目 (グループ「診療情報提供」)
+		/// </summary>
+		public static bool IsCareInfomation(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "診療情報提供"); }
+		public static bool IsCareInfomation(TreatmentRow tr) { return AnyUnit(tr, IsCareInfomation); }
 
 		public static bool IsOtherAreaComment(TreatmentRow tr)
 		{
 			return tr.Contain(GetXRayOtherAreaCommentCodeNumber());
 		}
 
-		public static int[] GetXRayOtherAreaCommentCodeNumber() { throw new NotImplementedException(); }
-		public static bool IsRezeptPrintException(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsScaling(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsPExamine(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsPExamine(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsPExamineOnly(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsComplexExamine(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsReComplexExamine(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsMixedDentitionPeriod(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsReMixedDentitionPeriod(int iCodeNumber) { throw new NotImplementedException(); }
-		public static bool IsSPT(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsPSpecialMedicine(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static bool IsPActivityTreatment(TreatmentRow tr, DiagnosisUnit di) { throw new NotImplementedException(); }
-		public static ActivityAssumption GetPTreatmentMethod(DiagnosisUnit di) { throw new NotImplementedException(); }
-		public static ActivityAssumption GetPTreatmentMethod(TreatmentRow tr, DiagnosisUnit di) { throw new NotImplementedException(); }
-		public static int GetSurgicalOperationIndex(TreatmentRow tr) { throw new NotImplementedException(); }
-		public static string GetPTreamtmentString(ActivityAssumption aa) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 他医で撮影したエックス線写真の診断 (グループ「他医撮影」)。行のコメントに撮影日を持ち、電算レセプトでは
+		/// 706 の後ろに撮影日のコメントを書く
+		/// </summary>
+		public static int[] GetXRayOtherAreaCommentCodeNumber()
+		{
+			System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+			foreach (TreatmentItem ti in MasterBase.Master.Treatment.GetList())
+			{
+				if (ti.GroupName == "他医撮影") list.Add(ti.CodeNumber);
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>
+		/// 摘要に書かない項目: 処置マスタで「請求明細書に記載しない」(TreatmentItem.IgnoreCheck) 項目
+		/// </summary>
+		public static bool IsRezeptPrintException(int iCodeNumber)
+		{
+			TreatmentItem ti = MasterBase.Master.Treatment.GetTreatmentItem(iCodeNumber);
+			return ti != null && ti.IgnoreCheck;
+		}
+
+		public static bool IsScaling(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "スケーリング"); }
+
+		/// <summary>
+		/// 歯周病の検査 (基本検査・精密検査・混合歯列期検査と各 2 回目以降。Activity が歯数から作るコード)
+		/// </summary>
+		public static bool IsPExamine(int iCodeNumber)
+		{
+			return IsTreatmentGroup(iCodeNumber, "歯周基本検査") || IsComplexExamine(iCodeNumber) || IsReComplexExamine(iCodeNumber)
+				|| IsMixedDentitionPeriod(iCodeNumber) || IsReMixedDentitionPeriod(iCodeNumber);
+		}
+
+		public static bool IsPExamine(TreatmentRow tr) { return AnyUnit(tr, IsPExamine); }
+
+		/// <summary>
+		/// 混合歯列期検査でない歯周病の検査の行
+		/// </summary>
+		public static bool IsPExamineOnly(TreatmentRow tr)
+		{
+			return AnyUnit(tr, delegate(int i) { return IsPExamine(i) && !IsMixedDentitionPeriod(i) && !IsReMixedDentitionPeriod(i); });
+		}
+
+		public static bool IsComplexExamine(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "歯周精密検査"); }
+		public static bool IsReComplexExamine(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "歯周精密検査(2回目以降)"); }
+		public static bool IsMixedDentitionPeriod(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "混合歯列期検査"); }
+		public static bool IsReMixedDentitionPeriod(int iCodeNumber) { return IsTreatmentGroup(iCodeNumber, "混合歯列期検査(2回目以降)"); }
+		public static bool IsSPT(TreatmentRow tr) { return AnyUnit(tr, delegate(int i) { return IsTreatmentGroup(i, "SPT"); }); }
+		public static bool IsPSpecialMedicine(TreatmentRow tr) { return AnyUnit(tr, delegate(int i) { return IsTreatmentGroup(i, "P特定薬剤"); }); }
+
+		/// <summary>
+		/// 診療日の行為マスタで P の行為 (前提条件または治療記述が歯周病のもの) の、取消されていない行
+		/// </summary>
+		public static bool IsPActivityTreatment(TreatmentRow tr, DiagnosisUnit di)
+		{
+			return !tr.IsCancellation && MasterBase.GetActivityMaster(di.CureDate).IsPActivity(di.ActivityName);
+		}
+
+		/// <summary>
+		/// 診療ブロックの行為の前提条件 (歯周病検査、スケーリング、SRP、…)。P の行為でなければ None
+		/// </summary>
+		public static ActivityAssumption GetPTreatmentMethod(DiagnosisUnit di)
+		{
+			Activity am = MasterBase.GetActivityMaster(di.CureDate);
+			ActivityPack ap = am.GetActivityPack(di.ActivityName);
+			if (ap != null && am.IsPActivity(ap.Assumption))
+			{
+				return ap.Assumption;
+			}
+			return ActivityAssumption.None;
+		}
+
+		/// <summary>
+		/// 行の P の処置の種類: 処置項目を持つ行 (コメントだけの行を除く) なら診療ブロックの行為の前提条件
+		/// </summary>
+		public static ActivityAssumption GetPTreatmentMethod(TreatmentRow tr, DiagnosisUnit di)
+		{
+			if (tr.TreatmentUnitList.Count == 0 || IsComment(tr))
+			{
+				return ActivityAssumption.None;
+			}
+			return GetPTreatmentMethod(di);
+		}
+
+		/// <summary>
+		/// 歯周外科手術の種類 (SurgicalOperations): 行為マスタの歯周外科手術の行為で、歯周外科手術の治療記述のうち
+		/// 行の処置を持つものの順番 (1 から。P ペインのコンボの並びと同じ)。なければ 0
+		/// </summary>
+		public static int GetSurgicalOperationIndex(TreatmentRow tr)
+		{
+			for (int iActivity = MasterBase.Activities.Count - 1; iActivity >= 0; iActivity--)
+			{
+				Activity am = MasterBase.Activities[iActivity];
+				ActivityPack ap = am.GetPActivity(ActivityAssumption.PSurgicalOperation);
+				if (ap == null) continue;
+				int iIndex = 0;
+				foreach (ActivityCureDescriptionItem aci in ap.CureDescription)
+				{
+					ActivityCureDescription acd = am.GetCureDescription(aci);
+					if (acd == null || acd.Dependence != ActivityDependence.PSurgicalOperation) continue;
+					iIndex++;
+					foreach (int iCodeNumber in acd.Treatment)
+					{
+						if (tr.Contain(iCodeNumber)) return iIndex;
+					}
+				}
+			}
+			return (int)SurgicalOperations.None;
+		}
+
+		/// <summary>
+		/// P の行為の見出し (行為マスタの表示名、例: 歯周外科手術)。行為がなければ ""
+		/// </summary>
+		public static string GetPTreamtmentString(ActivityAssumption aa)
+		{
+			ActivityPack ap = MasterBase.CurrentActivityMaster.GetPActivity(aa);
+			return ap != null ? ap.DisplayName : "";
+		}
 
 		/// <summary>
 		/// 傷病名グループ "P" (歯周病)
@@ -148,7 +430,37 @@ namespace GarreRen.AllaRa
 			return strInsuranceNumber != null && strInsuranceNumber.Length == 8 && strInsuranceNumber.StartsWith("39");
 		}
 
-		public static string PublicTypeStrignFromPublicNumber(string strPublicNumber) { throw new NotImplementedException(); }
+		/// <summary>
+		/// 国の公費負担医療の法別番号 (公費負担者番号の上 2 桁) と公費区分の名称
+		/// </summary>
+		private static readonly string[,] _PublicTypes = new string[,] {
+			{ "10", "結核" }, { "11", "結核入院" }, { "12", "生保" }, { "13", "戦傷療養" }, { "14", "戦傷更生" },
+			{ "15", "更生医療" }, { "16", "育成医療" }, { "17", "療育" }, { "18", "原爆認定" }, { "19", "原爆一般" },
+			{ "20", "精神措置" }, { "21", "精神通院" }, { "22", "麻薬" }, { "23", "養育医療" }, { "24", "療養介護" },
+			{ "25", "中国残留" }, { "27", "老人保健" }, { "28", "感染症" }, { "29", "新感染症" }, { "30", "医療観察" },
+			{ "38", "肝炎" }, { "51", "特定疾患" }, { "52", "小児慢性" }, { "53", "児童福祉" }, { "54", "難病" },
+			{ "66", "石綿" }, { "79", "障害児施設" } };
+
+		/// <summary>
+		/// 8 桁の公費負担者番号の法別番号から国の公費の公費区分。地方単独の公費などは ""
+		/// </summary>
+		public static string PublicTypeStrignFromPublicNumber(string strPublicNumber)
+		{
+			if (strPublicNumber == null || strPublicNumber.Length != 8)
+				return "";
+			foreach (char c in strPublicNumber)
+			{
+				if (c < '0' || c > '9')
+					return "";
+			}
+			string strLaw = strPublicNumber.Substring(0, 2);
+			for (int i = 0; i < _PublicTypes.GetLength(0); i++)
+			{
+				if (_PublicTypes[i, 0] == strLaw)
+					return _PublicTypes[i, 1];
+			}
+			return "";
+		}
 
 		#endregion
 

@@ -185,15 +185,18 @@ namespace GarreRen.AllaRa.Tests
 			});
 		}
 
-		[Fact(Skip = "GetScores needs GlobalMethod.ReplaceRealData (issue 8) and the treatment master (issue 6); run it once both are in")]
+		[Fact]
 		public void VisitFeeTotalLeavesOutCancelledRowsAndChargesTheRoundedShare()
 		{
-			if (MasterBase.Master == null)
-				MasterBase.Load();
+			FeesTests.LoadMasters();
 			Karte karte = new Karte();
 			CureUnit cu = AddVisit(karte, new DateTime(2024, 5, 13)).CureUnitList[0];
 			cu.FeeType = FeeType.None;
 			cu.ExtraFeeRow.Clear();
+			// Units count only when their code is in the treatment master: the fillings take the
+			// shipped master's codes, their recorded scores stay.
+			cu.DiagnosisUnitList[0].TreatmentRow[0].TreatmentUnitList[0].CodeNumber = 4832;
+			cu.DiagnosisUnitList[0].TreatmentRow[1].TreatmentUnitList[0].CodeNumber = 4833;
 			int iScore, iAmount;
 
 			// 267 (basic fee) + 106 x 2 (treatment); the cancelled 158 is left out.

@@ -73,7 +73,8 @@ namespace GarreRen.AllaRa.Tests
 			{
 				if (!_bLoaded)
 				{
-					bool b = MasterBase.Load();
+					// Another test class may have started the masters already (they are statics).
+					bool b = MasterBase.Master != null || MasterBase.Load();
 					Master m = MasterBase.Master;
 					b &= m.Treatment.Load(Shipped("treatment.xml"));
 					b &= m.Disease.Load(Shipped("disease.xml"));
