@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -183,6 +185,72 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal(PatientFileLoadResult.OK, Answering("Cancel", () => pdThird.Load(strCode, true)));
 			Assert.False(pdThird.IsReadOnly);
 			pdThird.Abort();
+		}
+			/// <summary>
+		/// 2号カルテ印刷: Paginate notes the last row of each full sheet (29 lines on A4), and
+		/// printing goes on sheet after sheet from the row after it, ending with the status of the
+		/// last row and line printed.
+		/// </summary>
+		[Fact]
+		public void ChartPrintBreaksWhereTheSheetIsFull()
+		{
+			FeesTests.LoadMasters();
+			Global.Setting.IsB5Karte = false;
+			PatientData pd = new PatientData();
+			Assert.Equal(PatientFileLoadResult.OK, pd.Load(RegisterPatient("印刷 三郎"), false));
+			// 20 visits of two rows: the revisit fee and a treatment on a tooth
+			for (int i = 0; i < 20; i++)
+			{
+				DailyUnit du = new DailyUnit();
+				du.CureDate = new DateTime(2024, 4, 1).AddDays(i);
+				CureUnit cu = new CureUnit();
+				du.CureUnitList.Add(cu);
+				cu.BasicFeeRow.Add(Row(51, "歯科再診料", 42));
+				SiteUnit su = new SiteUnit();
+				su.Teeth.Add(new ToothSite(JawParts.TopRight, ToothTypes.T6));
+				DiagnosisUnit di = new DiagnosisUnit(su, 1);
+				di.TreatmentRow.Add(Row(9999, "充填", 100));
+				cu.DiagnosisUnitList.Add(di);
+				pd.Karte.AddDailyUnit(du);
+			}
+			pd.Karte.NewPrintStatus();
+
+			SmartPane sp = new SmartPane();
+			sp.AlphabetFont = new Font(FontFamily.GenericSansSerif, 10f);
+			sp.RegionFont = sp.AlphabetFont;
+			SmartPane spPrint = sp.Clone();
+			spPrint.SetPatientData(pd);
+			RectangleF[] rgArea = new RectangleF[(int)KartePrintTreatmentArea.Mac];
+			for (int i = 0; i < rgArea.Length; i++)
+			{
+				rgArea[i] = new RectangleF(10f + 20f * i, 20f, 20f, 9f);
+			}
+			using (Bitmap bmp = new Bitmap(100, 100))
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				g.PageUnit = GraphicsUnit.Millimeter;
+				Assert.Equal(new List<int> { 28 }, spPrint.Paginate(g, rgArea));
+
+				spPrint.BeginPrint(rgArea, true, false);
+				Assert.True(spPrint.Print(g));
+				Assert.False(spPrint.Print(g));
+			}
+			KartePrintStatus kps = spPrint.GetCurrnetPrintStatus();
+			Assert.Equal(40, kps.EndLine);
+			Assert.Equal(11, kps.PrintRow);
+			Assert.Equal(2, kps.Page);
+		}
+
+		private static TreatmentRow Row(int iCodeNumber, string strText, int iScore)
+		{
+			TreatmentRow tr = new TreatmentRow();
+			TreatmentUnit tu = new TreatmentUnit();
+			tu.CodeNumber = iCodeNumber;
+			tu.Text = strText;
+			tu.Score = iScore;
+			tu.Multiple = 1;
+			tr.TreatmentUnitList.Add(tu);
+			return tr;
 		}
 	}
 }
