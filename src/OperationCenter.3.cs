@@ -342,6 +342,13 @@ namespace GarreRen.AllaRa
 			}
 			else if (pmode)
 			{
+				// With no tooth chosen there is nothing to chart: an empty site committed here would
+				// be the one the next periodontal activity of the day lands on, its teeth lost.
+				if (0 == su.Teeth.Count)
+				{
+					ToothSelectorReject(sender, e);
+					return;
+				}
 				_di = _pd.Karte.GetPActivityDiagnosisUnit(_dtp.Value);
 
 				if (_di == null)
