@@ -138,5 +138,214 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Contains(Codes(pd.Karte, dt), s => MasterBase.Master.Treatment.GetTreatmentItem(int.Parse(s.Split('x')[0])).KarteName.StartsWith("P基検"));
 			Assert.True(Field<Button>(Field<PActivityPaneG1>(this.Oc, "_ptpG1"), "_btnScaling").Enabled);
 		}
+
+		/// <summary>
+		/// 矯正設定 and 保険矯正 (shown with the orthodontic setting): the start of the active
+		/// treatment is dated through its dialog, the diagnosis fee is the jaw-function one, the
+		/// appliance is kept; a procedure with no site asked for asks first, and No charts nothing.
+		/// </summary>
+		[Fact]
+		public void OrthodonticTabsKeepTheirSettings()
+		{
+			Global.Setting.Orthodontic = true;
+			MakePatient("3003", "矯正 三郎", "社保", "06130012", "", k => AddVisit(k, new DateTime(2026, 12, 1), 1, 4830));
+			PatientData pd = Open("3003");
+			OperationCenter oc = this.Oc;
+			ShowTab("_tpOrthodonticBase");
+			Dialogs(() => Invoke(oc, "_btnDynamicTreatmentStartDate_Click", oc, EventArgs.Empty), f => Press(f, "OK"));
+			Assert.Equal(Today, pd.Karte.DynamicTreatmentStartDate.Date);
+			Field<RadioButton>(oc, "_rbDiagnosis2").Checked = true;
+			Assert.True(pd.Karte.IsSurgical);
+
+			ShowTab("_tpOrthodontic");
+			Field<ComboBox>(oc, "_comOrthodonticsAppliance").SelectedIndex = (int)OrthodonticsAppliance.MultiBracket;
+			Assert.Equal(OrthodonticsAppliance.MultiBracket, pd.Karte.OrthodonticsAppliance);
+			int cRow = pd.Karte.GetRowCount();
+			Dialogs(() => Invoke(oc, "_btnO_Click", Field<Button>(oc, "_btnO16"), EventArgs.Empty), delegate(Form f)
+			{
+				Assert.StartsWith("部位の登録がありません", MessageText(f));
+				Press(f, "No");
+			});
+			Assert.Equal(cRow, pd.Karte.GetRowCount());
+		}
+
+		/// <summary>
+		/// 基本設定: 時間外 for the visits charted now, the first-visit fee charged today with its
+		/// after-hours addition, a house call to the patient's home, and 口腔内設定 marking a tooth
+		/// missing.
+		/// </summary>
+		[Fact]
+		public void BasicSettingsSetTheVisitsFeeHouseCallAndOralStatus()
+		{
+			MakePatient("3004", "基本 四郎", "社保", "06130012", "", k => AddVisit(k, new DateTime(2026, 5, 1), 1, 4830));
+			PatientData pd = Open("3004");
+			OperationCenter oc = this.Oc;
+			ShowTab("_tpBasic");
+			Field<ToolStripComboBox>(oc, "_tscbExtra").SelectedIndex = 1;
+			Assert.Equal(ExtraFeeType.AfterHour, this.Pane.ExtraFeeType);
+			Invoke(oc, "_btnFirstFee_Click", oc, EventArgs.Empty);
+			Assert.Equal(new[] { "1x1", "2x1" }, Codes(pd.Karte, Today));
+
+			Field<ComboBox>(oc, "_comHouseCall").SelectedIndex = (int)HouseCallType.Home;
+			Profile p = pd.Karte.Profiles.GetProfile(Today);
+			Assert.Equal(HouseCallType.Home, p.GetProfileItemValue("HouseCall"));
+			Assert.Equal("居宅", p.GetProfileItemString("HouseCallDistination"));
+
+			Dialogs(() => Invoke(oc, "_tsbEditOralInfo_Click", oc, EventArgs.Empty), delegate(Form f)
+			{
+				((EditToothForm)f).GetTeeth().Find(JawParts.BottomLeft, ToothTypes.T7).IsMT = true;
+				Press(f, "OK");
+			});
+			Assert.True(pd.Karte.TeethStatus.Find(JawParts.BottomLeft, ToothTypes.T7).IsMT);
+		}
+
+		/// <summary>
+		/// コメント: on a treatment row, a comment picked from the master's 所見 goes onto the row, and
+		/// 摘要欄に印刷 marks it for the claim.
+		/// </summary>
+		[Fact]
+		public void CommentTabPutsThePickedCommentOnTheRow()
+		{
+			MakePatient("3005", "所見 五郎", "社保", "06130012", "", k => AddVisit(k, new DateTime(2026, 12, 1), 1, 4801));
+			PatientData pd = Open("3005");
+			OperationCenter oc = this.Oc;
+			ShowTab("_tpComment");
+			this.Pane.SetRowIndex(1);
+			TreeView tv = Field<TreeView>(oc, "_tvComment");
+			tv.SelectedNode = tv.Nodes.Cast<TreeNode>().First(n => n.Text == "所見");
+			ListView lv = Field<ListView>(oc, "_lvComment");
+			lv.Items.Cast<ListViewItem>().First(li => li.Text == "打診痛あり").Selected = true;
+			Field<CheckBox>(oc, "_cbPrintSummary").Checked = true;
+
+			TreatmentRow tr = pd.Karte.GetDailyUnit(new DateTime(2026, 12, 1)).CureUnitList[0].DiagnosisUnitList[0].TreatmentRow[0];
+			Assert.Equal("打診痛あり", tr.Comment.Text);
+			Assert.True(tr.Comment.PrintSummary);
+			Assert.True(Field<KarteView>(this.Frame, "_kv").IsDirty);
+		}
+
+		/// <summary>
+		/// 編集>口腔内情報設定 marks a tooth out of the periodontal count; 転帰設定 and 職務上の事由設定
+		/// keep the outcome and the reason, which the patient bar shows in red.
+		/// </summary>
+		[Fact]
+		public void OralStatusOutcomeAndReasonAreKept()
+		{
+			MakePatient("3006", "転帰 六郎", "社保", "06130012", "", k => AddVisit(k, new DateTime(2026, 12, 1), 1, 4830));
+			PatientData pd = Open("3006");
+			Dialogs(() => Click("_tsmiEditOralInformation_Click"), delegate(Form f)
+			{
+				Field<RadioButton>(f, "_cbException").Checked = true;
+				((EditToothForm)f).ExceptionTeeth.Add(new ToothSite(JawParts.TopLeft, ToothTypes.T1));
+				Press(f, "OK");
+			});
+			Assert.NotNull(pd.Karte.ExceptionTeeth.Find(JawParts.TopLeft, ToothTypes.T1));
+
+			Dialogs(() => Click("_tsmiEditDiseaseStatus_Click"), delegate(Form f)
+			{
+				Field<RadioButton>(f, "_rbCured").Checked = true;
+				Press(f, "OK");
+			});
+			Dialogs(() => Click("_tsmiEditReason_Click"), delegate(Form f)
+			{
+				Field<RadioButton>(f, "_rbCommute").Checked = true;
+				Press(f, "OK");
+			});
+			Assert.Equal(DiseaseStatus.Cured, pd.Karte.DiseaseStatus);
+			Assert.Equal("通勤災害", pd.Karte.Reason);
+			Assert.Equal("治癒 通勤災害", Field<ToolStripLabel>(this.Frame, "_tslDiseaseStatus").Text);
+		}
+
+		/// <summary>
+		/// レセプト印刷設定 offers this year's months (平成 counting on) and adds a month once however
+		/// often 追加 is pressed; 未来院請求除外年月設定 proposes this month (past the 10th) and keeps it,
+		/// and cancelling it later offers to clear it.
+		/// </summary>
+		[Fact]
+		public void ClaimOutputMonthsAreKeptForThePatient()
+		{
+			MakePatient("3007", "請求 七郎", "社保", "06130012", "", k => AddVisit(k, new DateTime(2026, 12, 1), 1, 4830));
+			PatientData pd = Open("3007");
+			Dialogs(() => Click("_tsmiPrintRezeptSetting_Click"), delegate(Form f)
+			{
+				ComboBox comYear = Field<ComboBox>(f, "_comYear");
+				Assert.Equal("38", comYear.Items[comYear.Items.Count - 1]);
+				comYear.SelectedIndex = comYear.Items.Count - 1;
+				Field<ComboBox>(f, "_comMonth").SelectedIndex = 12;
+				Field<Button>(f, "_btnAdd").PerformClick();
+				Field<Button>(f, "_btnAdd").PerformClick();
+				Press(f, "OK");
+			});
+			Assert.Equal(new[] { new DateTime(2026, 12, 1) }, pd.Karte.IgnorePrintRezeptList);
+
+			Dialogs(() => Click("_tsmiExcludeUnset_Click"), f => Press(f, "OK"));
+			Assert.Equal(new DateTime(2026, 12, 1), pd.Karte.ExcludeUnset);
+			Dialogs(() => Click("_tsmiExcludeUnset_Click"),
+				f => Press(f, "キャンセル"),
+				delegate(Form f)
+				{
+					Assert.StartsWith("未来院請求除外年月を解除しますか", MessageText(f));
+					Press(f, "Yes");
+				});
+			Assert.Equal(DateTime.MinValue, pd.Karte.ExcludeUnset);
+		}
+
+		/// <summary>
+		/// クラウン・ブリッジ維持管理部位の表示 is on for a chart with maintained crowns; picking one in
+		/// the list moves the chart's cursor to its row.
+		/// </summary>
+		[Fact]
+		public void MaintainedCrownIsFoundOnTheChart()
+		{
+			MakePatient("3008", "補管 八郎", "社保", "06130012", "", delegate(Karte k)
+			{
+				foreach (DateTime dt in new[] { new DateTime(2026, 10, 1), new DateTime(2026, 11, 5) })
+				{
+					DiagnosisUnit di = AddVisit(k, dt, 51).DiagnosisUnitList[0];
+					TreatmentRow tr = new TreatmentRow();
+					tr.TreatmentUnitList.Add(new TreatmentUnit() { CodeNumber = 2385, Multiple = 1, Text = "補管", Score = 100 });
+					di.TreatmentRow.Add(tr);
+				}
+			});
+			Open("3008");
+			Click("_tsmiViewMenu_DropDownOpening");
+			Assert.True(Field<ToolStripMenuItem>(this.Frame, "_tsmiShowProsthesisManageTeeth").Enabled);
+			Dialogs(() => Click("_tsmiShowProsthesisManageTeeth_Click"), delegate(Form f)
+			{
+				ListBox lb = Field<ListBox>(f, "_lb");
+				Assert.Equal(2, lb.Items.Count);
+				lb.SelectedIndex = 1;
+				Invoke(f, "_lb_MouseDoubleClick", lb, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+			});
+			// rows 0-2 are the first visit's 再診, 補管 and account; then the second visit's 再診, 補管
+			Assert.Equal(4, this.Pane.GetRowIndex());
+		}
+
+		/// <summary>
+		/// 表示: 行番号 is kept in the settings file, the 1号 tab is brought up; the hidden
+		/// 2号カルテペインの設定 hides the information strip under the chart.
+		/// </summary>
+		[Fact]
+		public void ViewSettingsAreKept()
+		{
+			MakePatient("3009", "表示 九郎", "社保", "06130012", "", k => AddVisit(k, new DateTime(2026, 12, 1), 1, 4830));
+			Open("3009");
+			bool bLineNumber = Global.Setting.ShowLineNumber;
+			Click("_tsmiShowLineNumber_Click");
+			Global.Setting = null;
+			Global.Load();
+			Assert.Equal(!bLineNumber, Global.Setting.ShowLineNumber);
+
+			Click("_tsmiActivateKarte1_Click");
+			Assert.Same(Field<TabPage>(this.Frame, "_tp1"), Field<TabControl>(this.Frame, "_tc").SelectedTab);
+			Click("_tsmiActivateKarte2_Click");
+
+			Dialogs(() => Click("_tsmiPaneSettings_Click"), delegate(Form f)
+			{
+				Field<CheckBox>(f, "_cbVisible").Checked = false;
+				Press(f, "OK");
+			});
+			Assert.False(Global.Setting.ShowPane);
+			Assert.False(Field<KarteView>(this.Frame, "_kv").PaneVisible());
+		}
 	}
 }
