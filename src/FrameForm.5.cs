@@ -463,7 +463,7 @@ namespace GarreRen.AllaRa
                         l.Sort(new AgeFrequencyItemComparer());
                         foreach (AgeFrequencyItem afi in l) { sw.WriteLine(afi.ToCsvString()); }
                     }
-                    Process.Start(Path.Combine(DataFolder.AlphaFolder, "jikkou.vbs"), "/FILE:nenrei_hindo.xlsm /P:" + _strFrequencyFileName);
+                    HandOverFrequency(path, "nenrei_hindo.xlsm");
                 }
                 catch (Exception exc) { Util.ShowErrorMessage(exc.Message); }
                 return false;
@@ -487,12 +487,28 @@ namespace GarreRen.AllaRa
                         l.Sort(new AreaFrequencyItemComparer());
                         foreach (AreaFrequencyItem afi in l) { sw.WriteLine(afi.ToCsvString()); }
                     }
-                    Process.Start(Path.Combine(DataFolder.AlphaFolder, "jikkou.vbs"), "/FILE:chiiki_hindo.xlsm /P:" + _strFrequencyFileName);
+                    HandOverFrequency(path, "chiiki_hindo.xlsm");
                 }
                 catch (Exception exc) { Util.ShowErrorMessage(exc.Message); }
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// jikkou.vbs opens the CSV in the Excel macro book, another program that may be missing;
+        /// the CSV is saved either way, so a failed hand-over only says where it is.
+        /// </summary>
+        private void HandOverFrequency(string strPath, string strBook)
+        {
+            try
+            {
+                Process.Start(Path.Combine(DataFolder.AlphaFolder, "jikkou.vbs"), "/FILE:" + strBook + " /P:" + _strFrequencyFileName);
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show("集計結果を「" + strPath + "」に保存しました。\r\n\r\n集計表 (" + strBook + ") を開けませんでした: " + exc.Message, Global.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
         }
 
         private void _tsmiAgeStatics_Click(object sender, EventArgs e)

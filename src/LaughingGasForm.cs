@@ -350,6 +350,8 @@ namespace GarreRen.AllaRa {
                 // The record is looked up for the date given to the constructor, so the listed
                 // products and prices are those valid on that day.
                 var rec = MasterBase.Master.MedicineMaster.GetUnifiedMedicine( code, _dt );
+                // 薬価マスターにない製品 (廃止済みなど) は選べない
+                if( rec == null ) continue;
                 _cbMaker.Items.Add( rec );
                 // Only a list entry whose code equals the stored GasMaker gets selected, so a
                 // stored code outside this list leaves the selection to the fallback below.
@@ -357,9 +359,9 @@ namespace GarreRen.AllaRa {
                     _cbMaker.SelectedItem = rec;
                 }
             }
-            // With no match the first product is chosen; the handler is still detached, so the
+            // With no match the first product, if any, is chosen; the handler is still detached, so the
             // price box keeps the stored value until the user picks a product.
-            if( _cbMaker.SelectedIndex < 0 ) _cbMaker.SelectedIndex = 0;
+            if( _cbMaker.SelectedIndex < 0 && _cbMaker.Items.Count > 0 ) _cbMaker.SelectedIndex = 0;
             _cbMaker.SelectedIndexChanged += new System.EventHandler( this._cbMaker_SelectedIndexChanged );
         }
 
