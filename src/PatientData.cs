@@ -264,9 +264,11 @@ namespace GarreRen.AllaRa
 							var listEpr = ExternalProgramSettingUtil.GetList();
 							if (listEpr.Count > 0)
 							{
-								try
+								// A program whose file cannot be written is passed over; the others
+								// still get their lines.
+								for (int i = 0; i < listEpr.Count; i++)
 								{
-									for (int i = 0; i < listEpr.Count; i++)
+									try
 									{
 										var epr = listEpr[i];
 										var strChanged = ToExternlCsvFormat(epr);
@@ -302,8 +304,8 @@ namespace GarreRen.AllaRa
 											}
 										}
 									}
+									catch {}
 								}
-								catch {}
 							}
 						}
 					}
