@@ -190,8 +190,9 @@ namespace GarreRen.AllaRa
 				if( activePack != null )
 				{
 					activePack.Visible = ado.Visible;
-					alAll.Insert( ado.Order - 1 , new ActivityPack(activePack) );
+					// 先に外してから入れる (入れてから外すと下へ移したものが一つ上に残る)
 					alAll.Remove( obj );
+					alAll.Insert( ado.Order - 1 , new ActivityPack(activePack) );
 
 					// 並び変わったので、再度整合性を取る
 					bSort = true;
