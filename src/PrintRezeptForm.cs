@@ -23,10 +23,13 @@ namespace GarreRen.AllaRa
 			this._psc.PrinterDocumentType = PrinterDocumentType.Rezept;
 		}
 
-		/// <summary>診療年月です。</summary>
+		/// <summary>
+		/// 診療年月です。呼び出し側は最終診療日を渡し、読み出すとその月の1日になります
+		/// (レセプト発行の診療年月と同じく、月の途中の日で未来院請求の月を決めないため)。
+		/// </summary>
 		public DateTime TargetDate
 		{
-			get { return this._dtp.Value; }
+			get { return new DateTime(this._dtp.Value.Year, this._dtp.Value.Month, 1); }
 			set { this._dtp.Value = value; }
 		}
 

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace GarreRen.AllaRa
 {
 	/// <summary>
-	/// レセプトの特記事項と摘要欄です。特記事項の候補は各種マスターの "RezeptComment" グループで、
-	/// 各項目は先頭二桁の番号で始まるもの("01 公" など)とします。
+	/// レセプトの特記事項と摘要欄です。特記事項の候補はレセプトに印字できる番号
+	/// (Util.GetSpecialCommentToken が名前を返す 01～99、"01 公" など)です。
 	/// </summary>
 	public class RezeptSpecialCommentForm : StandardForm
 	{
@@ -24,21 +24,23 @@ namespace GarreRen.AllaRa
 		{
 			InitializeComponent();
 			this._liOther = new List<int>(Karte.GetSpecialCommentInt(p.GetProfileItemString("RezeptComment")));
-			foreach (VariousMasterRecord vmr in MasterBase.Master.VariousMaster.Select("RezeptComment"))
+			for (int i = 1; i < 100; i++)
 			{
-				string str = vmr.Items[0].ToString();
-				this._clb.Items.Add(str, this._liOther.Remove(GetCode(str)));
+				string str = Util.GetSpecialCommentToken(i);
+				if (str != "")
+				{
+					this._clb.Items.Add(str, this._liOther.Remove(i));
+				}
 			}
 			this._tbSummary.Text = p.GetProfileItemString("RezeptSummary");
 		}
 
 		/// <summary>
-		/// 項目の先頭二桁の番号です。数字で始まらなければ -1 です。
+		/// 項目の先頭二桁の番号です("01 公" は 1)。
 		/// </summary>
 		private static int GetCode(string str)
 		{
-			int i;
-			return (str.Length >= 2 && int.TryParse(str.Substring(0, 2), out i)) ? i : -1;
+			return int.Parse(str.Substring(0, 2));
 		}
 
 		public int[] GetSpecialComment()
@@ -47,7 +49,7 @@ namespace GarreRen.AllaRa
 			foreach (object o in this._clb.CheckedItems)
 			{
 				int i = GetCode(o.ToString());
-				if (i >= 0 && !list.Contains(i))
+				if (!list.Contains(i))
 				{
 					list.Add(i);
 				}
