@@ -25,14 +25,15 @@ namespace GarreRen.AllaRa
 			{
 				ListViewItem lvi = new ListViewItem(new string[] { ti.CodeNumber.ToString(), ti.GetName(dt, MasterName.Base), ti.GetScore(dt, AdditionalType.None).ToString() });
 				lvi.Tag = ti;
+				this._lv.Items.Add(lvi);
 				if (ti.CodeNumber == iCodeNumber && !bSelected)
 				{
 					bSelected = true;
 					lvi.Selected = true;
 					lvi.Focused = true;
 				}
-				this._lv.Items.Add(lvi);
 			}
+			this._btnOK.Enabled = bSelected;
 		}
 
 		/// <summary>選ばれた候補です。選択がなければ null です。</summary>
@@ -62,8 +63,11 @@ namespace GarreRen.AllaRa
 			this._lv.Size = new Size(424, 250);
 			this._lv.View = View.Details;
 			this._lv.DoubleClick += delegate { if (this._lv.SelectedItems.Count == 1) this.DialogResult = DialogResult.OK; };
+			// 呼び出し側は選ばれた候補を必ず使うので、候補を選ぶまで OK は押せません
+			this._lv.SelectedIndexChanged += delegate { this._btnOK.Enabled = this._lv.SelectedItems.Count == 1; };
 			this._btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this._btnOK.DialogResult = DialogResult.OK;
+			this._btnOK.Enabled = false;
 			this._btnOK.Location = new Point(276, 286);
 			this._btnOK.Size = new Size(75, 27);
 			this._btnOK.Text = "OK";

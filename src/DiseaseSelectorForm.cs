@@ -56,6 +56,8 @@ namespace GarreRen.AllaRa
 			this._lb.Location = new Point(8, 8);
 			this._lb.Size = new Size(304, 216);
 			this._lb.DoubleClick += delegate { if (this._lb.SelectedIndex >= 0) this.DialogResult = DialogResult.OK; };
+			// 呼び出し側は病名が選ばれたときだけ付記も書き戻すので、病名を選ぶまで OK は押せません
+			this._lb.SelectedIndexChanged += delegate { this._btnOK.Enabled = this._lb.SelectedIndex >= 0; };
 			this._laDisease.AutoSize = true;
 			this._laDisease.Location = new Point(8, 235);
 			this._laDisease.Text = "病名の付記";
@@ -67,6 +69,7 @@ namespace GarreRen.AllaRa
 			this._tbRegion.Location = new Point(90, 258);
 			this._tbRegion.Size = new Size(222, 19);
 			this._btnOK.DialogResult = DialogResult.OK;
+			this._btnOK.Enabled = false;
 			this._btnOK.Location = new Point(156, 286);
 			this._btnOK.Size = new Size(75, 27);
 			this._btnOK.Text = "OK";

@@ -49,7 +49,8 @@ namespace GarreRen.AllaRa
 				this._rgrb[i] = new RadioButton();
 				this._rgrb[i].AutoSize = true;
 				this._rgrb[i].Location = new Point(12, y);
-				this._rgrb[i].Text = ti != null ? ti.GetName(Global.Now, MasterName.Base) : _rgiCodeNumber[i].ToString();
+				// 処方料の選択と同じく、名前と今日の点数を出します。マスターにない項目はコード番号だけです
+				this._rgrb[i].Text = ti != null ? string.Format("{0} {1} 点", ti.GetName(Global.Now, MasterName.Base), ti.GetScore(Global.Now, AdditionalType.None)) : _rgiCodeNumber[i].ToString();
 				this.Controls.Add(this._rgrb[i]);
 			}
 			this.ClientSize = new Size(300, y + 40);

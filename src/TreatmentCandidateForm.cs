@@ -6,6 +6,7 @@ namespace GarreRen.AllaRa
 {
 	/// <summary>
 	/// 算定処置の修正です。DiagnosisSelector に行為の結果を載せ、チェックされた処置を返します。
+	/// Karte を先に設定してから SetActivityResult を呼びます。
 	/// </summary>
 	public class TreatmentCandidateForm : StandardForm
 	{
@@ -37,6 +38,8 @@ namespace GarreRen.AllaRa
 
 		public void SetActivityResult(ActivityResult ar, DateTime dt)
 		{
+			// 面や根管数を変えて集め直すときも、呼び出し側と同じくその日の患者の加算区分で集めます
+			this._ds.AdditionalType = this._ds.Karte.Profiles.GetAdditionalType(dt);
 			// 日付を先に決めてから結果を載せ、その日付で処置を集めます
 			this._ds.CureDate = dt;
 			this._ds.SetActivityResult(ar, null);
