@@ -83,8 +83,10 @@ namespace GarreRen.AllaRa
 								case Keys.Oemplus:
 									if(strScoreInput.Length > 0)
 									{
+										// The list is built from the typed score, which building clears.
+										string strScore = strScoreInput;
 										BuildDiseaseCandidateList();
-										ShowCandidateList(strScoreInput);
+										ShowCandidateList(strScore);
 									}
 									break;
 								case Keys.Back:

@@ -87,6 +87,7 @@ namespace GarreRen.AllaRa
                 if (DialogResult.OK == f.ShowDialog())
                 {
                     row.TreatmentUnitList[0].Multiple = f.GetMultiply();
+					SetDirty();
 					Invalidate();
                 }
             }

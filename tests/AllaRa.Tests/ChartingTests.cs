@@ -18,10 +18,10 @@ namespace GarreRen.AllaRa.Tests
 	public class ChartingTests : IDisposable
 	{
 		/// <summary>
-		/// The operation center's start and AddActivity ask GlobalMethod's treatment kinds (issue 8);
-		/// the strike-out is drawn by SmartPane.Render (issue 12).
+		/// The chart pane paints while a dialog is open, and the strike-out is drawn, by
+		/// SmartPane.Render (issue 12).
 		/// </summary>
-		private const string Waits = "Waits on GlobalMethod's treatment kinds (issue 8) and SmartPane.Render (issue 12)";
+		private const string Waits = "Waits on SmartPane.Render (issue 12); run once it is in";
 		private static readonly DateTime _dt = new DateTime(2024, 5, 13);
 		private readonly string _strRoot;
 		private readonly string _strOldDataHome;
@@ -132,8 +132,6 @@ namespace GarreRen.AllaRa.Tests
 				t.Interval = 50;
 				t.Tick += delegate
 				{
-					Console.WriteLine("tick " + Application.OpenForms.Count);
-					foreach (Form f0 in Application.OpenForms) Console.WriteLine(" form " + f0.GetType().Name + " " + f0.Visible);
 					foreach (Form f in Application.OpenForms)
 					{
 						if (f is T && f.Visible)
@@ -149,8 +147,7 @@ namespace GarreRen.AllaRa.Tests
 					}
 				};
 				t.Start();
-				try { job(); } catch (Exception ex) { Console.WriteLine("EX " + ex); throw; }
-				Console.WriteLine("job done");
+				job();
 			}
 			Assert.True(bAnswered, typeof(T).Name + " did not open");
 		}
@@ -182,10 +179,12 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal("CR充填", di.ActivityName);
 			Assert.Equal(new ToothTypes[] { ToothTypes.T6, ToothTypes.T7 }, new ToothTypes[] { di.Sites[0].Teeth[0].ToothType, di.Sites[0].Teeth[1].ToothType });
 			Assert.Equal(1101, di.Sites[0].DiseaseUnitList[0].CodeNumber);
+			// the pack's treatments (CR: cavity preparation and filling), each counted once a tooth
 			Assert.NotEmpty(di.TreatmentRow);
 			foreach (TreatmentRow tr in di.TreatmentRow)
 			{
 				TreatmentUnit tu = tr.TreatmentUnitList[0];
+				Assert.Equal(2, tu.Multiple);
 				Assert.Equal(MasterBase.Master.Treatment.GetScore(_dt, tu.CodeNumber, AdditionalType.None), tu.Score);
 				Assert.NotEqual("", tu.Text);
 			}
@@ -253,12 +252,15 @@ namespace GarreRen.AllaRa.Tests
 			DiagnosisUnit di = CommitActivity("CR充填", ToothTypes.T6);
 			TreatmentRow tr = di.TreatmentRow[0];
 			Assert.Equal(1, tr.TreatmentUnitList[0].Multiple);
+			// saved without closing (患者上書き保存), so only the multiple makes the chart dirty again
+			this._kv.ResetDirty();
 			SelectRow(tr);
 			Answering<MultiplyForm>(delegate(MultiplyForm f)
 			{
 				FindControls<NumericUpDown>(f)[0].Value = 3;
 			}, delegate { ChooseMenu("_tsmiChangeMultiple"); });
 			Assert.Equal(3, tr.TreatmentUnitList[0].Multiple);
+			Assert.True(this.Pane.IsDirty);
 		}
 
 		[Fact(Skip = Waits)]
