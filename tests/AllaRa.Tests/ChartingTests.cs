@@ -17,11 +17,6 @@ namespace GarreRen.AllaRa.Tests
 	[Collection("UserFolder")]
 	public class ChartingTests : IDisposable
 	{
-		/// <summary>
-		/// The chart pane paints while a dialog is open, and the strike-out is drawn, by
-		/// SmartPane.Render (issue 12).
-		/// </summary>
-		private const string Waits = "Waits on SmartPane.Render (issue 12); run once it is in";
 		private static readonly DateTime _dt = new DateTime(2024, 5, 13);
 		private readonly string _strRoot;
 		private readonly string _strOldDataHome;
@@ -164,7 +159,7 @@ namespace GarreRen.AllaRa.Tests
 			return l;
 		}
 
-		[Fact(Skip = Waits)]
+		[Fact]
 		public void ActivityOnTwoTeethAddsItsTreatmentRows()
 		{
 			DiagnosisUnit di = CommitActivity("CR充填", ToothTypes.T6, ToothTypes.T7);
@@ -191,7 +186,7 @@ namespace GarreRen.AllaRa.Tests
 			Assert.True(this.Pane.IsDirty);
 		}
 
-		[Fact(Skip = Waits)]
+		[Fact]
 		public void MedicineAddsItsRowAndScore()
 		{
 			// a drug of the clinic's medicine list, priced 14.3 yen a tablet in the government list
@@ -246,7 +241,7 @@ namespace GarreRen.AllaRa.Tests
 			Assert.True(cu.MedicineRow.Contain(222));
 		}
 
-		[Fact(Skip = Waits)]
+		[Fact]
 		public void MultipleChangesTheRowsCount()
 		{
 			DiagnosisUnit di = CommitActivity("CR充填", ToothTypes.T6);
@@ -263,7 +258,7 @@ namespace GarreRen.AllaRa.Tests
 			Assert.True(this.Pane.IsDirty);
 		}
 
-		[Fact(Skip = Waits)]
+		[Fact]
 		public void CancelledRowIsStruckThroughAndLeftOutOfTheClaim()
 		{
 			DiagnosisUnit di = CommitActivity("CR充填", ToothTypes.T6, ToothTypes.T7);
