@@ -200,6 +200,81 @@ namespace GarreRen.AllaRa
 			return new DateTime();
 		}
 
+		/// <summary>
+		/// CSV の列見出し (CsvHeaderString と外部プログラムの列名) と患者情報の項目名。
+		/// 初診日と最終来院日はカルテから決まるので取り込みません。
+		/// </summary>
+		private static readonly string[,] _rgstrCsvItem = new string[,]
+		{
+			{ "氏名", "Name" }, { "ふりがな", "Phonetic" }, { "性別", "Gender" }, { "生年月日", "Birthday" },
+			{ "保険者番号", "InsuranceNumber" }, { "記号", "Symbol" }, { "番号", "SymbolNumber" },
+			{ "保険区分", "InsuranceType" }, { "年齢区分", "AgeType" }, { "本人区分", "FamilyType" }, { "併用区分", "Combination" },
+			{ "公費負担者番号", "PublicNumber" }, { "公費受給者番号", "RecipientNumber" },
+			{ "担当医", "Dentist" }, { "担当歯科衛生士", "Hygienist" }, { "歯科衛生士", "Hygienist" },
+			{ "郵便番号", "ZipCode" }, { "自宅住所", "Address" }, { "自宅電話", "HomePhone" }, { "電子メール", "HomeEMail" },
+			{ "携帯電話", "MobilePhone" }, { "連絡先電話", "ContactPhone" }, { "職業", "Occupation" }, { "続柄", "Relation" },
+			{ "被保険者", "HolderName" }, { "事業所住所", "OfficeAddress" }, { "事業電話", "OfficePhone" }, { "事業名称", "OfficeName" },
+			{ "保険者住所", "InsurerAddress" }, { "保険者電話", "InsurerPhone" }, { "保険者名称", "InsurerName" },
+			{ "主訴", "Complaint" }, { "保険証有効期限", "InsuranceValidDate" }, { "保険証資格取得日", "AcquiredDate" }, { "備考", "Notes1" },
+		};
+
+		/// <summary>
+		/// Fills the current profile of a new chart from one CSV line, picking the columns by their
+		/// heading; unknown columns and missing fields are skipped. Date items get the parsed date
+		/// (an unreadable one stays unset), 性別 is 女 when the text holds 女 as in the patient list,
+		/// and the burden rates follow the age and insurer unless the line gives them.
+		/// </summary>
+		public void SetCsvFields( string[] rgstrHeader, string[] rgstrField )
+		{
+			Profile pr = _karte.Profiles.GetProfile(Global.Now);
+			string strBurden = "";
+			string strBenefit = "";
+			for (int i = 0; i < rgstrHeader.Length && i < rgstrField.Length; i++)
+			{
+				string strHeader = rgstrHeader[i].Trim();
+				string strValue = rgstrField[i].Trim();
+				if (strHeader == "負担率")
+				{
+					strBurden = strValue;
+				}
+				else if (strHeader == "給付率")
+				{
+					strBenefit = strValue;
+				}
+				for (int j = 0; j < _rgstrCsvItem.GetLength(0); j++)
+				{
+					if (_rgstrCsvItem[j, 0] != strHeader)
+					{
+						continue;
+					}
+					string strName = _rgstrCsvItem[j, 1];
+					if (pr.GetProfileItem(strName).Value is DateTime)
+					{
+						SetProfileItem(strName, (strValue == "") ? new DateTime() : GetParseDate(strValue), pr);
+					}
+					else if (strName == "Gender")
+					{
+						SetProfileItem(strName, (strValue.IndexOf('女') >= 0) ? "女" : "男", pr);
+					}
+					else
+					{
+						SetProfileItem(strName, strValue, pr);
+					}
+					break;
+				}
+			}
+			pr.EnsureBurdenRate(Global.Now);
+			int iRate;
+			if (int.TryParse(strBurden, out iRate))
+			{
+				pr.BurdenData.BurdenRate = iRate;
+			}
+			if (int.TryParse(strBenefit, out iRate))
+			{
+				pr.BurdenData.BenefitRate = iRate;
+			}
+		}
+
 		public class SaveStatus
 		{
 			public bool Error = false;
