@@ -208,9 +208,16 @@ namespace GarreRen.AllaRa
 			frm.ShowDialog();
 		}
 
+		/// <summary>
+		/// The master is written only when the dialog is confirmed, as the medicine master is.
+		/// </summary>
 		private void ShowCompanionItemMaster(CompanionItemMaster cim, string strCaption)
 		{
-			throw new NotImplementedException();
+			CompanionItemMasterForm frm = new CompanionItemMasterForm(cim, strCaption);
+			if (DialogResult.OK == frm.ShowDialog())
+			{
+				cim.Save();
+			}
 		}
 
 		/// <summary>
