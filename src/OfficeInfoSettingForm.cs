@@ -35,8 +35,20 @@ namespace GarreRen.AllaRa
 			this._eo.Y = oi.Y;
 		}
 
+		/// <summary>
+		/// The claims take the prefecture number from the clinic address, so an address that
+		/// names no prefecture is saved only when the user insists.
+		/// </summary>
 		private void _btnOK_Click(object sender, EventArgs e)
 		{
+			if (ConvenienceDictionary.GetPrefectureID(this._rgeoi[0].Address) == 0
+				&& DialogResult.Yes != MessageBox.Show("医療機関所在地から都道府県がわかりません。このままではレセプトの都道府県番号が正しく設定されません。" + Environment.NewLine
+					+ "都道府県を省略せずに入力して下さい。このまま保存しますか？",
+					Global.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2))
+			{
+				this._tc.SelectedIndex = 0;
+				return;
+			}
 			// Data の読み出しで入力内容が Global.OfficeInfoSetting の各 OfficeInfo に書き戻されます
 			foreach (EditOfficeInfo eoi in this._rgeoi)
 			{
@@ -70,25 +82,26 @@ namespace GarreRen.AllaRa
 			this._btnOK = new Button();
 			this._btnCancel = new Button();
 			this.SuspendLayout();
-			this.ClientSize = new Size(520, 380);
+			this.ClientSize = new Size(520, 374);
 			this._tc.Location = new Point(8, 8);
-			this._tc.Size = new Size(504, 330);
+			this._tc.Size = new Size(504, 326);
 			for (int i = 0; i < _rgpdt.Length; i++)
 			{
 				TabPage tp = new TabPage(_rgstrPage[i]);
 				this._rgeoi[i] = new EditOfficeInfo();
-				this._rgeoi[i].Location = new Point(4, 4);
+				this._rgeoi[i].Dock = DockStyle.Fill;
 				tp.Controls.Add(this._rgeoi[i]);
 				this._tc.TabPages.Add(tp);
 			}
-			this._eo.Location = new Point(330, 4);
+			// The offset sits at the right of the receipt page; Fill takes the rest.
+			this._eo.Dock = DockStyle.Right;
 			this._tc.TabPages[_rgpdt.Length - 1].Controls.Add(this._eo);
-			this._btnOK.Location = new Point(356, 346);
+			this._btnOK.Location = new Point(356, 340);
 			this._btnOK.Size = new Size(75, 27);
 			this._btnOK.Text = "OK";
 			this._btnOK.Click += new EventHandler(this._btnOK_Click);
 			this._btnCancel.DialogResult = DialogResult.Cancel;
-			this._btnCancel.Location = new Point(437, 346);
+			this._btnCancel.Location = new Point(437, 340);
 			this._btnCancel.Size = new Size(75, 27);
 			this._btnCancel.Text = "キャンセル";
 			this.CancelButton = this._btnCancel;
