@@ -6,7 +6,8 @@ using System.Windows.Forms;
 namespace GarreRen.AllaRa
 {
 	/// <summary>
-	/// ライセンス管理です。ライセンスフォルダーのキーを一覧し、キーファイルを追加します。
+	/// ライセンス管理です。ライセンスフォルダーのファイルをすべて、読めたキーの医療機関コードと期間、
+	/// 今日の状態とともに一覧し、利用者が持っているキーファイルをフォルダーに追加します。
 	/// 追加するファイルは LicenseUtil で読めるものに限ります。追加すると OK で閉じます(呼び出し側が再起動します)。
 	/// </summary>
 	public class LicenseForm : StandardForm
@@ -18,10 +19,40 @@ namespace GarreRen.AllaRa
 		public LicenseForm()
 		{
 			InitializeComponent();
-			foreach (LicenseKey lk in EagleLicense.GetAllLicenseKey())
+			Directory.CreateDirectory(EagleLicense.LicenseFolder);
+			string[] files = Directory.GetFiles(EagleLicense.LicenseFolder);
+			Array.Sort(files);
+			foreach (string strFile in files)
 			{
-				this._lv.Items.Add(new ListViewItem(new string[] { lk.ID, lk.StartDate.ToString("yyyy/MM"), lk.EndDate.ToString("yyyy/MM") }));
+				LicenseKey lk = LicenseUtil.LoadLicenseKey(strFile);
+				string strName = Path.GetFileName(strFile);
+				if (lk.IsEmpty)
+				{
+					this._lv.Items.Add(new ListViewItem(new string[] { strName, "", "", "", "ライセンスキーではありません" }));
+				}
+				else
+				{
+					this._lv.Items.Add(new ListViewItem(new string[] { strName, lk.ID, lk.StartDate.ToString("yyyy/MM"), lk.EndDate.ToString("yyyy/MM"), GetState(lk) }));
+				}
 			}
+		}
+
+		/// <summary>
+		/// A key covers whole months, from the first day of its start month to the last day of its
+		/// end month.
+		/// </summary>
+		private static string GetState(LicenseKey lk)
+		{
+			DateTime dt = Global.Now;
+			if (dt < new DateTime(lk.StartDate.Year, lk.StartDate.Month, 1))
+			{
+				return "開始前";
+			}
+			if (dt >= new DateTime(lk.EndDate.Year, lk.EndDate.Month, 1).AddMonths(1))
+			{
+				return "期限切れ";
+			}
+			return "有効";
 		}
 
 		private void _btnAdd_Click(object sender, EventArgs e)
@@ -56,20 +87,22 @@ namespace GarreRen.AllaRa
 			this._btnAdd = new Button();
 			this._btnClose = new Button();
 			this.SuspendLayout();
-			this.ClientSize = new Size(360, 240);
-			this._lv.Columns.Add("医療機関コード", 140);
-			this._lv.Columns.Add("開始", 90);
-			this._lv.Columns.Add("終了", 90);
+			this.ClientSize = new Size(520, 240);
+			this._lv.Columns.Add("ファイル", 120);
+			this._lv.Columns.Add("医療機関コード", 100);
+			this._lv.Columns.Add("開始", 70);
+			this._lv.Columns.Add("終了", 70);
+			this._lv.Columns.Add("状態", 140);
 			this._lv.FullRowSelect = true;
 			this._lv.Location = new Point(8, 8);
-			this._lv.Size = new Size(344, 192);
+			this._lv.Size = new Size(504, 192);
 			this._lv.View = View.Details;
 			this._btnAdd.Location = new Point(8, 206);
 			this._btnAdd.Size = new Size(75, 27);
 			this._btnAdd.Text = "追加...";
 			this._btnAdd.Click += new EventHandler(this._btnAdd_Click);
 			this._btnClose.DialogResult = DialogResult.Cancel;
-			this._btnClose.Location = new Point(277, 206);
+			this._btnClose.Location = new Point(437, 206);
 			this._btnClose.Size = new Size(75, 27);
 			this._btnClose.Text = "閉じる";
 			this.CancelButton = this._btnClose;
