@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace GarreRen.AllaRa
 {
 	/// <summary>
-	/// コピー先の患者コードを確かめます。提案されたコードを初期値にします。
+	/// コピー先の患者コードを確かめます。提案されたコードを初期値にします。新規登録と同じく、
+	/// 患者コードに使えない文字があると閉じません (登録済みのコードは呼び出し側が断ります)。
 	/// </summary>
 	public class CopyPatientForm : StandardForm
 	{
@@ -25,6 +26,16 @@ namespace GarreRen.AllaRa
 			get { return this._tb.Text.Trim(); }
 		}
 
+		private void _btnOK_Click(object sender, EventArgs e)
+		{
+			if (!FrameForm.IsValidCodeNumber(this.CodeNumber))
+			{
+				Util.ShowErrorMessage("無効な文字が患者コードに使われています。患者コードには半角アルファベットと半角数字、半角ハイフンが使えます。");
+				return;
+			}
+			this.DialogResult = DialogResult.OK;
+		}
+
 		private void InitializeComponent()
 		{
 			this._la = new Label();
@@ -40,7 +51,7 @@ namespace GarreRen.AllaRa
 			this._tb.Location = new Point(90, 12);
 			this._tb.MaxLength = 10;
 			this._tb.Size = new Size(174, 19);
-			this._btnOK.DialogResult = DialogResult.OK;
+			this._btnOK.Click += new EventHandler(this._btnOK_Click);
 			this._btnOK.Location = new Point(109, 45);
 			this._btnOK.Size = new Size(75, 27);
 			this._btnOK.Text = "OK";

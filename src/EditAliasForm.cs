@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace GarreRen.AllaRa
 {
 	/// <summary>
-	/// 処置の名称拡張(材料の名称と型番)を編集し、OK で TreatmentAlias に保存します。
+	/// 処置の名称拡張を編集し、OK で TreatmentAlias に保存します: 別名 (処置マスターの一覧と
+	/// 画面の名称) と、商品名及び規格又はサイズ (電子レセプトの特定器材の名称)。
 	/// 両方を空にすると名称拡張を消します。
 	/// </summary>
 	public class EditAliasForm : StandardForm
@@ -46,23 +47,23 @@ namespace GarreRen.AllaRa
 			this._btnOK = new Button();
 			this._btnCancel = new Button();
 			this.SuspendLayout();
-			this.ClientSize = new Size(376, 108);
+			this.ClientSize = new Size(456, 108);
 			this._laName.AutoSize = true;
 			this._laName.Location = new Point(12, 15);
-			this._laName.Text = "名称";
-			this._tbText.Location = new Point(70, 12);
-			this._tbText.Size = new Size(294, 19);
+			this._laName.Text = "別名(&N):";
+			this._tbText.Location = new Point(190, 12);
+			this._tbText.Size = new Size(254, 19);
 			this._laExtra.AutoSize = true;
 			this._laExtra.Location = new Point(12, 43);
-			this._laExtra.Text = "型番";
-			this._tbExtraText.Location = new Point(70, 40);
-			this._tbExtraText.Size = new Size(294, 19);
-			this._btnOK.Location = new Point(208, 73);
+			this._laExtra.Text = "商品名及び規格又はサイズ(&E):";
+			this._tbExtraText.Location = new Point(190, 40);
+			this._tbExtraText.Size = new Size(254, 19);
+			this._btnOK.Location = new Point(288, 73);
 			this._btnOK.Size = new Size(75, 27);
 			this._btnOK.Text = "OK";
 			this._btnOK.Click += new EventHandler(this._btnOK_Click);
 			this._btnCancel.DialogResult = DialogResult.Cancel;
-			this._btnCancel.Location = new Point(289, 73);
+			this._btnCancel.Location = new Point(369, 73);
 			this._btnCancel.Size = new Size(75, 27);
 			this._btnCancel.Text = "キャンセル";
 			this.AcceptButton = this._btnOK;
