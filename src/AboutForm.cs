@@ -15,7 +15,7 @@ namespace GarreRen.AllaRa
 		public AboutForm()
 		{
 			InitializeComponent();
-			this._la.Text = Global.ProductName + Environment.NewLine + "Version " + Application.ProductVersion;
+			this._la.Text = Global.ProductName + Environment.NewLine + "Version " + typeof(AboutForm).Assembly.GetName().Version.ToString();
 		}
 
 		private void InitializeComponent()

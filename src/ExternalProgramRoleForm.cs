@@ -263,7 +263,7 @@ namespace GarreRen.AllaRa
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "ExternalProgramRoleForm";
-			this.StartPosition = FormStartPosition.CenterParent;
+			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "外部プログラムの設定";
 			this.ResumeLayout(false);
 			this.PerformLayout();
