@@ -16,7 +16,7 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// The masters load through MasterBase.Load with the user folder pointed at a temporary
-		/// folder by the pointer file (restored afterwards); the test drugs go into the
+		/// folder by the pointer file; the test drugs go into the
 		/// generation's unified medicine list that MedicineRecordBase.GetPrice reads.
 		/// </summary>
 		private static void EnsureMaster()
@@ -36,24 +36,23 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// Runs a job with the user data folder moved by the pointer file to a new temporary
-		/// folder, then puts the pointer back and removes the folder.
+		/// folder; the pointer file itself is kept under a temporary local application data folder
+		/// (XDG_DATA_HOME under Mono). Both are removed afterwards.
 		/// </summary>
 		private static void InUserFolder(Action job)
 		{
-			string strOld = PointerFolder.GetFolder();
+			string strXdg = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
 			string strTemp = Path.Combine(Path.GetTempPath(), "AllaRaGlobalMethod" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(strTemp);
-			PointerFolder.SetFolder(strTemp);
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(strTemp, "local"));
+			PointerFolder.SetFolder(Path.Combine(strTemp, "data"));
 			try
 			{
 				job();
 			}
 			finally
 			{
-				if (strOld == "")
-					PointerFolder.Delete();
-				else
-					PointerFolder.SetFolder(strOld);
+				Environment.SetEnvironmentVariable("XDG_DATA_HOME", strXdg);
 				Directory.Delete(strTemp, true);
 			}
 		}

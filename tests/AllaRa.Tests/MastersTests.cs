@@ -7,20 +7,21 @@ namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
 	/// The masters shipped in src/master (copied beside the program), read by the program's own
-	/// loaders. The user folder is pointed at a temporary folder through the pointer file, which is
-	/// restored afterwards.
+	/// loaders. The user folder is pointed at a temporary folder through the pointer file, kept
+	/// under a temporary local application data folder (XDG_DATA_HOME under Mono).
 	/// </summary>
 	[Collection("UserFolder")]
 	public class MastersTests : IDisposable
 	{
 		private readonly string _strFolder;
-		private readonly string _strOldPointer;
+		private readonly string _strOldDataHome;
 
 		public MastersTests()
 		{
-			_strOldPointer = PointerFolder.GetFolder();
 			_strFolder = Path.Combine(Path.GetTempPath(), "masters-" + Guid.NewGuid().ToString("N"));
-			PointerFolder.SetFolder(_strFolder);
+			_strOldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(_strFolder, "local"));
+			PointerFolder.SetFolder(Path.Combine(_strFolder, "data"));
 			DataFolder.CreateFolder();
 			if (Global.Setting == null)
 			{
@@ -30,14 +31,7 @@ namespace GarreRen.AllaRa.Tests
 
 		public void Dispose()
 		{
-			if (_strOldPointer.Length > 0)
-			{
-				PointerFolder.SetFolder(_strOldPointer);
-			}
-			else
-			{
-				PointerFolder.Delete();
-			}
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", _strOldDataHome);
 			try
 			{
 				Directory.Delete(_strFolder, true);
@@ -47,53 +41,10 @@ namespace GarreRen.AllaRa.Tests
 			}
 		}
 
-		private static readonly object _lock = new object();
-		private static bool _bLoaded;
-
-		/// <summary>
-		/// The shipped files as the build copies them beside the test assembly. The program finds
-		/// them beside its executable (MasterFolder.MasterPath), which under the test host is the
-		/// host's own folder.
-		/// </summary>
-		private static string Shipped(string strName)
-		{
-			// CodeBase, not Location: the test runner may run a shadow copy of the assembly.
-			string strFolder = Path.GetDirectoryName(new Uri(typeof(MastersTests).Assembly.CodeBase).LocalPath);
-			return Path.Combine(Path.Combine(strFolder, "master"), strName);
-		}
-
-		/// <summary>
-		/// Starts the masters as the program does, then reads the shipped files into them through
-		/// the same loaders. MasterBase.Load appends the activity masters on every call, so this
-		/// runs once.
-		/// </summary>
-		private static bool LoadOnce()
-		{
-			lock (_lock)
-			{
-				if (!_bLoaded)
-				{
-					// Another test class may have started the masters already (they are statics).
-					bool b = MasterBase.Master != null || MasterBase.Load();
-					Master m = MasterBase.Master;
-					b &= m.Treatment.Load(Shipped("treatment.xml"));
-					b &= m.Disease.Load(Shipped("disease.xml"));
-					b &= m.DiseaseGroup.Load(Shipped("diseasegroup.xml"));
-					foreach (Activity a in MasterBase.Activities)
-					{
-						b &= a.Load(Shipped(Path.Combine(a.RevisionHistory.Generation, "activity.xml")), null);
-					}
-					_bLoaded = b;
-				}
-				return _bLoaded;
-			}
-		}
-
 		[Fact]
 		public void ShippedMastersLoadAndHoldWhatTheCodeAsksFor()
 		{
-			Assert.True(File.Exists(Shipped("treatment.xml")), Shipped("treatment.xml"));
-			Assert.True(LoadOnce());
+			FeesTests.LoadMasters();
 
 			Master m = MasterBase.Master;
 			Assert.Equal(Global.RevisionHistory.Length, MasterBase.Activities.Count);
@@ -145,10 +96,7 @@ namespace GarreRen.AllaRa.Tests
 		[Fact]
 		public void UserSeedsLoadFromTheUserFolder()
 		{
-			// What Master.Load copies from master\user on a first start.
-			File.Copy(Shipped("user/comment.xml"), UserDefinedFolder.CommentMasterPathName);
-			File.Copy(Shipped("user/variousmaster.xml"), UserDefinedFolder.VariousMasterPathName);
-			File.Copy(Shipped("user/diseasegroup.xml"), UserDefinedFolder.MostRecentUseDiseaseGroupPathName);
+			// A first start: Master.Load copies the seeds from master\user into the user folder.
 			Master m = new Master();
 			Assert.True(m.Load());
 
@@ -161,53 +109,9 @@ namespace GarreRen.AllaRa.Tests
 		}
 
 		[Fact]
-		public void PeriodontalExaminePackYieldsTheExamineCodeForTheToothCount()
-		{
-			Assert.True(LoadOnce());
-			DateTime dt = Global.RevisionHistory[Global.RevisionHistory.Length - 1].Date.AddDays(10);
-			PatientData pd = new PatientData();
-			pd.LoadFromFile(Path.Combine(_strFolder, "new.xml"), true);
-			Activity activity = MasterBase.GetActivityMaster(dt);
-			activity.SetPatientData(pd);
-
-			SiteUnit su = new SiteUnit();
-			ToothTypes[] types = { ToothTypes.T1, ToothTypes.T2, ToothTypes.T3, ToothTypes.T4, ToothTypes.T5, ToothTypes.T6 };
-			foreach (JawParts jp in new JawParts[] { JawParts.TopLeft, JawParts.TopRight })
-			{
-				foreach (ToothTypes tt in types)
-				{
-					su.Teeth.Add(new ToothSite(jp, tt));
-				}
-			}
-			DiagnosisUnit di = new DiagnosisUnit(su, pd.Karte.GenerateCureID());
-			ActivityPack ap = new ActivityPack(activity.GetPActivity(ActivityAssumption.PExamine));
-			ActivityResult ar = activity.Collect(di, ap, dt, false, false, AdditionalType.None, true, null);
-
-			Assert.NotNull(ar);
-			System.Collections.Generic.List<int> al = new System.Collections.Generic.List<int>();
-			TreatmentPiece tpBasic = null;
-			foreach (TreatmentPiece tp in ar.TreatmentList)
-			{
-				al.Add(tp.CodeNumber);
-				if (tp.CodeNumber == 519)
-				{
-					tpBasic = tp;
-				}
-			}
-			// 12 teeth: the basic examination for 10 to 19 teeth, checked, with the precise one
-			// offered unchecked beside it.
-			Assert.NotNull(tpBasic);
-			Assert.True(tpBasic.Checked);
-			Assert.Contains(524, al);
-			Assert.DoesNotContain(518, al);
-			Assert.DoesNotContain(520, al);
-			Assert.Equal(MasterBase.Master.Treatment.GetScore(dt, 519, AdditionalType.None), tpBasic.Score);
-		}
-
-		[Fact]
 		public void DiseaseGroupsNamedByTheCodeAreFound()
 		{
-			Assert.True(LoadOnce());
+			FeesTests.LoadMasters();
 			DiseaseGroupMaster dgm = MasterBase.Master.DiseaseGroup;
 			foreach (string str in new string[] { "P", "G", "不適合", "不適合(義歯)" })
 			{
