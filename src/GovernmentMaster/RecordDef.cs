@@ -22,18 +22,5 @@ namespace GarreRen.AllaRa.GovernmentMaster
 			this._iLength = iLength;
 			this._rf = rf;
 		}
-
-		public Enum Field { get { return this._eField; } }
-
-		public string Name { get { return this._strName; } }
-
-		public RecordMode Mode { get { return this._rm; } }
-
-		/// <summary>
-		/// Maximum length of the field.
-		/// </summary>
-		public int Length { get { return this._iLength; } }
-
-		public RecordFormat Format { get { return this._rf; } }
 	}
 }
