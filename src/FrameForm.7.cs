@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
@@ -45,9 +46,107 @@ namespace GarreRen.AllaRa
 			}
 		}
 
+		/// <summary>
+		/// Prints or previews the social insurance summary (one page) through
+		/// SocialInsuranceSummary_PrintPage, detached afterwards as for the national summary.
+		/// </summary>
 		private void PrintSocialInsuranceSummary(bool bPreview, PrintDocument pd)
 		{
-			throw new NotImplementedException();
+			PrintPageEventHandler h = new PrintPageEventHandler(SocialInsuranceSummary_PrintPage);
+			pd.PrintPage += h;
+			try
+			{
+				if (bPreview)
+				{
+					PrintPreviewDialog ppd = new PrintPreviewDialog();
+					ppd.Document = pd;
+					ppd.WindowState = FormWindowState.Maximized;
+					ppd.ShowDialog();
+				}
+				else
+				{
+					pd.Print();
+				}
+			}
+			catch
+			{
+				GlobalMethod.ShowNoPrinter(PrinterDocumentType.Default);
+			}
+			finally
+			{
+				pd.PrintPage -= h;
+			}
+		}
+
+		/// <summary>
+		/// 社保の総括表: the month, the submit date and the clinic, then one line per row of the
+		/// SocialInsuranceMatrix (its ID and the kind of insurer it stands for), the subtotal of
+		/// the single-insurance rows and the total, in the table lines of the national summary.
+		/// </summary>
+		private void SocialInsuranceSummary_PrintPage(object sender, PrintPageEventArgs e)
+		{
+			SocialInsuranceSummaryForm sisf = _pr.GetSocialInsuranceSummaryForm();
+			SocialInsuranceMatrix sim = sisf.Matrix;
+			int y = e.MarginBounds.Y;
+
+			Font tf = new Font(Global.Setting.PrintFontName, Global.Setting.PrintFontPoint * 2);
+			Font font = new Font(Global.Setting.PrintFontName, Global.Setting.PrintFontPoint);
+			StringFormat sf = new StringFormat(StringFormat.GenericTypographic);
+			sf.LineAlignment = StringAlignment.Center;
+			sf.Alignment = StringAlignment.Center;
+
+			Rectangle rect = new Rectangle(e.MarginBounds.X, y, 600, 40);
+			e.Graphics.DrawString(Util.EraYearMonth(_dtTarget) + "診療分 社保総括表", tf, SystemBrushes.WindowText, rect, sf);
+			y += rect.Height;
+
+			sf.Alignment = StringAlignment.Near;
+			rect = new Rectangle(e.MarginBounds.X, y, 600, dyNationalSummaryRow);
+			string strSubmit = (_dtSubmit.Ticks > 0) ? "提出 " + Util.EraYearMonthDay(_dtSubmit) + "    " : "";
+			e.Graphics.DrawString(strSubmit + Global.OfficeInfoSetting.GetOfficeInfo(PrintDocumentType.SocialInsurance).Name, font, SystemBrushes.WindowText, rect, sf);
+			y += dyNationalSummaryRow * 2;
+
+			sf.Alignment = StringAlignment.Center;
+			DrawNationalSummaryLine(e, y, new string[] { "", "", "件数", "実日数", "点数", "一部負担金" }, sf, true);
+			y += dyNationalSummaryRow;
+
+			sf.Alignment = StringAlignment.Far;
+			for (int i = 0; i < sim.RowCount; i++)
+			{
+				SummaryRow sr = sim.GetRow(i);
+				y += DrawSocialSummaryLine(e, sr, y, GetSocialRowName(sr.ID), sr.ID, sf);
+			}
+			y += DrawSocialSummaryLine(e, sim.GetSubTotal(), y, "小計", "", sf);
+			DrawSocialSummaryLine(e, sim.GetGrandTotal(), y, "合計", "", sf);
+
+			tf.Dispose();
+			font.Dispose();
+			e.HasMorePages = false;
+		}
+
+		private int DrawSocialSummaryLine(PrintPageEventArgs e, SummaryRow sr, int y, string strName, string strID, StringFormat sf)
+		{
+			return DrawNationalSummaryLine(e, y, new string[] { strName, strID, sr.Count.ToString("#,##"), sr.Days.ToString("#,##"), sr.Score.ToString("#,##"), sr.GetAmount().ToString("#,##") }, sf, false);
+		}
+
+		/// <summary>
+		/// The kind of insurer a social summary row holds, by the law number in its ID; "00" holds
+		/// the claims shared with public expense.
+		/// </summary>
+		private static string GetSocialRowName(string strID)
+		{
+			switch (strID.Length >= 2 ? strID.Substring(0, 2) : strID)
+			{
+				case "00": return "公費併用";
+				case "01": return "協会けんぽ";
+				case "02": return "船員保険";
+				case "03": return "日雇特例";
+				case "04": return "日雇特例(特別)";
+				case "06": return "組合管掌";
+				case "07": return "自衛官等";
+				case "31": return "共済組合";
+				case "63": return "特例退職";
+			}
+			return "";
 		}
 
 		/// <summary>

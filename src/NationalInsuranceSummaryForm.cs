@@ -47,34 +47,101 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// NationalInsuranceMatrix per insurer of our city.
+		/// NationalInsuranceMatrix per insurer of our city: the 国保 and 退職者 insurers of the
+		/// clinic's own prefecture (Global.PrefecturesID), in insurer number order.
 		/// </summary>
-		public ArrayList OurList { get { throw new NotImplementedException(); } }
+		public ArrayList OurList { get { return GetNationalList(true); } }
 
 		/// <summary>
-		/// NationalInsuranceMatrix per insurer of the other cities.
+		/// NationalInsuranceMatrix per insurer of the other cities (the other prefectures).
 		/// </summary>
-		public ArrayList OtherList { get { throw new NotImplementedException(); } }
+		public ArrayList OtherList { get { return GetNationalList(false); } }
 
 		/// <summary>
 		/// NationalInsuranceMatrix per 後期高齢者 insurer (8-digit number; Target starts with the
 		/// 4-digit 法別・都道府県 part).
 		/// </summary>
-		public ArrayList OldList { get { throw new NotImplementedException(); } }
+		public ArrayList OldList
+		{
+			get
+			{
+				SortedList sl = new SortedList();
+				foreach (RezeptPrintItem rpi in this._alItems)
+				{
+					if (!rpi.IsSocialInsurance && rpi.IsOld)
+					{
+						AddItem(sl, rpi.GetOutlineItem(RezeptOutlineType.InsuranceNumber), rpi);
+					}
+				}
+				return new ArrayList(sl.Values);
+			}
+		}
 
 		public NationalInsuranceMatrix OurSum()
 		{
-			throw new NotImplementedException();
+			return Sum("県内 合計", OurList);
 		}
 
 		public NationalInsuranceMatrix OtherSum()
 		{
-			throw new NotImplementedException();
+			return Sum("県外 合計", OtherList);
 		}
 
 		public NationalInsuranceMatrix OldSum()
 		{
-			throw new NotImplementedException();
+			return Sum("後期高齢者 合計", OldList);
+		}
+
+		/// <summary>
+		/// The 国保 and 退職者 claims by insurer. A 退職者 number (67 + the 6-digit insurer number)
+		/// is counted with its insurer; the first two digits of the insurer number are its
+		/// prefecture.
+		/// </summary>
+		private ArrayList GetNationalList(bool bOurCity)
+		{
+			string strOurPrefecture = Global.PrefecturesID.ToString("00");
+			SortedList sl = new SortedList();
+			foreach (RezeptPrintItem rpi in this._alItems)
+			{
+				if (rpi.IsSocialInsurance || rpi.IsOld || !rpi.IsInsurance)
+				{
+					continue;
+				}
+				string strNumber = rpi.GetOutlineItem(RezeptOutlineType.InsuranceNumber);
+				if (strNumber.Length == 8)
+				{
+					strNumber = strNumber.Substring(2);
+				}
+				if (strNumber.Length == 6 && (strNumber.Substring(0, 2) == strOurPrefecture) == bOurCity)
+				{
+					AddItem(sl, strNumber, rpi);
+				}
+			}
+			return new ArrayList(sl.Values);
+		}
+
+		private static void AddItem(SortedList sl, string strTarget, RezeptPrintItem rpi)
+		{
+			NationalInsuranceMatrix nim = (NationalInsuranceMatrix)sl[strTarget];
+			if (nim == null)
+			{
+				nim = new NationalInsuranceMatrix(strTarget);
+				sl.Add(strTarget, nim);
+			}
+			nim.AddItem(rpi);
+		}
+
+		private static NationalInsuranceMatrix Sum(string strTarget, ArrayList al)
+		{
+			NationalInsuranceMatrix nimSum = new NationalInsuranceMatrix(strTarget);
+			foreach (NationalInsuranceMatrix nim in al)
+			{
+				for (int i = 0; i < nim.Rows.Count; i++)
+				{
+					nimSum.Rows[i].Add(nim.Rows[i]);
+				}
+			}
+			return nimSum;
 		}
 
 		/// <summary>
@@ -89,11 +156,12 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// Number of special public-expense types among the claims.
+		/// Number of special public-expense types among the claims: the local programs
+		/// (Global.IsSpecialPublic) of the first public number, told apart by PublicType.
 		/// </summary>
 		public int GetSpecialPublicTypeCount()
 		{
-			throw new NotImplementedException();
+			return GetSpecialPublicTypes().Count;
 		}
 
 		/// <summary>
@@ -101,7 +169,32 @@ namespace GarreRen.AllaRa
 		/// </summary>
 		public ArrayList GetSpecialPublicList(int i)
 		{
-			throw new NotImplementedException();
+			string strType = (string)GetSpecialPublicTypes()[i];
+			ArrayList al = new ArrayList();
+			foreach (RezeptPrintItem rpi in this._alItems)
+			{
+				if (Global.IsSpecialPublic(rpi.RealPublicNumber) && rpi.PublicType == strType)
+				{
+					al.Add(rpi);
+				}
+			}
+			return al;
+		}
+
+		/// <summary>
+		/// The special public types in the order their first claim comes.
+		/// </summary>
+		private ArrayList GetSpecialPublicTypes()
+		{
+			ArrayList al = new ArrayList();
+			foreach (RezeptPrintItem rpi in this._alItems)
+			{
+				if (Global.IsSpecialPublic(rpi.RealPublicNumber) && !al.Contains(rpi.PublicType))
+				{
+					al.Add(rpi.PublicType);
+				}
+			}
+			return al;
 		}
 	}
 }

@@ -421,6 +421,11 @@ namespace GarreRen.AllaRa
 		{
 			return this._rows[index];
 		}
+
+		public int RowCount
+		{
+			get { return this._rows.Count; }
+		}
 	}
 
 	/// <summary>
