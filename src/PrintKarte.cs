@@ -552,7 +552,7 @@ namespace GarreRen.AllaRa
 			// drawing twice.
 			pd.PrintPage += new PrintPageEventHandler(Karte_PrintPage);
 			//カルテは印刷の確認はいらない
-			pd.PrintController = new StandardPrintController();
+			pd.PrintController = new PagePrintController();
 			_color = Color.Black;
 			
 			//用紙をとりあえずA4に指定する
@@ -659,7 +659,7 @@ namespace GarreRen.AllaRa
 					}
 				}
 				//印刷イメージを取得
-				Graphics g = pd.PrinterSettings.CreateMeasurementGraphics();
+				Graphics g = MeasurementGraphics.Create(pd.PrinterSettings);
 				g.PageUnit = GraphicsUnit.Millimeter;
 				// Pagination measures with the printer's graphics in millimetres, the same unit
 				// used for printing, so the page breaks match.

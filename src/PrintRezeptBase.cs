@@ -1893,7 +1893,7 @@ namespace GarreRen.AllaRa
 						spd.DocumentName = Util.EraYearMonth(_rpis.TargetDate) + "分レセプト";
 						 
 						spd.PrintPage+=new PrintPageEventHandler (Rezept_PrintPage);
-						spd.PrintController = new StandardPrintController();
+						spd.PrintController = new PagePrintController();
 
 						_brush = new System.Drawing.SolidBrush(bPreview?ColorScheme.GetRezeptTextPreviewColor():System.Drawing.Color.Black);
 						_pen = new System.Drawing.Pen(_brush, 0.1f);
@@ -1945,7 +1945,7 @@ namespace GarreRen.AllaRa
 					spd.DocumentName = Util.EraYearMonth(_rpis.TargetDate) + "分レセプト";
 						 
 					spd.PrintPage+=new PrintPageEventHandler (Rezept_PrintPage);
-					spd.PrintController = new StandardPrintController();
+					spd.PrintController = new PagePrintController();
 
 					_brush = new System.Drawing.SolidBrush(ColorScheme.GetRezeptTextPreviewColor());
 					_pen = new System.Drawing.Pen(_brush, 0.1f);
@@ -2038,7 +2038,7 @@ namespace GarreRen.AllaRa
 		public void BeginSaveRezeptPrintPage()
 		{
 			PrintDocument spd = new PrintDocument();
-			_g = spd.PrinterSettings.CreateMeasurementGraphics();
+			_g = MeasurementGraphics.Create(spd.PrinterSettings);
 			_g.PageUnit=GraphicsUnit.Millimeter;
 			_rpis = new RezeptPrintItemCollection(_dt);
 		}

@@ -43,6 +43,7 @@ namespace GarreRen.AllaRa
 		{
 			this.EnsurePrinterSettings();
 			PrintDocument pd = new PrintDocument();
+			pd.PrintController = new PagePrintController(pd.PrintController);
 			pd.PrinterSettings = (PrinterSettings)this._ps.Clone();
 			if (this._pgs != null)
 				pd.DefaultPageSettings = (PageSettings)this._pgs.Clone();
