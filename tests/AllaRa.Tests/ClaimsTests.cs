@@ -19,13 +19,6 @@ namespace GarreRen.AllaRa.Tests
 	[Collection("UserFolder")]
 	public class ClaimsTests : IDisposable
 	{
-		/// <summary>
-		/// The claim code asks GlobalMethod for the fee rules (ReplaceRealData, IsComment,
-		/// GetXRayOtherAreaCommentCodeNumber, PublicTypeStrignFromPublicNumber); until the fee
-		/// issue writes them the claim tests cannot run.
-		/// </summary>
-		private const string WaitsOnFees = "waits on the fee rules of GlobalMethod (ReplaceRealData, IsComment, GetXRayOtherAreaCommentCodeNumber, PublicTypeStrignFromPublicNumber)";
-
 		private static readonly DateTime May = new DateTime(2010, 5, 1);
 
 		private readonly string _strRoot;
@@ -161,7 +154,7 @@ namespace GarreRen.AllaRa.Tests
 
 		#endregion
 
-		[Fact(Skip = WaitsOnFees)]
+		[Fact]
 		public void ClaimIssueOfOneVisitGivesItsRecordsAndItsPage()
 		{
 			Karte karte = NewPatient("1001");
@@ -211,7 +204,7 @@ namespace GarreRen.AllaRa.Tests
 			}
 		}
 
-		[Fact(Skip = WaitsOnFees)]
+		[Fact]
 		public void MonthWithoutVisitGivesNoClaim()
 		{
 			Karte karte = NewPatient("1002");
@@ -227,7 +220,7 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Null(pr.SaveRezeptPrintPage(null, rpd, null));
 		}
 
-		[Fact(Skip = WaitsOnFees)]
+		[Fact]
 		public void LateClaimIsCarriedWithItsReason()
 		{
 			Karte karte = NewPatient("1003");
