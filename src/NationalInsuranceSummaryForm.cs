@@ -77,6 +77,11 @@ namespace GarreRen.AllaRa
 			}
 		}
 
+		/// <summary>
+		/// The sums are headed by a caption where the lists have an insurer number; the heading of
+		/// the printout looks a 6- or 8-character target up as an insurer number, so the captions
+		/// have neither length.
+		/// </summary>
 		public NationalInsuranceMatrix OurSum()
 		{
 			return Sum("県内 合計", OurList);
@@ -89,7 +94,7 @@ namespace GarreRen.AllaRa
 
 		public NationalInsuranceMatrix OldSum()
 		{
-			return Sum("後期高齢者 合計", OldList);
+			return Sum("後期高齢者合計", OldList);
 		}
 
 		/// <summary>

@@ -6,11 +6,11 @@ namespace GarreRen.AllaRa
 {
 	/// <summary>
 	/// Sends pages to the printer as the controller it wraps does (StandardPrintController unless
-	/// another is given). Under Mono the printer's
-	/// Graphics (a PostScript surface) places and sizes text wrongly in any page unit but points,
-	/// while the jobs draw in millimetres or hundredths of an inch; there each page is drawn on a
-	/// bitmap first (100 dpi, so that hundredths of an inch are pixels, as on the printer and in
-	/// the preview) and the bitmap goes to the printer, laid over the whole page in points.
+	/// another is given). Under Mono the printer's Graphics is a PostScript surface on which
+	/// libgdiplus draws text too small in the default unit (hundredths of an inch); there each page
+	/// is drawn on a bitmap first, at 100 dpi so that hundredths of an inch are pixels as on the
+	/// printer and in the preview, and the bitmap goes to the printer laid over the whole page. Text
+	/// drawn in millimetres is misplaced by libgdiplus on either surface.
 	/// </summary>
 	public class PagePrintController : PrintController
 	{

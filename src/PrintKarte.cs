@@ -552,7 +552,7 @@ namespace GarreRen.AllaRa
 			// drawing twice.
 			pd.PrintPage += new PrintPageEventHandler(Karte_PrintPage);
 			//カルテは印刷の確認はいらない
-			pd.PrintController = new PagePrintController();
+			pd.PrintController = new StandardPrintController();
 			_color = Color.Black;
 			
 			//用紙をとりあえずA4に指定する

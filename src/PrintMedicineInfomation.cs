@@ -232,7 +232,7 @@ namespace GarreRen.AllaRa
 			_strName = strName;
 			_dtTarget = dt;
 			pd.PrintPage += new PrintPageEventHandler(this.MedicineInfomation_PrintPage);
-			pd.PrintController = new PagePrintController();
+			pd.PrintController = new StandardPrintController();
 
 			// The form and its areas are loaded once and reused on later calls to the same
 			// instance.

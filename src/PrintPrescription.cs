@@ -284,7 +284,7 @@ namespace GarreRen.AllaRa
 			_dtTarget = dt;
 			pd.PrintPage +=
 				new PrintPageEventHandler(this.Prescription_PrintPage);
-			pd.PrintController = new PagePrintController();
+			pd.PrintController = new StandardPrintController();
             _pf = new PrintForm();
 			_pf.LoadForm(GenerationFolder.GetPrescriptionFileName(dt));
 			_pf.ParseForm(1);

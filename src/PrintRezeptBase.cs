@@ -1893,7 +1893,7 @@ namespace GarreRen.AllaRa
 						spd.DocumentName = Util.EraYearMonth(_rpis.TargetDate) + "分レセプト";
 						 
 						spd.PrintPage+=new PrintPageEventHandler (Rezept_PrintPage);
-						spd.PrintController = new PagePrintController();
+						spd.PrintController = new StandardPrintController();
 
 						_brush = new System.Drawing.SolidBrush(bPreview?ColorScheme.GetRezeptTextPreviewColor():System.Drawing.Color.Black);
 						_pen = new System.Drawing.Pen(_brush, 0.1f);
@@ -1945,7 +1945,7 @@ namespace GarreRen.AllaRa
 					spd.DocumentName = Util.EraYearMonth(_rpis.TargetDate) + "分レセプト";
 						 
 					spd.PrintPage+=new PrintPageEventHandler (Rezept_PrintPage);
-					spd.PrintController = new PagePrintController();
+					spd.PrintController = new StandardPrintController();
 
 					_brush = new System.Drawing.SolidBrush(ColorScheme.GetRezeptTextPreviewColor());
 					_pen = new System.Drawing.Pen(_brush, 0.1f);
