@@ -121,8 +121,9 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 投薬: each medicine goes to 摘要, its score to the 薬剤 column and the total; the
-		/// classes given are marked and summed up in one line.
+		/// 投薬 and the drugs of injections and medical acts (MedicineType.None gives the doses and
+		/// specified drugs): each goes to 摘要, its score to the 薬剤 column and the total; the classes
+		/// given are marked and summed up in one line.
 		/// </summary>
 		private void SetMedicine()
 		{
@@ -132,28 +133,33 @@ namespace GarreRen.AllaRa
 				strMedicine[i] = "";
 			}
 			PrintRezept.RezeptAreaPrintngData rapd = _rapdOther[1];
-			foreach (MedicineRecordBaseCollection mrbs in _rpd.GetMedicineRecords(MedicineType.None, false))
+			ArrayList alMedicine = new ArrayList();
+			foreach (MedicineType mt in new MedicineType[] { MedicineType.None, MedicineType.Injection, MedicineType.OAct, MedicineType.Other })
+			{
+				alMedicine.AddRange(_rpd.GetMedicineRecords(mt, false));
+			}
+			foreach (MedicineRecordBaseCollection mrbs in alMedicine)
 			{
 				if (mrbs.Count == 0)
 				{
 					continue;
 				}
-				int iScore = GlobalMethod.CalcMixedDrug(_rpd.TargetDate, mrbs);
-				int iMultiple = mrbs[0].Multiple;
+				string strScore;
+				int iScore = GlobalMethod.CalcMixedDrug(_rpd.TargetDate, mrbs, out strScore);
 				int iClassify = (int)mrbs[0].Classify;
-				_rpp.MedicineScore[iClassify] += iScore * iMultiple;
+				_rpp.MedicineScore[iClassify] += iScore;
 				if ("" != strMedicine[iClassify])
 				{
 					strMedicine[iClassify] += " ";
 				}
-				strMedicine[iClassify] += iScore.ToString() + "×" + iMultiple.ToString();
+				strMedicine[iClassify] += strScore;
 
 				PrintRezept.RezeptPrintAreaItem rpai = new PrintRezept.RezeptPrintAreaItem();
 				rpai.Data = mrbs;
 				AddSummaryLine(rpai, MEDICINE, null);
 				if (rapd.Enable)
 				{
-					AddSubtotal(iScore * iMultiple, rapd.X / 10.0f, rapd.Y / 10.0f);
+					AddSubtotal(iScore, rapd.X / 10.0f, rapd.Y / 10.0f);
 				}
 			}
 			string str = _rpp.SetMedicine(strMedicine);
@@ -164,22 +170,28 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// 笑気: one 摘要 line per kind used, its gas score counted in the 処置 area.
+		/// 笑気: one 摘要 line per kind used (the chart's line, the times and the points of the gas
+		/// and the oxygen), its points counted in the 処置 area.
 		/// </summary>
 		private void SetLaughingGas(PrintRezept.RezeptAreaPrintngData rapd)
 		{
 			foreach (PrintLaughingGas plg in _rpd.GetLaughingGas(true))
 			{
 				float fGas, fSevoHalane, fEther, fDesflurane, fEsflurane;
-				int iTotalAmount, iInducePrice;
+				int iTotalAmount, iInducePrice, iOnce;
 				GlobalMethod.CalcLaughingGas(plg, out fGas, out fSevoHalane, out fEther, out fDesflurane, out fEsflurane, out iTotalAmount, out iInducePrice);
-				string str = "亜酸化窒素 " + plg.Density.ToString() + "% " + plg.Duration.ToString() + "分";
-				if (iTotalAmount > 0)
+				string str = GlobalMethod.BuildGasString(plg, KarteRenderType.Print, out iOnce);
+				if (plg.Multiple > 1)
 				{
-					str += " " + iTotalAmount.ToString() + "×" + plg.Multiple.ToString();
+					str += " " + plg.Multiple.ToString() + "回";
+				}
+				int iScore = iTotalAmount + iInducePrice;
+				if (iScore > 0)
+				{
+					str += " " + iScore.ToString("#,##0") + "点";
 					if (rapd.Enable)
 					{
-						AddSubtotal(iTotalAmount * plg.Multiple, rapd.X / 10.0f, rapd.Y / 10.0f);
+						AddSubtotal(iScore, rapd.X / 10.0f, rapd.Y / 10.0f);
 					}
 				}
 				AddSummaryLine(str, IS, null);

@@ -205,6 +205,71 @@ namespace GarreRen.AllaRa.Tests
 		}
 
 		[Fact]
+		public void DrugsAndGasOfTheVisitAreClaimedWithTheirPoints()
+		{
+			Karte karte = NewPatient("1004");
+			AddVisit(karte, new DateTime(2010, 5, 12));
+			DailyUnit du = karte.Rows[0];
+			CureUnit cu = du.CureUnitList[0];
+			// two tablets of 16 yen a day for 4 days: 3 points a day, mixed
+			foreach (int iCode in new int[] { 990000101, 990000102 })
+			{
+				if (MasterBase.Master.MedicineMaster.GetUnifiedMedicine(iCode, May) == null)
+				{
+					UnifiedMedicineRecord umr = new UnifiedMedicineRecord();
+					umr.CodeNumber = iCode;
+					umr.Price = 16f;
+					umr.Classify = MedicineClassify.Internal;
+					umr.AbolishDate = DateTime.MaxValue;
+					MasterBase.Master.MedicineMaster.GetUnifiedMaster(May).Add(umr);
+				}
+			}
+			MedicineRecordBaseCollection mrbs = new MedicineRecordBaseCollection();
+			foreach (int iCode in new int[] { 990000101, 990000102 })
+			{
+				MedicineRecordBase mrb = new MedicineRecordBase();
+				mrb.CodeNumber = iCode;
+				mrb.Text = "薬" + iCode.ToString();
+				mrb.Classify = MedicineClassify.Internal;
+				mrb.Unit = "錠";
+				mrb.Value = 1;
+				mrb.Multiple = 4;
+				mrbs.Add(mrb);
+			}
+			TreatmentRow trDose = new TreatmentRow();
+			trDose.MedicineType = MedicineType.Dose;
+			trDose.ExtraData = mrbs;
+			cu.MedicineRow.Add(trDose);
+			// the default gas: 60 points of nitrous oxide and 29 of oxygen
+			TreatmentRow trGas = new TreatmentRow();
+			trGas.ExtraData = new LaughingGas();
+			cu.DiagnosisUnitList[0].TreatmentRow.Add(trGas);
+
+			PrintRezept pr = new PrintRezept(May, false, false, false);
+			pr.Load(May);
+			pr.BeginSaveRezeptPrintPage(new DateTime());
+			Directory.CreateDirectory(ArchiveFolder.RezeptFolder);
+			RezeptPrintItem rpi = pr.SaveRezeptPrintPage(ArchiveFolder.RezeptFolder + "1004", karte.GenerateRezeptData(May, 0, false), null);
+			Assert.Equal(322 + 12 + 89, rpi.Score);
+
+			PrintRezept.RezeptPrintPage rpp = LoadPage(rpi.FileName);
+			Assert.Equal(12, rpp.MedicineScore[(int)MedicineClassify.Internal]);
+			Assert.Equal("12", rpp.MedicineText);
+			List<string> lines = new List<string>();
+			bool bMixDrug = false;
+			foreach (PrintRezept.RezeptPrintAreaCollection rpac in (PrintRezept.RezeptPrintAreaCollectionList)rpp.Areas[RezeptTreatmentLocation.Summary])
+				foreach (PrintRezept.RezeptPrintArea area in rpac)
+					foreach (PrintRezept.RezeptPrintAreaItem rpai in area.ItemList)
+					{
+						lines.Add(rpai.Text);
+						bMixDrug |= rpai.Type == PrintRezept.RezeptPrintAreaItemType.MixDrug;
+					}
+			Assert.True(bMixDrug);
+			Assert.Contains("内服 3×4", lines);
+			Assert.Contains(lines, str => str.StartsWith("笑気") && str.EndsWith(" 89点"));
+		}
+
+		[Fact]
 		public void MonthWithoutVisitGivesNoClaim()
 		{
 			Karte karte = NewPatient("1002");
