@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
@@ -314,6 +315,49 @@ namespace GarreRen.AllaRa.Tests
 			List<string> records = pr.GetCsvContents(karte.GenerateRezeptData(new DateTime(2010, 7, 1), 0, false));
 			File.WriteAllLines(strUke, records.ToArray(), Encoding.GetEncoding(932));
 			Assert.True(CsvReceUtil.CheckDelayRezept(strUke));
+		}
+
+		[Fact(Skip = "waits on SmartPane.Print (the main window issue)")]
+		public void ChartSheetTwoPrintsToAPage()
+		{
+			// the PDF printer of .ci/run; without a printer the job would stop at its message box
+			Assert.True(new PrinterSettings().IsValid, "no default printer");
+			Karte karte = NewPatient("1005");
+			AddVisit(karte, new DateTime(2010, 5, 12));
+			AddVisit(karte, new DateTime(2010, 5, 19));
+			PatientData pd = new PatientData();
+			Assert.Equal(PatientFileLoadResult.OK, pd.Load("1005", false));
+			pd.Karte.Rows.Clear();
+			foreach (DailyUnit du in karte.Rows)
+				pd.Karte.AddDailyUnit(du);
+			pd.Karte.Profiles.Clear();
+			pd.Karte.Profiles.Add(karte.Profiles[0]);
+
+			// as 2号カルテ印刷 runs it (FrameForm._tsmiPrintNo2Karte_Click and QuickPrintNo2KarteForm)
+			pd.Karte.NewPrintStatus();
+			pd.Karte.PrintStatus.PrintMonthTotal = true;
+			KartePrintData kpd = pd.Karte.GenerateKarteData(pd.Karte.GetDate(pd.Karte.PrintStatus.StartLine));
+			kpd.Obverse = false;
+			kpd.PrintMonthTotal = true;
+			SmartPane sp = new SmartPane();
+			sp.AlphabetFont = new Font("ＭＳ Ｐゴシック", 10);
+			sp.RegionFont = new Font("ＭＳ Ｐゴシック", 10);
+			PrintKarte pk = new PrintKarte(sp);
+			List<int> pages = pk.Paginate(pd, kpd);
+			Assert.NotNull(pages);
+			Assert.Empty(pages);
+			kpd.Overlay = true;
+			kpd.PrintKarte = true;
+
+			PrintDocument doc = new PrintDocument();
+			doc.PrinterSettings.PrintToFile = true;
+			doc.PrinterSettings.PrintFileName = Path.Combine(this._strRoot, "karte.ps");
+			int iRow = pd.Karte.PrintStatus.PrintRow;
+			pk.Execute(doc, pd, kpd, false);
+
+			// one page, and the chart remembers the row the next print goes on from
+			Assert.Contains("%%Pages: 1", File.ReadAllText(doc.PrinterSettings.PrintFileName));
+			Assert.True(pd.Karte.PrintStatus.PrintRow > iRow + 2);
 		}
 
 		#region summary sheets
