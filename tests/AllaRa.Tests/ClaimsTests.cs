@@ -506,15 +506,21 @@ namespace GarreRen.AllaRa.Tests
 				}
 			}
 
-			// the receipt: the three forms, with the detail rows and the totals of the B5 one
+			// the receipt: the three forms with their totals and clinic, the detail rows of the B5 one
 			PrintForm pfReceipt = new PrintForm();
 			pfReceipt.LoadForm(PrintDataFolder.ReceiptOverlay);
 			foreach (int iSequence in new int[] { 9, 10, 12 })
 			{
 				pfReceipt.ParseForm(iSequence);
 				pfReceipt.SetCurrent(iSequence);
-				Assert.NotNull(pfReceipt.GetCurrent().Data.GetPrintShapeData(241));
-				Assert.NotNull(pfReceipt.GetCurrent().Data.GetPrintShapeData(248));
+				foreach (int i in new int[] { 11, 241, 248, 251, 255 })
+					Assert.NotNull(pfReceipt.GetCurrent().Data.GetPrintShapeData(i));
+				if (iSequence != 12)
+				{
+					// the small receipt's group points, memos and adjustment (GlobalMethod.PrintSmallReceipt)
+					foreach (int i in new int[] { 101, 116, 121, 126, 131, 132 })
+						Assert.NotNull(pfReceipt.GetCurrent().Data.GetPrintShapeData(i));
+				}
 			}
 			Assert.Equal("POSTCARD", pfReceipt.GetPaperSize(10));
 			Assert.NotNull(pfReceipt.GetCurrent().Data.GetPrintShapeData(41 + 10 * 19 + 4));
