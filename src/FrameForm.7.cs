@@ -48,11 +48,13 @@ namespace GarreRen.AllaRa
 
 		/// <summary>
 		/// Prints or previews the social insurance summary (one page) through
-		/// SocialInsuranceSummary_PrintPage, detached afterwards as for the national summary.
+		/// SocialInsuranceSummary_PrintPage, detached afterwards and the print controller put back
+		/// as for the national summary.
 		/// </summary>
 		private void PrintSocialInsuranceSummary(bool bPreview, PrintDocument pd)
 		{
 			PrintPageEventHandler h = new PrintPageEventHandler(SocialInsuranceSummary_PrintPage);
+			PrintController pc = pd.PrintController;
 			pd.PrintPage += h;
 			try
 			{
@@ -75,6 +77,7 @@ namespace GarreRen.AllaRa
 			finally
 			{
 				pd.PrintPage -= h;
+				pd.PrintController = pc;
 			}
 		}
 
@@ -151,12 +154,16 @@ namespace GarreRen.AllaRa
 
 		/// <summary>
 		/// Prints or previews the national insurance summary through
-		/// NationalInsuranceSummary_PrintPage. The handler is detached afterwards, because the same
+		/// NationalInsuranceSummary_PrintPage. The handlers are detached afterwards and the
+		/// document's print controller put back (Mono's preview leaves its own), because the same
 		/// document may also serve the social insurance summary.
 		/// </summary>
 		private void PrintNationalInsuranceSummary(bool bPreview, PrintDocument pd)
 		{
 			PrintPageEventHandler h = new PrintPageEventHandler(NationalInsuranceSummary_PrintPage);
+			PrintEventHandler hBegin = new PrintEventHandler(NationalInsuranceSummary_BeginPrint);
+			PrintController pc = pd.PrintController;
+			pd.BeginPrint += hBegin;
 			pd.PrintPage += h;
 			try
 			{
@@ -179,7 +186,25 @@ namespace GarreRen.AllaRa
 			finally
 			{
 				pd.PrintPage -= h;
+				pd.BeginPrint -= hBegin;
+				pd.PrintController = pc;
 			}
+		}
+
+		/// <summary>
+		/// Every pass over the document (the preview, then printing from it) starts again from
+		/// the first section.
+		/// </summary>
+		private void NationalInsuranceSummary_BeginPrint(object sender, PrintEventArgs e)
+		{
+			NationalInsuranceSummaryForm nisf = _pr.GetNationalInsuranceSummaryForm();
+			nisf.PrintOurCityHeader = false;
+			nisf.PrintOurCity = false;
+			nisf.PrintOtherCityHeader = false;
+			nisf.PrintOtherCity = false;
+			nisf.PrintOldHeader = false;
+			nisf.PrintOld = false;
+			nisf.PrintSpecialPublic = false;
 		}
 		#endregion
 
