@@ -317,7 +317,7 @@ namespace GarreRen.AllaRa.Tests
 			Assert.True(CsvReceUtil.CheckDelayRezept(strUke));
 		}
 
-		[Fact(Skip = "waits on SmartPane.Print (the main window issue)")]
+		[Fact]
 		public void ChartSheetTwoPrintsToAPage()
 		{
 			// the PDF printer of .ci/run; without a printer the job would stop at its message box
