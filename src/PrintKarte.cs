@@ -659,7 +659,7 @@ namespace GarreRen.AllaRa
 					}
 				}
 				//印刷イメージを取得
-				Graphics g = pd.PrinterSettings.CreateMeasurementGraphics();
+				Graphics g = MeasurementGraphics.Create(pd.PrinterSettings);
 				g.PageUnit = GraphicsUnit.Millimeter;
 				// Pagination measures with the printer's graphics in millimetres, the same unit
 				// used for printing, so the page breaks match.
