@@ -127,6 +127,36 @@ namespace GarreRen.AllaRa.Tests
 		}
 
 		[Fact]
+		public void ShippedMedicinesAreValidAndClassifiedInEachGeneration()
+		{
+			FeesTests.LoadMasters();
+			MedicineMaster mm = MasterBase.Master.MedicineMaster;
+			// Each generation reads its own y.txt: the g2 price is the g1 price revised.
+			DateTime dtG1 = new DateTime(2009, 5, 12);
+			DateTime dtG2 = new DateTime(2010, 5, 12);
+			UnifiedMedicineRecord umr1 = mm.GetUnifiedMedicine(610000001, dtG1);
+			UnifiedMedicineRecord umr2 = mm.GetUnifiedMedicine(610000001, dtG2);
+			Assert.NotNull(umr1);
+			Assert.NotNull(umr2);
+			Assert.Equal(MedicineClassify.Internal, umr2.Classify);
+			Assert.Equal("錠", umr2.Unit);
+			MedicineRecord mr = new MedicineRecord(umr2);
+			Assert.True(mr.IsValid(dtG1));
+			Assert.True(mr.IsValid(dtG2));
+			Assert.Equal(16.1f, mr.GetPrice(dtG1), 3);
+			Assert.Equal(14.3f, mr.GetPrice(dtG2), 3);
+
+			// Every kind a charting job asks the master for: the dosage form decides, except the
+			// codes MasterUtil.GetMedicineClassify names.
+			Assert.Equal(MedicineClassify.External, mm.GetUnifiedMedicine(660000001, dtG2).Classify);
+			Assert.Equal(MedicineClassify.Special, mm.GetUnifiedMedicine(640000001, dtG2).Classify);
+			Assert.Equal(MedicineClassify.OAct, mm.GetUnifiedMedicine(640000002, dtG2).Classify);
+			Assert.Equal(MedicineClassify.Perio, mm.GetUnifiedMedicine(620006554, dtG2).Classify);
+			Assert.Equal(MedicineClassify.OA, mm.GetUnifiedMedicine(630010070, dtG2).Classify);
+			Assert.Equal(MedicineClassify.OA, mm.GetUnifiedMedicine(630010071, dtG1).Classify);
+		}
+
+		[Fact]
 		public void VariousMasterFindsAPartByItsColumnName()
 		{
 			VariousMaster vm = new VariousMaster();
