@@ -5,8 +5,8 @@ using System.Drawing.Printing;
 namespace GarreRen.AllaRa
 {
 	/// <summary>
-	/// Sends pages to the printer as the controller it wraps does (StandardPrintController unless
-	/// another is given). Under Mono the printer's Graphics is a PostScript surface on which
+	/// Sends pages to the printer as the controller it wraps does. Under Mono the printer's
+	/// Graphics is a PostScript surface on which
 	/// libgdiplus draws text too small in the default unit (hundredths of an inch); there each page
 	/// is drawn on a bitmap first, at 100 dpi so that hundredths of an inch are pixels as on the
 	/// printer and in the preview, and the bitmap goes to the printer laid over the whole page. Text
@@ -20,11 +20,6 @@ namespace GarreRen.AllaRa
 		private Graphics _gPrinter;
 		private Bitmap _bmp;
 		private Graphics _g;
-
-		public PagePrintController()
-			: this(new StandardPrintController())
-		{
-		}
 
 		public PagePrintController(PrintController pc)
 		{
