@@ -570,10 +570,7 @@ namespace GarreRen.AllaRa
                         switch (ad)
                         {
                             case ActivityDependence.DentureMaintenanceA:
-                                // The end bound is exclusive here, so visits on the last day of
-                                // the month are not counted, although the date check above accepts
-                                // that day.
-                                isTarget = dtStart <= du.CureDate.Date && du.CureDate.Date < dtEnd;
+                                isTarget = dtStart <= du.CureDate.Date && du.CureDate.Date <= dtEnd;
                                 break;
                             case ActivityDependence.DentureAdvice:
                             case ActivityDependence.LongTimeDentureAdvice:

@@ -446,12 +446,11 @@ namespace GarreRen.AllaRa
 			}
 			foreach (TreatmentItem ti in al)
 			{
-				// Unlike OnLoad, this search also includes items with an empty ReceiptGroup. It
-				// uses Global.Now rather than the dialog's date _dt.
+				// Unlike OnLoad, this search also includes items with an empty ReceiptGroup.
 				if (!ti.Disabled &&
-					(Util.Contain(MasterBase.Master.Treatment.GetBaseName(Global.Now, ti.CodeNumber), _tb.Text)
-					|| ti.GetScore(Global.Now, AdditionalType.None) == score
-					|| ti.GetScore(Global.Now, AdditionalType.Infant) == score))
+					(Util.Contain(MasterBase.Master.Treatment.GetBaseName(_dt, ti.CodeNumber), _tb.Text)
+					|| ti.GetScore(_dt, AdditionalType.None) == score
+					|| ti.GetScore(_dt, AdditionalType.Infant) == score))
 				{
 					_vdFind.Lists.Add(ti);
 				}
