@@ -2038,7 +2038,7 @@ namespace GarreRen.AllaRa
 		public void BeginSaveRezeptPrintPage()
 		{
 			PrintDocument spd = new PrintDocument();
-			_g = spd.PrinterSettings.CreateMeasurementGraphics();
+			_g = MeasurementGraphics.Create(spd.PrinterSettings);
 			_g.PageUnit=GraphicsUnit.Millimeter;
 			_rpis = new RezeptPrintItemCollection(_dt);
 		}
