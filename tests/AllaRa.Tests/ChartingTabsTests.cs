@@ -142,7 +142,8 @@ namespace GarreRen.AllaRa.Tests
 		/// <summary>
 		/// 矯正設定 and 保険矯正 (shown with the orthodontic setting): the start of the active
 		/// treatment is dated through its dialog, the diagnosis fee is the jaw-function one, the
-		/// appliance is kept; a procedure with no site asked for asks first, and No charts nothing.
+		/// appliance is kept; a procedure with no site asked for asks first, No charts nothing, and Yes brings the
+		/// procedure's pack into the editor.
 		/// </summary>
 		[Fact]
 		public void OrthodonticTabsKeepTheirSettings()
@@ -167,6 +168,11 @@ namespace GarreRen.AllaRa.Tests
 				Press(f, "No");
 			});
 			Assert.Equal(cRow, pd.Karte.GetRowCount());
+			// Going on, the button's procedure is worked out from its "矯正:" pack into the editor.
+			Dialogs(() => Invoke(oc, "_btnO_Click", Field<Button>(oc, "_btnO14"), EventArgs.Empty), f => Press(f, "Yes"));
+			ActivityResult ar = Field<OrthodonticDiagnosisSelector>(oc, "_dso").GetActivityResult();
+			Assert.Equal("矯正:矯正管理料", ar.ActivityName);
+			Assert.True(ar.TreatmentList.Count > 0);
 		}
 
 		/// <summary>
