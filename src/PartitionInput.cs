@@ -54,14 +54,11 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// Binds combo iIndex's strProperty to pi.Value; a null pi only removes the binding.
+		/// Binds combo iIndex's strProperty to pi.Value; a null pi removes the binding and the choice.
 		/// </summary>
 		public void BindProfileItem(int iIndex, ProfileItem pi, string strProperty)
 		{
-			ComboBox cb = this._cbs[iIndex];
-			cb.DataBindings.Clear();
-			if (pi != null)
-				cb.DataBindings.Add(strProperty, pi, "Value");
+			Bind(this._cbs[iIndex], pi, strProperty);
 		}
 
 		public override void EndEdit()

@@ -235,8 +235,13 @@ namespace GarreRen.AllaRa
 			this._btn.Invalidate();
 		}
 
+		/// <summary>
+		/// The typed value is written before the Leave handlers read the ProfileItem; the binding
+		/// alone writes it on validation, which comes after Leave.
+		/// </summary>
 		protected override void OnLeave(EventArgs e)
 		{
+			this.EndEdit();
 			base.OnLeave(e);
 			this._btn.Invalidate();
 		}
@@ -291,15 +296,37 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// Binds the hosted control's strProperty to pi.Value. With a null pi the binding is only
-		/// removed.
+		/// Binds the hosted control's strProperty to pi.Value. A null pi removes the binding and
+		/// empties the property (null, or the default of a value type such as a zero date), so no
+		/// patient's value stays on screen.
 		/// </summary>
 		public void BindProfileItem(ProfileItem pi, string strProperty)
 		{
-			Control c = GetControl();
-			c.DataBindings.Clear();
+			Bind(GetControl(), pi, strProperty);
+		}
+
+		protected static void Bind(Control c, ProfileItem pi, string strProperty)
+		{
+			Unbind(c);
 			if (pi != null)
 				c.DataBindings.Add(strProperty, pi, "Value");
+			else
+				c.GetType().GetProperty(strProperty).SetValue(c, null, null);
+		}
+
+		/// <summary>
+		/// Removes c's bindings. Mono leaves a removed binding hooked to the control's events, where
+		/// it goes on writing the control's value into its old ProfileItem, so each is first set to
+		/// update neither side.
+		/// </summary>
+		protected static void Unbind(Control c)
+		{
+			foreach (Binding b in c.DataBindings)
+			{
+				b.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+				b.ControlUpdateMode = ControlUpdateMode.Never;
+			}
+			c.DataBindings.Clear();
 		}
 
 		/// <summary>

@@ -120,7 +120,7 @@ namespace GarreRen.AllaRa
 
 		public void BindLable(ProfileItem pr)
 		{
-			base.DataBindings.Clear();
+			Unbind(this);
 			if (pr != null)
 			{
 				base.DataBindings.Add("Disable",pr, "Value");
@@ -131,7 +131,7 @@ namespace GarreRen.AllaRa
 
 		public void BindText(ProfileItem pr)
 		{
-			this._tb.DataBindings.Clear();
+			Unbind(this._tb);
 			if (pr != null)
 			{
 				this._tb.DataBindings.Add("Text",pr, "Value");

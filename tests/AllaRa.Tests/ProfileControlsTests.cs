@@ -52,10 +52,11 @@ namespace GarreRen.AllaRa.Tests
 				pc.EndEdit();
 				Assert.Equal("やまだ たろう", pi.Value);
 
-				// SetText writes at once; a null item only removes the binding.
+				// SetText writes at once; a null item removes the binding and the shown text.
 				pc.SetText("さとう");
 				Assert.Equal("さとう", pi.Value);
 				pc.BindProfileItem(null, "Text");
+				Assert.Equal("", pc.GetText());
 				pc.SetText("すずき");
 				Assert.Equal("さとう", pi.Value);
 			}

@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace GarreRen.AllaRa.Tests
+{
+	/// <summary>
+	/// The 1号カルテ from the main window: the 保険者番号 typed and left as the user leaves it, for
+	/// ProfileFrame's handlers to read, and a second insurance period added with 保険証の追加, each
+	/// period saved with its own insurer.
+	/// </summary>
+	[Collection("UserFolder")]
+	public class ProfileFrameTests : MainWindowJobs
+	{
+		/// <summary>The frame of a tab of the 1号カルテ: 0 is 現在, 1 the period before it.</summary>
+		private ProfileFrame Tab(int i)
+		{
+			TabControl tc = Field<TabControl>(Field<ProfilePane>(this.Frame, "_pp"), "_tc");
+			return (ProfileFrame)tc.TabPages[i].Controls[0];
+		}
+
+		/// <summary>
+		/// Types the number into the 保険者番号 cells, then moves on to the 記号 box as Tab does.
+		/// </summary>
+		private void TypeInsurer(ProfileFrame pf, string strNumber)
+		{
+			this.Frame.ActiveControl = Field<ProfileControl>(pf, "_pcInsuranceNumber").GetControl();
+			DigitInput di = (DigitInput)Field<ProfileControl>(pf, "_pcInsuranceNumber").GetControl();
+			di.Number = strNumber;
+			typeof(DigitInput).GetField("_bModified", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(di, true);
+			this.Frame.ActiveControl = Field<SymbolInput>(pf, "_siSymbol").GetControl();
+		}
+
+		private static string Item(ProfileFrame pf, string strName)
+		{
+			return Field<Profile>(pf, "_pr").GetProfileItemString(strName);
+		}
+
+		[Fact]
+		public void InsurerTypedOnceGivesItsInsuranceTypeAndBurden()
+		{
+			MakePatient("1001", "保険 一郎", "", "", "", k => { });
+			Open("1001");
+			Invoke(this.Frame, "ChangeKarteView", 1);
+			ProfileFrame pf = Tab(0);
+
+			TypeInsurer(pf, "01130012");
+
+			Assert.Equal("01130012", Item(pf, "InsuranceNumber"));
+			Assert.Equal("社保", Item(pf, "InsuranceType"));
+			Assert.Equal("本人", Item(pf, "FamilyType"));
+			Assert.Equal(30, Field<Profile>(pf, "_pr").BurdenData.BurdenRate);
+			Assert.Equal(30, ((ComboBox)Field<ProfileControl>(pf, "_pcBurdenRate").GetControl()).SelectedItem);
+		}
+
+		[Fact]
+		public void EachInsurancePeriodKeepsItsOwnInsurerAfterSave()
+		{
+			MakePatient("1002", "保険 二郎", "社保", "01130012", "", k => { });
+			Open("1002");
+			Invoke(this.Frame, "ChangeKarteView", 1);
+			DateTime dtStart = new DateTime(Today.Year, Today.Month, 1);
+			Dialogs(() => Click("_tsmiAddInsuranceCertificate_Click"),
+				f =>
+				{
+					Field<EraInput>(f, "_ei").Date = dtStart;
+					Field<CheckBox>(f, "_cb").Checked = true;
+					Press(f, "OK");
+				});
+			Assert.Equal("01130012", Item(Tab(0), "InsuranceNumber"));
+
+			TypeInsurer(Tab(0), "138107");
+			Assert.Equal("国保", Item(Tab(0), "InsuranceType"));
+			Click("_tsmiSave_Click");
+
+			PatientData pd = new PatientData();
+			Assert.Equal(PatientFileLoadResult.OK, pd.Load("1002", true));
+			Profile[] periods = pd.Karte.Profiles.Cast<Profile>().ToArray();
+			Assert.Equal(2, periods.Length);
+			Assert.Equal(new[] { "138107", "国保" }, new[] { periods[0].GetProfileItemString("InsuranceNumber"), periods[0].GetProfileItemString("InsuranceType") });
+			Assert.Equal(new[] { "01130012", "社保" }, new[] { periods[1].GetProfileItemString("InsuranceNumber"), periods[1].GetProfileItemString("InsuranceType") });
+			Assert.Equal(dtStart.AddDays(-1), periods[1].ValidDate.Date);
+			pd.Abort();
+		}
+	}
+}
