@@ -53,8 +53,8 @@ namespace GarreRen.AllaRa
         public static string ToDateString(DateTime dt, string strFormat)
         {
             string strGen;
-            // The era is mapped to a single digit. Any era other than the three named ones, Showa
-            // included, becomes "3".
+            // The era is mapped to its single-digit code: 明治 1, 大正 2, 昭和 3, 平成 4, 令和 5.
+            // Any other era is written as 昭和.
             switch (Util.DateStringFromObject(dt, "gg"))
             {
                 case "平成":
@@ -66,6 +66,10 @@ namespace GarreRen.AllaRa
                 case "大正":
                     strGen = "2";
                     break;
+                case "令和":
+                    strGen = "5";
+                    break;
+                case "昭和":
                 default:
                     strGen = "3";
                     break;

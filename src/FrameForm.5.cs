@@ -195,6 +195,7 @@ namespace GarreRen.AllaRa
                         _kv.SetDirty();
                         break;
                     case PatientEditState.Edit:
+                        _pd.Abort();
                         ClearPatientData();
                         Util.ShowErrorMessage("患者コード「" + cpf.CodeNumber + "」の患者ファイルは既に存在するためコピー出来ませんでした。");
                         break;
@@ -740,8 +741,8 @@ namespace GarreRen.AllaRa
         private void _tsmiSaveAsDebugData_Click(object sender, EventArgs e)
         {
             // The identifying fields are overwritten in the loaded patient itself.
-            // ClearPatientData after the save discards these changes from the form, so the patient
-            // must be reopened to keep working on them.
+            // ClearPatientData after the save, or after the save is cancelled, discards these
+            // changes from the form, so the patient must be reopened to keep working on them.
             if (DialogResult.Yes == MessageBox.Show("送信用患者データを作成します。\r\n\r\n作成される患者データに氏名、ふりがなは「送信用　データ」と記録されます。また、全ての住所、電話番号、メールアドレス、主訴、備考等の個人情報は記録されません。\r\n\r\n更に送信用患者データは暗号化されますのでメールに添付して送信しても比較的安全です。\r\n\r\n処理を続けるには「はい」をクリックして下さい。", Global.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
             {
                 ProfileItem pi;
@@ -826,6 +827,11 @@ namespace GarreRen.AllaRa
                     Global.FireEvent();
                     this.Cursor = Cursors.Default;
                     MessageBox.Show("「" + sfd.FileName + "」に送信用の患者データを作成しました。お使いのメールに添付して送信して下さい。", Global.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                else
+                {
+                    _pd.Abort();
+                    ClearPatientData();
                 }
             }
         }

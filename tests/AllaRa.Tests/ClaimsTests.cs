@@ -205,6 +205,22 @@ namespace GarreRen.AllaRa.Tests
 			}
 		}
 
+		/// <summary>
+		/// A claim of the 令和 era: its month and days go out with the era code 5, the 昭和
+		/// birthday with 3.
+		/// </summary>
+		[Fact]
+		public void ReiwaDatesAreWrittenWithTheirOwnEraCode()
+		{
+			Karte karte = NewPatient("1004");
+			DateTime dtDecember = new DateTime(2026, 12, 1);
+			AddVisit(karte, new DateTime(2026, 12, 14));
+			List<string> records = GetRecords(dtDecember, karte.GenerateRezeptData(dtDecember, 0, false));
+			Assert.Equal("50812", records[0].Split(',')[6]);
+			string[] strRE = records[1].Split(',');
+			Assert.Equal(new[] { "50812", "3450401", "5081214" }, new[] { strRE[3], strRE[6], strRE[9] });
+		}
+
 		[Fact]
 		public void DrugsAndGasOfTheVisitAreClaimedWithTheirPoints()
 		{

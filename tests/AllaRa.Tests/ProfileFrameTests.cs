@@ -8,8 +8,8 @@ namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
 	/// The 1号カルテ from the main window: the 保険者番号 typed and left as the user leaves it, for
-	/// ProfileFrame's handlers to read, and a second insurance period added with 保険証の追加, each
-	/// period saved with its own insurer.
+	/// ProfileFrame's handlers to read; a second insurance period added with 保険証の追加, each
+	/// period saved with its own insurer; プロファイルのコピー onto a code that is taken.
 	/// </summary>
 	[Collection("UserFolder")]
 	public class ProfileFrameTests : MainWindowJobs
@@ -83,6 +83,25 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal(new[] { "01130012", "社保" }, new[] { periods[1].GetProfileItemString("InsuranceNumber"), periods[1].GetProfileItemString("InsuranceType") });
 			Assert.Equal(dtStart.AddDays(-1), periods[1].ValidDate.Date);
 			pd.Abort();
+		}
+
+		[Fact]
+		public void ProfileCopyOntoATakenCodeIsRefusedAndLeavesThatPatientFree()
+		{
+			MakePatient("1003", "複写 一郎", "社保", "01130012", "", k => { });
+			MakePatient("1004", "複写 花子", "社保", "01130012", "", k => { });
+			Open("1003");
+			Dialogs(() => Click("_tsmiCopy_Click"),
+				f =>
+				{
+					Field<TextBox>(f, "_tb").Text = "1004";
+					Press(f, "OK");
+				},
+				f => Press(f, "OK"));
+			Assert.Equal(PatientEditState.Empty, Field<PatientData>(this.Frame, "_pd").EditState);
+
+			// called up with no question of another machine editing it
+			Dialogs(() => Open("1004"));
 		}
 	}
 }
