@@ -176,6 +176,26 @@ namespace GarreRen.AllaRa.Tests
 		}
 
 		/// <summary>
+		/// 保険矯正: an appliance's attachment button charts the item of its "矯正:" pack once, on the
+		/// two teeth chosen for the record.
+		/// </summary>
+		[Fact]
+		public void ApplianceAttachmentChartsItsItemOnce()
+		{
+			Global.Setting.Orthodontic = true;
+			MakePatient("3010", "装置 十郎", "社保", "06130012", "", k => { });
+			PatientData pd = Open("3010");
+			OperationCenter oc = this.Oc;
+			ShowTab("_tpOrthodontic");
+			Field<ComboBox>(oc, "_comOrthodonticsAppliance").SelectedIndex = (int)OrthodonticsAppliance.Floor;
+			Field<RegionSelector>(oc, "_rs").Teeth = new ToothCollection { Tooth(JawParts.TopRight, ToothTypes.T1), Tooth(JawParts.TopRight, ToothTypes.T2) };
+			Button b = Field<FlowLayoutPanel>(oc, "_flpOrthodonticsApplianceAttach").Controls.Cast<Button>().First(c => c.Text == "床装置");
+			Dialogs(() => Invoke(oc, "_btnO_Click", b, EventArgs.Empty));
+			Dialogs(() => Invoke(oc, "_btnOrthodonticTreatmentCommit_Click", oc, EventArgs.Empty), f => Press(f, "OK"));
+			Assert.Equal(new[] { "1x1", "4880x1" }, Codes(pd.Karte, Today));
+		}
+
+		/// <summary>
 		/// 基本設定: 時間外 for the visits charted now, the first-visit fee charged today with its
 		/// after-hours addition, a house call to the patient's home, and 口腔内設定 marking a tooth
 		/// missing.
