@@ -169,7 +169,10 @@ namespace GarreRen.AllaRa.Tests
 			string[] strHO = records.Find(s => s.StartsWith("HO,")).Split(',');
 			Assert.Equal("01130012", strHO[1]);
 			Assert.Equal("322", strHO[5]);
-			Assert.Contains(records, s => s.StartsWith("HS,") && s.Contains("う蝕"));
+			// the disease by its national code, the 初診 as an SS record of its national code and points
+			Assert.Equal("8843836", records.Find(s => s.StartsWith("HS,")).Split(',')[4]);
+			string[] strSS = Assert.Single(records.FindAll(s => s.StartsWith("SS,11,"))).Split(',');
+			Assert.Equal(new string[] { "11", "301000110", "218", "1" }, new string[] { strSS[1], strSS[3], strSS[76], strSS[77] });
 
 			// the claim issue as FrameForm.CreateRezeptData runs it: one page file and the index
 			PrintRezept pr = new PrintRezept(May, false, false, false);
