@@ -413,5 +413,15 @@ namespace GarreRen.AllaRa
 		{
 			_kv.SmartPane.Invalidate();
 		}
+
+		/// <summary>
+		/// Invalidate(true) (colours, line numbers, a patient closed) redraws the chart too; Mono
+		/// passes it on to the form's own children only.
+		/// </summary>
+		protected override void OnInvalidated(InvalidateEventArgs e)
+		{
+			base.OnInvalidated(e);
+			_kv.SmartPane.Invalidate();
+		}
 	}
 }

@@ -209,6 +209,16 @@ namespace GarreRen.AllaRa
 				g.DrawRectangle(pen, rc.X + 1, rc.Y + 1, rc.Width - 2, rc.Height - 2);
 			}
 		}
+
+		/// <summary>
+		/// The chart is redrawn when the focus comes to it (OnEnter), as after the operation
+		/// center's Focus() once it has charted; there Mono raises GotFocus but not Enter.
+		/// </summary>
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			Invalidate();
+		}
 		#endregion
 
 		#region 印刷
