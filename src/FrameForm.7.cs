@@ -220,6 +220,9 @@ namespace GarreRen.AllaRa
 			_strPatientPhoneticOrg = "";
 			_pp.SetPatientData(_pd);
 			_pp.Enabled = false;
+			// The operation center lets go of the closed patient's sites first: a null patient
+			// unticks 全ての候補を表示, which reads the site still chosen.
+			_kv.RefreshData();
 			// A null patient disables the chart view.
 			_kv.SetPatientData(null);
 

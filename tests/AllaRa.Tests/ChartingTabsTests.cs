@@ -353,5 +353,33 @@ namespace GarreRen.AllaRa.Tests
 			Assert.False(Global.Setting.ShowPane);
 			Assert.False(Field<KarteView>(this.Frame, "_kv").PaneVisible());
 		}
+
+		/// <summary>
+		/// 一般処置: a site registered (tooth 6, C) with 全ての候補を表示 ticked, then 取消: the
+		/// patient closes and the operation center lets go of the site and the tick.
+		/// </summary>
+		[Fact]
+		public void ClosingWithAllCandidatesShownClearsTheOperationCenter()
+		{
+			MakePatient("3010", "候補 十郎", "社保", "06130012", "", k => { });
+			PatientData pd = Open("3010");
+			OperationCenter oc = this.Oc;
+			ShowTab("_tpNormal");
+			Invoke(oc, "_tsbNew_Click", oc, EventArgs.Empty);
+			ToothSelector ts = Field<ToothSelector>(oc, "_ts");
+			ts.Teeth = new ToothCollection() { Tooth(JawParts.TopRight, ToothTypes.T6) };
+			ts.DiseaseCodeNumber = 1101;
+			Invoke(oc, "ToothSelectorCommit", oc, EventArgs.Empty);
+			ListBox lbHistory = Field<ListBox>(oc, "_lbHistory");
+			Assert.Equal(0, lbHistory.SelectedIndex);
+			CheckBox cbShowAll = Field<CheckBox>(oc, "_cbShowAll");
+			cbShowAll.Checked = true;
+
+			Click("_tsmiQuitEdit_Click");
+			Assert.Equal(PatientEditState.Empty, pd.EditState);
+			Assert.False(cbShowAll.Checked);
+			Assert.Equal(-1, lbHistory.SelectedIndex);
+			Assert.Null(this.Pane.GetKarteData());
+		}
 	}
 }
