@@ -220,6 +220,9 @@ namespace GarreRen.AllaRa
 			_strPatientPhoneticOrg = "";
 			_pp.SetPatientData(_pd);
 			_pp.Enabled = false;
+			// The operation center lets go of the closed patient's sites first: a null patient
+			// unticks 全ての候補を表示, which reads the site still chosen.
+			_kv.RefreshData();
 			// A null patient disables the chart view.
 			_kv.SetPatientData(null);
 
@@ -411,6 +414,16 @@ namespace GarreRen.AllaRa
 		/// </summary>
 		private void FrameForm_Deactivate(object sender, EventArgs e)
 		{
+			_kv.SmartPane.Invalidate();
+		}
+
+		/// <summary>
+		/// Invalidate(true) (colours, line numbers, a patient closed) redraws the chart too; Mono
+		/// passes it on to the form's own children only.
+		/// </summary>
+		protected override void OnInvalidated(InvalidateEventArgs e)
+		{
+			base.OnInvalidated(e);
 			_kv.SmartPane.Invalidate();
 		}
 	}
