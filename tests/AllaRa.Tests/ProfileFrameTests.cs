@@ -26,8 +26,8 @@ namespace GarreRen.AllaRa.Tests
 		/// </summary>
 		private void TypeInsurer(ProfileFrame pf, string strNumber)
 		{
-			this.Frame.ActiveControl = Field<ProfileControl>(pf, "_pcInsuranceNumber").GetControl();
 			DigitInput di = (DigitInput)Field<ProfileControl>(pf, "_pcInsuranceNumber").GetControl();
+			this.Frame.ActiveControl = di;
 			di.Number = strNumber;
 			typeof(DigitInput).GetField("_bModified", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(di, true);
 			this.Frame.ActiveControl = Field<SymbolInput>(pf, "_siSymbol").GetControl();
