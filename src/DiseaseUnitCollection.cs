@@ -19,7 +19,8 @@ namespace GarreRen.AllaRa
 
 		public void Add(DiseaseUnit du)
 		{
-			List.Add(du);
+			// No disease chosen: the site is kept without one.
+			if (du != null) List.Add(du);
 		}
 
 		public void AddRange(DiseaseUnitCollection dus)

@@ -25,6 +25,7 @@ namespace GarreRen.AllaRa
 
 		private static bool AnyUnit(TreatmentRow tr, Predicate<int> p)
 		{
+			if (tr == null) return false;
 			foreach (TreatmentUnit tu in tr.TreatmentUnitList)
 			{
 				if (p(tu.CodeNumber)) return true;

@@ -401,5 +401,62 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal(-1, lbHistory.SelectedIndex);
 			Assert.Null(this.Pane.GetKarteData());
 		}
+
+		/// <summary>
+		/// A right click in the 処置 column of the empty entry row below a visit opens the treatment
+		/// menu, and its 笑気・酸素吸入の編集 (gas allowed) charts the gas on that day.
+		/// </summary>
+		[Fact]
+		public void RightClickOnTheEntryRowOpensTheTreatmentMenu()
+		{
+			Global.Setting.Clinic.AllowGas = true;
+			MakePatient("3011", "右 十一郎", "社保", "06130012", "", k => AddVisit(k, Today, 1));
+			PatientData pd = Open("3011");
+			SmartPane pane = this.Pane;
+			pane.Refresh();
+			object cell = Invoke(pane, "GetCell", pd.Karte.GetRowCount(), SmartPaneColumnTypes.Treatment);
+			System.Drawing.RectangleF r = (System.Drawing.RectangleF)cell.GetType().GetField("Rectangle").GetValue(cell);
+			typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(pane, new object[] { new MouseEventArgs(MouseButtons.Right, 1, (int)r.X + 5, (int)r.Y + 5, 0) });
+			ContextMenuStrip cms = Field<ContextMenuStrip>(pane, "_cmsTreatment");
+			Assert.True(cms.Visible);
+			cms.Close();
+			Assert.True(Field<ToolStripMenuItem>(pane, "_tsmiEditIS").Enabled);
+			Dialogs(() => Invoke(pane, "_tsmiEditIS_Click", pane, EventArgs.Empty), f => Press(f, "OK"));
+			Assert.Contains(pd.Karte.GetDailyUnit(Today).CureUnitList[0].DiagnosisUnitList.Cast<DiagnosisUnit>()
+				.SelectMany(di => di.TreatmentRow.Cast<TreatmentRow>()), tr => tr.ExtraData is LaughingGas);
+		}
+
+		/// <summary>
+		/// 一般処置: a tooth registered with no disease is kept as a site without one; 病名のみ登録
+		/// charts it, and after saving, the chart and the claim page of the month draw it.
+		/// </summary>
+		[Fact]
+		public void ToothWithNoDiseaseIsChartedAsASiteWithoutOne()
+		{
+			MakePatient("3012", "病名 十二郎", "社保", "06130012", "", k => { });
+			Open("3012");
+			OperationCenter oc = this.Oc;
+			ShowTab("_tpNormal");
+			Invoke(oc, "_tsbNew_Click", oc, EventArgs.Empty);
+			Field<ToothSelector>(oc, "_ts").Teeth = new ToothCollection() { Tooth(JawParts.BottomLeft, ToothTypes.T7) };
+			Invoke(oc, "ToothSelectorCommit", oc, EventArgs.Empty);
+			Dialogs(() => Invoke(oc, "_btnOnlyDisease_Click", oc, EventArgs.Empty), f => Press(f, "OK"));
+			Click("_tsmiSave_Click");
+
+			PatientData pd = Open("3012");
+			SiteUnit su = pd.Karte.GetDailyUnit(Today).CureUnitList[0].DiagnosisUnitList.Cast<DiagnosisUnit>().Single(di => di.Sites.Count > 0).Sites[0];
+			Assert.Equal(0, su.DiseaseUnitList.Count);
+			this.Pane.Refresh();
+			DateTime dtMonth = new DateTime(Today.Year, Today.Month, 1);
+			PrintRezept pr = new PrintRezept(dtMonth, false, false, false);
+			pr.Load(dtMonth);
+			pr.SetRezeptPrintData(pd.Karte.GenerateRezeptData(dtMonth, 0, false));
+			using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(827, 1169))
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+			{
+				Assert.False(pr.Print(g));
+			}
+		}
 	}
 }
