@@ -559,10 +559,10 @@ namespace GarreRen.AllaRa
             this._ts.Teeth = null;
             this._ts.Visible = false;
             // _gbTreatment
-            this._gbTreatment.Controls.Add(this._btnCommit);
             this._gbTreatment.Controls.Add(this._btnReocrdN);
             this._gbTreatment.Controls.Add(this._AddBtnN);
             this._gbTreatment.Controls.Add(this._btnReject);
+            this._gbTreatment.Controls.Add(this._btnCommit);
             this._gbTreatment.Controls.Add(this._dsn);
             this._gbTreatment.Dock = System.Windows.Forms.DockStyle.Fill;
             this._gbTreatment.FlatStyle = System.Windows.Forms.FlatStyle.System;
