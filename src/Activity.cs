@@ -192,7 +192,7 @@ namespace GarreRen.AllaRa
 					activePack.Visible = ado.Visible;
 					// 先に外してから入れる (入れてから外すと下へ移したものが一つ上に残る)
 					alAll.Remove( obj );
-					alAll.Insert( ado.Order - 1 , new ActivityPack(activePack) );
+					alAll.Insert( Math.Min( ado.Order - 1 , alAll.Count ) , new ActivityPack(activePack) );
 
 					// 並び変わったので、再度整合性を取る
 					bSort = true;
@@ -1487,7 +1487,7 @@ breakout:;
 										}
 
 										bool bPrevThree = ( _pd.Karte.GetTreatmentCount( (int)(al1[0]) ) >= ( cd.Dependence == ActivityDependence.MultiBracket1 ? 3 : 2 ) );
-										if( bPrevThree && (int)al1[1] != iCodeNumber )
+										if( bPrevThree && al1.Count > 1 && (int)al1[1] != iCodeNumber )
 										{
 											continue;
 										}
@@ -1504,7 +1504,7 @@ breakout:;
 											break;
 										}
 										bool bThreeOrse = _pd.Karte.IsSurgical;
-										if( bThreeOrse && (int)al1[1] != iCodeNumber )
+										if( bThreeOrse && al1.Count > 1 && (int)al1[1] != iCodeNumber )
 										{
 											continue;
 										}
@@ -2399,8 +2399,9 @@ breakout:
 		/// </summary>
 		public void DeleteActivity( string strActivityName )
 		{
+			ActivityPack apDelete = GetActivityPack( strActivityName );
 			_htPack.Remove( strActivityName );
-			_htPActivity.Remove( strActivityName );
+			if( apDelete != null && _htPActivity[apDelete.Assumption] == apDelete ) _htPActivity.Remove( apDelete.Assumption );
 		}
 
 		/// <summary>
@@ -2531,7 +2532,7 @@ breakout:
 							{
 								ap.UserDefined = bUserDefined;
 								_htPack.Add( ap.ActivityName , ap );
-								if( IsPActivity( ap.Assumption ) )
+								if( IsPActivity( ap.Assumption ) && _htPActivity[ap.Assumption] == null )
 								{
 									_htPActivity.Add( ap.Assumption , ap );
 								}
@@ -2667,6 +2668,8 @@ breakout:
 			{
 				this._htPack.Add( ap.ActivityName , ap );
 			}
+			ActivityPack apP = _htPActivity[ap.Assumption] as ActivityPack;
+			if( IsPActivity( ap.Assumption ) && ( apP == null || apP.ActivityName == ap.ActivityName ) ) _htPActivity[ap.Assumption] = ap;
 		}
 		
 		/// <summary>

@@ -245,7 +245,8 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// アクティビティー表示設定: an activity moved down and hidden is written to orderlist.xml and
-		/// every activity master takes the order; the activity after it moves up.
+		/// every activity master takes the order; the activity after it moves up. An activity moved to the
+		/// end of the longer list, and one moved with its settings, keep their place and settings.
 		/// </summary>
 		[Fact]
 		public void ActivityMovedAndHiddenKeepsItsOrder()
@@ -268,6 +269,21 @@ namespace GarreRen.AllaRa.Tests
 			List<ActivityPack> packs = MasterBase.CurrentActivityMaster.GetActivityList(false).Cast<ActivityPack>().Where(ap => !ap.FixedOrder).ToList();
 			Assert.Equal(new string[] { strSecond, strFirst }, packs.Take(2).Select(ap => ap.ActivityName));
 			Assert.False(packs[1].Visible);
+
+			string strLast;
+			using (ActivityDisplayOrderForm adof = new ActivityDisplayOrderForm())
+			{
+				Invoke(adof, "OnLoad", EventArgs.Empty);
+				ListBox lb = Field<ListBox>(adof, "_lb");
+				lb.SelectedIndex = lb.Items.Cast<ActivityPack>().ToList().FindIndex(ap => ap.ActivityName == "在宅急性対応加算");
+				Invoke(adof, "_btnDown_Click");
+				lb.SelectedIndex = lb.Items.Count - 2;
+				strLast = ((ActivityPack)lb.SelectedItem).ActivityName;
+				Invoke(adof, "_btnDown_Click");
+				Invoke(adof, "_btnOK_Click");
+			}
+			Assert.Equal(strLast, MasterBase.CurrentActivityMaster.GetActivityList(false).Cast<ActivityPack>().Last().ActivityName);
+			Assert.True(MasterBase.CurrentActivityMaster.GetActivityPack("在宅急性対応加算").IgnoreActivityName);
 		}
 
 		/// <summary>
