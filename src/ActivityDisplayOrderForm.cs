@@ -591,7 +591,7 @@ namespace GarreRen.AllaRa
 				}
 				// Returns whether anything was stored; on Cancel, FormClosed uses this flag to
 				// discard in-memory treatment changes.
-				_bDirty = TreatmentDisplayOrderList.SetTreatmentDisplayOrder( tdo );
+				_bDirty |= TreatmentDisplayOrderList.SetTreatmentDisplayOrder( tdo );
 			}
 		}
 
@@ -783,6 +783,7 @@ namespace GarreRen.AllaRa
 				ActivityCureDescriptionItem acdi = (ActivityCureDescriptionItem)_lbTreatment.SelectedItem;
 				if(null == acdi.TreatmentDisplayOrderItem) {
 					acdi.TreatmentDisplayOrderItem = new TreatmentDisplayOrderItem();
+					acdi.TreatmentDisplayOrderItem.Definition = acdi.Definition;
 				}
 				acdi.TreatmentDisplayOrderItem.Hide = _cbHidden.Checked;
 				// A hidden treatment shows neither default state.
