@@ -344,8 +344,9 @@ namespace GarreRen.AllaRa
 						_list.RemoveAt(i);
 						return true;
 					}
+					List<TreatmentDisplayOrderItem> items = new List<TreatmentDisplayOrderItem>(tdo.List);
 					_list[i].List.Clear();
-					_list[i].List.AddRange(tdo.List);
+					_list[i].List.AddRange(items);
 					return true;
 				}
 			}
@@ -622,6 +623,12 @@ namespace GarreRen.AllaRa
 			ActivityName = source.ActivityName;
 			Name = source.Name;
 			DisplayName = source.DisplayName;
+			IgnoreActivityName = source.IgnoreActivityName;
+			UnsetActivity = source.UnsetActivity;
+			FixedOrder = source.FixedOrder;
+			TargetTooth = source.TargetTooth;
+			PrimaryDisease = source.PrimaryDisease;
+			UserDefined = source.UserDefined;
 			Assumption = source.Assumption;
 			_alassumptionValue.AddRange(source.AssumptionValue);
 			Exception = source.Exception;
