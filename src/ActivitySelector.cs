@@ -170,6 +170,11 @@ namespace GarreRen.AllaRa
 					}
 				}
 
+				if( ap == null )
+				{
+					continue;
+				}
+
 				// When ShowArtificialSet is on, only set activities are shown. When _asd is given,
 				// set activities other than its own are hidden.
 				if( bShowAll || (!_bShowArtificialSet || ap.SetArtificialSet) && ((_asd == null) || ap.ActivityName == _asd.ActivityName || !ap.SetArtificialSet) )
