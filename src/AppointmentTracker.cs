@@ -30,14 +30,17 @@ namespace GarreRen.AllaRa
 	public static class AppointmentTracker
 	{
 		/// <summary>
-		/// Reads without the lock that Add takes, so a concurrent add can break the enumeration.
+		/// Reads under the same lock that Add takes.
 		/// </summary>
 		public static List<AppointmentStrip> GetAppointmentStrip(string strDentist, DateTime dtCur)
 		{
-			var list = from n in _list
-					   where n.Dentist == strDentist && n.StartTime.Date == dtCur.Date
-					   select n;
-			return list.ToList();
+			lock (_list)
+			{
+				var list = from n in _list
+						   where n.Dentist == strDentist && n.StartTime.Date == dtCur.Date
+						   select n;
+				return list.ToList();
+			}
 		}
 
 		public static void AddAppointmentStrip( AppointmentStrip aps )
@@ -61,7 +64,10 @@ namespace GarreRen.AllaRa
 
 		public static void RemoveAppointmentStrip(AppointmentStrip aps)
 		{
-			_list.Remove(aps);
+			lock (_list)
+			{
+				_list.Remove(aps);
+			}
 		}
 
 		private static void SortList()
