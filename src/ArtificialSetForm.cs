@@ -88,7 +88,7 @@ namespace GarreRen.AllaRa
                                 }
                                 if (bAdd) {
                                     ActivityResult ar = _am.Collect(_di, _cap.ActivityName, _dtpSet.Value, false, false, _at, true, _obj);
-                                    if (ar.ContainPrimaryTreatment()) {
+                                    if (ar != null && ar.ContainPrimaryTreatment()) {
                                         al.Add(cad);
                                     }
                                 }
