@@ -89,8 +89,9 @@ namespace GarreRen.AllaRa
             = new XmlSerializer(typeof(List<CheckItem>), ExtraClassList);
           serializer.Serialize(s, _list);
         }
-        catch (System.Exception)
+        catch (System.Exception ex)
         {
+          Util.ShowErrorMessage("チェックテーブルを保存できませんでした。" + ex.Message);
         }
       }
     }
