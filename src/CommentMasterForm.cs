@@ -470,11 +470,11 @@ public class CommentMasterForm : StandardForm
             var tnTarget = _tv.GetNodeAt(_tv.PointToClient(new Point(e.X, e.Y)));
             if ((tnTarget != null) && (tnTarget != tnItem) && !IsChildNode(tnItem, tnTarget))
             {
-                // The clone receives a fresh ID so that a copy does not share its ID with the
-                // original.
+                // On a copy, the clone and every node below it receive fresh IDs so that a copy
+                // does not share IDs with the original.
                 var tnClone = (TreeNode?)tnItem.Clone();
-                tnClone.Tag = GetNewID();
                 tnTarget.Nodes.Add(tnClone);
+                if (e.Effect == DragDropEffects.Copy) AssignNewIDs(tnClone);
                 tnTarget.Expand();
                 _tv.SelectedNode = tnClone;
             }
@@ -487,6 +487,12 @@ public class CommentMasterForm : StandardForm
         {
             e.Effect = DragDropEffects.None;
         }
+    }
+
+    private void AssignNewIDs(TreeNode tn)
+    {
+        tn.Tag = GetNewID();
+        foreach (TreeNode child in tn.Nodes) AssignNewIDs(child);
     }
 
     /// <summary>
