@@ -202,9 +202,9 @@ namespace GarreRen.AllaRa
                     st.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Util.ShowErrorMessage("コンパニオンを保存できませんでした。" + ex.Message);
             }
         }
     }
