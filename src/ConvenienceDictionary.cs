@@ -132,7 +132,7 @@ namespace GarreRen.AllaRa
         /// </summary>
         public static string ToNation(string strInsuranceNumber)
         {
-            if (_alNation != null && _alNation.Count > 0)
+            if (_alNation != null && _alNation.Count > 0 && strInsuranceNumber.Length > 0)
             {
                 string strSub = strInsuranceNumber.Substring(0, strInsuranceNumber.Length - 1);
                 foreach (string st in _alNation)
