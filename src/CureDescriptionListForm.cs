@@ -316,8 +316,9 @@ namespace GarreRen.AllaRa {
 				if (DialogResult.Yes == MessageBox.Show(name + " 処置セットを永久に削除します。この操作は取り消せません。よろしいですか？", Global.ProductName, 
 					MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2)) {
 
-                    // This removal is not followed by a save here, unlike the edit path.
+                    // This removal is followed by a save here, like the edit path.
                     MasterBase.CurrentActivityMaster.RemoveCureDescription(_lb.SelectedItem as ActivityCureDescription);
+                    MasterBase.CurrentActivityMaster.Save();
 					this.SetListBox();
 				}
 			}
