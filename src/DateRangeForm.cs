@@ -30,7 +30,8 @@ namespace GarreRen.AllaRa
                 try {
                     // The year box counts Heisei years; adding 1988 gives the calendar year, so
                     // year 22 becomes 2010.
-                    DateTime dt = new DateTime((int)_nudYear1.Value + 1988, (int)_nudMonth1.Value, (int)_nudDay1.Value);
+                    int y = (int)_nudYear1.Value + 1988, m = (int)_nudMonth1.Value;
+                    DateTime dt = new DateTime(y, m, Math.Min((int)_nudDay1.Value, DateTime.DaysInMonth(y, m)));
                     return dt;
                 }
                 catch { }
@@ -40,7 +41,8 @@ namespace GarreRen.AllaRa
         public DateTime To {
             get {
                 try {
-                    DateTime dt = new DateTime((int)_nudYear2.Value + 1988, (int)_nudMonth2.Value, (int)_nudDay2.Value);
+                    int y = (int)_nudYear2.Value + 1988, m = (int)_nudMonth2.Value;
+                    DateTime dt = new DateTime(y, m, Math.Min((int)_nudDay2.Value, DateTime.DaysInMonth(y, m)));
                     return dt;
                 }
                 catch { }
