@@ -295,6 +295,8 @@ namespace GarreRen.AllaRa
 			}
 			_paBottom.AutoScroll = true;
 			_tr.AllowMark = false;
+			_tr.ClickEvent -= new ClickEventHandler(ApplyRoot);
+			_tr.ClickEvent -= new ClickEventHandler(ApplySurface);
 
 			// 根管数セレクタの配置
 			if( bRoot )
@@ -340,7 +342,7 @@ namespace GarreRen.AllaRa
 				AllowSurface(bFace);
 			}
 
-			_tr.Sites = _ar.Diagnosis.Sites;
+			_tr.Sites = _ar != null ? _ar.Diagnosis.Sites : null;
 			_tr.Invalidate();
 		}
 
