@@ -105,11 +105,11 @@ namespace GarreRen.AllaRa
 		/// </summary>
 		/// <param name="al">疾病リスト</param>
 		public void SetList(ArrayList al) {
-			// Clears before copying so the list can be passed back in after GetList without being
-			// emptied first, since the items are read from the argument after Clear only when it
-			// is a different list.
+			// The items are copied from the argument before Clear, so the list from GetList can be
+			// passed back in.
+			ArrayList alSrc = new ArrayList(al);
 			_al.Clear();
-			_al.AddRange(al);
+			_al.AddRange(alSrc);
 		}
 
 		/// <summary>
@@ -229,8 +229,8 @@ namespace GarreRen.AllaRa
 						_al = (ArrayList)serializer.Deserialize(stream);
 
 						stream.Close();
-						// The file name is remembered only on a successful read; Save after a
-						// missing file or failed read gets a null name, and SaveAs swallows the
+						// The file name is remembered on a successful read or a missing file; Save
+						// after a failed read gets a null name, and SaveAs swallows the
 						// resulting exception.
 						_strFileName = strFileName;
 						return true;
@@ -241,6 +241,7 @@ namespace GarreRen.AllaRa
 			}
 
 			// A missing file counts as success with an empty list.
+			_strFileName = strFileName;
 			return true;
 		}
 
