@@ -434,7 +434,8 @@ namespace GarreRen.AllaRa
 			_lv.BeginUpdate();
 			_lv.Items.AddRange(_aItem);
 			// Every item is added first and the ones that don't match the filter are then removed.
-			// This rebuilds from _aItem, which SetListItem fills once from the masters.
+			// This rebuilds from _aItem, which holds the full list as it stood when the "All"
+			// filter was last left.
 			if (!_rbAll.Checked) {
 				foreach (ListViewItem lvi in _aItem) {
 					DiseaseItem di = (DiseaseItem)lvi.Tag;
@@ -676,6 +677,10 @@ namespace GarreRen.AllaRa
 				_btnOK.Enabled = !bE;
 				SetList();
 				_lv.Focus();
+			}
+			else if (rb == _rbAll) {
+				_aItem = new ListViewItem[_lv.Items.Count];
+				_lv.Items.CopyTo(_aItem, 0);
 			}
 		}
 		#endregion

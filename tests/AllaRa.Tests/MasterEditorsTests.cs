@@ -184,7 +184,8 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// 傷病名マスター: a disease added with no name is refused, then with its names it takes the
-		/// first user code and OK writes userdefined\disease.xml.
+		/// first user code, stays through a change of the list's filter and back, and OK writes
+		/// userdefined\disease.xml.
 		/// </summary>
 		[Fact]
 		public void UserDiseaseAddedInTheDialogIsSaved()
@@ -205,6 +206,8 @@ namespace GarreRen.AllaRa.Tests
 						Field<Button>(frm, "_btnOK").PerformClick();
 					}
 				}, () => Invoke(dif, "_btnAdd_Click"));
+				Field<RadioButton>(dif, "_rbEnable").Checked = true;
+				Field<RadioButton>(dif, "_rbAll").Checked = true;
 				Invoke(dif, "_btnOK_Click");
 			}
 			Assert.Equal(new string[] { "名称を入力して下さい。" }, this._messages);
