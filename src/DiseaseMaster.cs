@@ -634,7 +634,7 @@ namespace GarreRen.AllaRa
 				al.Sort(new DiseaseItemComparision());
 
 				// Before any Load the name is empty, so File.Open throws and the failure is
-				// swallowed silently.
+				// reported in a message.
 				using(Stream stream = File.Open(_strFileName, FileMode.Create)) {
 					Type[] rgTypeList = new Type[1];
 					rgTypeList[0] = typeof(DiseaseItem);
@@ -644,7 +644,8 @@ namespace GarreRen.AllaRa
 
 					stream.Close();
 				}
-			} catch(Exception) {
+			} catch(Exception ex) {
+				Util.ShowErrorMessage("傷病名マスターを保存できませんでした。" + ex.Message);
 			}
 		}
 
