@@ -184,9 +184,12 @@ namespace GarreRen.AllaRa
             // CheckedChanged event, and the dependent controls would keep their designer state.
             EnableOralInfoControl(_cbShowOralInfo.Checked);
 
-            // Cure descriptions go in as the pack's own items. OK rebuilds CureDescription from
-            // whatever the list holds at that point.
-            _lbTreatment.Items.AddRange(_ap.CureDescription.ToArray());
+            // Cure descriptions go in as copies of the pack's items. OK rebuilds CureDescription
+            // from whatever the list holds at that point.
+            foreach (ActivityCureDescriptionItem cdi in _ap.CureDescription.ToArray())
+            {
+                _lbTreatment.Items.Add(new ActivityCureDescriptionItem(cdi.Name, cdi.Definition, cdi.PrimaryTreatment, cdi.IgnoreScore));
+            }
 
             _iImpression = _ap.ImpressionCommentID;
             // A comment ID with no matching item leaves the label blank rather than failing.
