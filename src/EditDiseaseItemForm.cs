@@ -612,8 +612,8 @@ namespace GarreRen.AllaRa {
                     // flagged an error. If the code is out of range, its message replaces that
                     // one.
                     if(_reg.IsMatch(_tbCodeNumber.Text)){
-                        int code = int.Parse(_tbCodeNumber.Text);
-                        if(!_dm.InRange(code)){
+                        int code;
+                        if(!int.TryParse(_tbCodeNumber.Text, out code) || !_dm.InRange(code)){
                             msg = "傷病名のコード番号が範囲以外です。";
                             hasError = true;
                             f = _tbCodeNumber;
