@@ -260,9 +260,19 @@ namespace GarreRen.AllaRa
 
 		private void _btnOK_Click(object sender, System.EventArgs e)
 		{
-			_lg.Density = float.Parse(_cbDensity.Text);
-			_lg.LiterPerMinute = float.Parse(_cbLiterPerMinute.Text);
-			_lg.Duration = float.Parse(_tbDuration.Text);
+			float duration;
+			if(!float.TryParse(_tbDuration.Text, out duration))
+			{
+				this.DialogResult = DialogResult.None;
+				_tbDuration.Focus();
+				return;
+			}
+			float value;
+			if(float.TryParse(_cbDensity.Text, out value))
+				_lg.Density = value;
+			if(float.TryParse(_cbLiterPerMinute.Text, out value))
+				_lg.LiterPerMinute = value;
+			_lg.Duration = duration;
 			_lg.OxygenInhalation = _rdOxygen.Checked;
 		}
 
