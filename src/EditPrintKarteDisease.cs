@@ -229,7 +229,7 @@ namespace GarreRen.AllaRa {
 		private void _btnOK_Click(object sender, EventArgs e) {
 			_sus.StartDate = _eiStart.Date;
 			_sus.EndDate = _eiEnd.Date;
-			_sus.Reason = _comReason.SelectedItem.ToString();
+			_sus.Reason = _comReason.SelectedItem != null ? _comReason.SelectedItem.ToString() : _sus.Reason;
 			// Same index mapping as the constructor, so reordering the combo items changes which
 			// outcome is saved.
 			_sus.DiseaseStatus = (DiseaseStatus)_comStatus.SelectedIndex ;
