@@ -278,9 +278,10 @@ namespace GarreRen.AllaRa
         {
             base.OnLoad(e);
 
-            // Sets the edit type again on load, so the picture starts in status editing even when
-            // the constructor chose Exception or Root and the radio button still shows that mode.
-            _tp.EditType = ToothPictureEditType.Status;
+            // Sets status editing on load when MT is checked, since the designer's checked MT
+            // raises no handler; Exception and Root keep the type their handlers set.
+            if (_cbMT.Checked)
+                _tp.EditType = ToothPictureEditType.Status;
             _tp.ClickEvent += new ClickEventHandler(_tp_Click);
         }
 
