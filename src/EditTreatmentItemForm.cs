@@ -195,9 +195,10 @@ namespace GarreRen.AllaRa
         /// </summary>
         private int GetValue(TextBox tb)
         {
-            if (_reg.IsMatch(tb.Text))
+            int n;
+            if (_reg.IsMatch(tb.Text) && int.TryParse(tb.Text, out n))
             {
-                return int.Parse(tb.Text);
+                return n;
             }
             else
             {
@@ -244,10 +245,10 @@ namespace GarreRen.AllaRa
             }
             ti.SetName(_tbRezeptName.Text, MasterName.Rezept);
             ti.SetName(_tbKarteName.Text, MasterName.Karte);
-            // An empty score box is stored as 0. Other text goes straight to int.Parse.
+            // An empty score box is stored as 0. Other text is read with GetValue.
             if (_tbScore.Text.Length > 0)
             {
-                ti.Score = int.Parse(_tbScore.Text);
+                ti.Score = GetValue(_tbScore);
             }
             else
             {
@@ -325,7 +326,7 @@ namespace GarreRen.AllaRa
             // Same rule as the score: an empty box means 0.
             if (_tbMultiple.Text.Length > 0)
             {
-                ti.Multiple = int.Parse(_tbMultiple.Text);
+                ti.Multiple = GetValue(_tbMultiple);
             }
             else
             {
@@ -1592,8 +1593,8 @@ namespace GarreRen.AllaRa
                     // has already been flagged above.
                     if (_reg.IsMatch(_tbCodeNumber.Text))
                     {
-                        int n = int.Parse(_tbCodeNumber.Text);
-                        if (!_tm.InRange(n))
+                        int n;
+                        if (!int.TryParse(_tbCodeNumber.Text, out n) || !_tm.InRange(n))
                         {
 
                             s = "処置項目のコード番号が範囲以外です。";
