@@ -58,9 +58,9 @@ namespace GarreRen.AllaRa
 			// Required designer support
 			this.InitializeComponent();
 
-			// A clone of the thread culture is modified so that the thread's own calendar is left
+			// A separate Japanese culture is modified so that the thread's own calendar is left
 			// unchanged.
-			_culture=(CultureInfo)Thread.CurrentThread.CurrentCulture.Clone();
+			_culture=new CultureInfo("ja-JP");
 			_jpCal = new System.Globalization.JapaneseCalendar();
 			_culture.DateTimeFormat.Calendar=_jpCal;
 
@@ -523,7 +523,7 @@ namespace GarreRen.AllaRa
 
 				this.SetDate(dt);
 			}
-			catch{}
+			catch{ dt=new DateTime(); }
 			this._bUpdate=true;
 			return dt;
 		}

@@ -136,9 +136,9 @@ namespace GarreRen.AllaRa
 			// Windows フォーム デザイナ サポートに必要です。
 			//
 			InitializeComponent();
-			// The clone keeps the calendar change out of the thread culture. Assigning a calendar
-			// that the culture does not support throws.
-			_culture = (CultureInfo) Thread.CurrentThread.CurrentCulture.Clone();
+			// A separate Japanese culture keeps the calendar change out of the thread culture and
+			// accepts the Japanese calendar whatever the thread culture is.
+			_culture = new CultureInfo("ja-JP");
 			_jpCal = new JapaneseCalendar();
 			_culture.DateTimeFormat.Calendar = _jpCal;
 		}
