@@ -171,11 +171,13 @@ namespace GarreRen.AllaRa {
 		/// </summary>
 		public DateTime Date {
 			get {
-				// If either box is empty or holds anything but ASCII digits, Global.Now is
-				// returned. A month outside 1 to 12 or year 0 makes the DateTime constructor
-				// throw.
-				if(_reg.IsMatch(_tbYear.Text) && _reg.IsMatch(_tbMonth.Text)) {
-					return new DateTime(int.Parse(_tbYear.Text) + 1988, int.Parse(_tbMonth.Text), 1);
+				// If either box is empty, holds anything but ASCII digits, or gives a month
+				// outside 1 to 12 or a year past 9999, Global.Now is returned.
+				int y, m;
+				if(_reg.IsMatch(_tbYear.Text) && _reg.IsMatch(_tbMonth.Text)
+					&& int.TryParse(_tbYear.Text, out y) && int.TryParse(_tbMonth.Text, out m)
+					&& y <= 9999 - 1988 && m >= 1 && m <= 12) {
+					return new DateTime(y + 1988, m, 1);
 				}
 				else {
 					return Global.Now;
