@@ -85,8 +85,9 @@ namespace GarreRen.AllaRa
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(ArrayList), types);
 					xmlSerializer.Serialize(st, _al);
 				} 
-				catch (Exception)
+				catch (Exception ex)
 				{
+					Util.ShowErrorMessage("公費デフォルト設定を保存できませんでした。" + ex.Message);
 				}
 			}
 		}
