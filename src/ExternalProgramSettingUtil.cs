@@ -12,6 +12,8 @@ namespace GarreRen.AllaRa
 	{
 		// 外部プログラム設定のリスト
 		static List<ExternalProgramRole>	_list = null;
+		// 設定ファイルを読み込めなかったかどうか
+		static bool	_bLoadFailed = false;
 
 		/// <summary>
 		/// Columns that can be exported. GetCsvColumn looks entries up by EagleFieldName, and
@@ -72,6 +74,11 @@ namespace GarreRen.AllaRa
 		{
 			try
 			{
+				// A settings file that could not be read is first kept aside as .bak, so the save
+				// below does not destroy it; if that fails, nothing is written.
+				if( _bLoadFailed && File.Exists( UserDefinedFolder.ExternalProgramRole ) )
+					File.Copy( UserDefinedFolder.ExternalProgramRole, UserDefinedFolder.ExternalProgramRole + ".bak", true );
+				_bLoadFailed = false;
 				// An empty list is stored as no file at all, and Load reads a missing file as an
 				// empty list.
 				if( _list.Count > 0 )
@@ -183,12 +190,14 @@ namespace GarreRen.AllaRa
 							}
 							catch( Exception )
 							{
+								_bLoadFailed = true;
 								return;
 							}
 						}
 					}
 					catch( Exception )
 					{
+						_bLoadFailed = true;
 					}
 				}
 			}
