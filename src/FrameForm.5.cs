@@ -285,13 +285,14 @@ namespace GarreRen.AllaRa
                 // whatever the time of day.
                 if (du.CureDate.Date >= dtStart.Date && du.CureDate.Date <= dtLast.Date)
                 {
-                    // js, jg, js2 and js3 are set again for each cure unit, but js2 and js3 keep
-                    // their last value when GetFee is used, because GetFee only writes js and jg.
+                    // js, jg, js2 and js3 are set again for each cure unit; js2 and js3 are
+                    // cleared when GetFee is used, because GetFee only writes js and jg.
                     int js = 0, jg = 0, js2 = 0, js3 = 0, jd = 0;
+                    ArrayList alDays = new ArrayList();
                     //歯医者
                     string strToothDentist = karte.Profiles.GetProfile(du.CureDate.Date).GetProfileItemString("Dentist");
-                    // jd is 1 per visit day that has a charge set, and it is added for every cure
-                    // unit of that day. A day with three units adds 3 to Days.
+                    // jd is 1 per visit day that has a charge set, and it is added once to each
+                    // item touched that day, however many cure units the day has.
                     if (!du.IsUnsetCharge) jd++;
                     //日別診療行為 
                     foreach (CureUnit cu in du.CureUnitList)
@@ -305,6 +306,7 @@ namespace GarreRen.AllaRa
                         AccountInfo ai = cu.GetAccountInfo();
                         if (ai == null)
                         {
+                            js2 = 0; js3 = 0;
                             karte.GetFee(du, cu, CalculateMode.Quick, null, out js, out jg);
                         }
                         else
@@ -373,7 +375,7 @@ namespace GarreRen.AllaRa
                         if (fi != null)
                         {
                             fi.Score += js;
-                            fi.Days += jd;
+                            if (!alDays.Contains(fi)) { fi.Days += jd; alDays.Add(fi); }
                             fi.OwnExpense += js2;
                             fi.Goods += js3;
                             fi.Amount += jg;

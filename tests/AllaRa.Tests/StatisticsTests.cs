@@ -152,8 +152,8 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// 地域別: one row per area of the 住所 master in the master's order, unmatched addresses
-		/// last under その他; a patient counts once, each visit day in the range once, and visits
-		/// outside the range not at all. A range without visits only says so.
+		/// last under その他; a patient counts once, each visit day in the range once (also one with two
+		/// sittings), and visits outside the range not at all. A range without visits only says so.
 		/// </summary>
 		[Fact]
 		public void AreaStatisticsWriteTheAreaCsvAndSayWhereItIs()
@@ -164,6 +164,12 @@ namespace GarreRen.AllaRa.Tests
 			RunStatistics("_tsmiAreaStatics_Click", new DateTime(2024, 8, 1), new DateTime(2024, 8, 31));
 			Assert.Equal(new string[] { "指定された日付の範囲にデータはありません。" }, this._messages);
 			Assert.False(File.Exists(Path.Combine(DataFolder.AlphaFolder, "20240801-20240831.csv")));
+
+			// a second sitting on patient 3's visit day leaves it one day
+			PatientData pd = new PatientData();
+			Assert.Equal(PatientFileLoadResult.OK, pd.Load("3", false));
+			pd.Karte.Rows.Cast<DailyUnit>().Single().CureUnitList.Add(pd.Karte.NewCureUnit());
+			Assert.False(pd.Save().Error);
 
 			this._messages.Clear();
 			RunStatistics("_tsmiAreaStatics_Click", new DateTime(2024, 5, 1), new DateTime(2024, 6, 30));
