@@ -206,7 +206,7 @@ namespace GarreRen.AllaRa
               for (int iCode = 0; iCode < utr.UniversalTreatmentAdditionalCode.Length; iCode++)
               {
                 UniversalTreatmentAdditionalCode utac = utr.UniversalTreatmentAdditionalCode[iCode];
-                cr = GovernmentMasterBase.GetTreatmentMasterDef(tu.CureDate).GetAdditionalContentRecord(utac.Code);
+                cr = GovernmentMasterBase.GetAdditionalContentRecord(utac.Code, tu.CureDate);
                 if (!cr.IsEmpty && cr.GetContentInt(TreatmentField.NotchTable) > 0 && !utac.NumericData.HasValue)
                   tis[iIdx].UniversalTreatmentRecords[iRecord].UniversalTreatmentAdditionalCode[iCode].NumericData = (float)tu.Multiple;
               }

@@ -122,7 +122,7 @@ namespace GarreRen.AllaRa
 
 					foreach (UniversalTreatmentAdditionalCode uta in rguta)
 					{
-						ContentRecord cr = GovernmentMasterBase.GetTreatmentMasterDef(dt).GetAdditionalContentRecord(uta.Code);
+						ContentRecord cr = GovernmentMasterBase.GetAdditionalContentRecord(uta.Code, dt);
 
 						if (!cr.IsEmpty)
 						{
@@ -161,7 +161,7 @@ namespace GarreRen.AllaRa
 
 						foreach (UniversalTreatmentAdditionalCode uta1 in list1)
 						{
-							ContentRecord cr = GovernmentMasterBase.GetTreatmentMasterDef(dt).GetAdditionalContentRecord(uta1.Code);
+							ContentRecord cr = GovernmentMasterBase.GetAdditionalContentRecord(uta1.Code, dt);
 
 							if (!cr.IsEmpty)
 							{

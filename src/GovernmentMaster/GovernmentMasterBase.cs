@@ -72,7 +72,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
 
         public float GetContentFloat(object oIndex)
         {
-            return (float)GetContentNumber(oIndex, delegate(string str) { return float.Parse(str); });
+            return Convert.ToSingle(GetContentNumber(oIndex, delegate(string str) { return float.Parse(str); }));
         }
 
         public DateTime GetContentDate(object oIndex)
@@ -102,7 +102,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
         {
             if (!IsEmpty)
             {
-                float fValue = (float)GetContentNumber(oIndex, delegate(string str) { return float.Parse(str); });
+                float fValue = Convert.ToSingle(GetContentNumber(oIndex, delegate(string str) { return float.Parse(str); }));
                 // The type column picks how the raw number is scaled. Types 1, 2 and 4 are divided
                 // by ten. Types 0 and 3 are used as is. Type 5 is a percentage of fTarget and type
                 // 6 is the same amount negated; for example, value 150 with fTarget 2000 gives
@@ -631,7 +631,8 @@ namespace GarreRen.AllaRa.GovernmentMaster
             // index, using the treatment value columns.
             if (IsEquipmentMaster(strCodeNumber))
             {
-                cr = GetEquipmentMasterDef(dtTarget).GetContentRecord(strCodeNumber);
+                MasterDef emd = GetEquipmentMasterDef(dtTarget);
+                if (null != emd) cr = emd.GetContentRecord(strCodeNumber);
                 oValueIndex = EquipmentField.Value;
                 oValueTypeIndex = EquipmentField.ValueType;
             }
@@ -642,11 +643,12 @@ namespace GarreRen.AllaRa.GovernmentMaster
             else if (IsTreatmentMaster(strCodeNumber))
             {
                 MasterDef md = GetTreatmentMasterDef(dtTarget);
-                cr = md.GetContentRecord(strCodeNumber);
+                if (null != md) cr = md.GetContentRecord(strCodeNumber);
             }
             else if (IsMedicalTreatmentMaster(strCodeNumber))
             {
-                cr = GetMedicalTreatmentMasterDef(dtTarget).GetContentRecord(strCodeNumber);
+                MasterDef mmd = GetMedicalTreatmentMasterDef(dtTarget);
+                if (null != mmd) cr = mmd.GetContentRecord(strCodeNumber);
                 oValueIndex = MedicalTreatmentField.Value;
                 oValueTypeIndex = MedicalTreatmentField.ValueType;
             }
@@ -742,7 +744,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
         public static ContentRecord GetAdditionalContentRecord(string strAdditionalCode, DateTime dtTarget)
         {
             MasterDef md = GetTreatmentMasterDef(dtTarget);
-            return md.GetAdditionalContentRecord(strAdditionalCode);
+            return (null != md) ? md.GetAdditionalContentRecord(strAdditionalCode) : new ContentRecord();
         }
 
         public class CheckTableBase
@@ -772,7 +774,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
                 // whose code parses to 0.
                 TreatmentItem ti = GarreRen.AllaRa.MasterBase.Master.Treatment.GetTreatmentItem(iCodeNumber);
 
-                if ((null != ti) && (ti.UniversalTreatmentRecords.Length > 0))
+                if ((null != ti) && (null != ti.UniversalTreatmentRecords) && (ti.UniversalTreatmentRecords.Length > 0))
                 {
                     return ti.UniversalTreatmentRecords[0].CodeNumber;
                 }
@@ -1046,7 +1048,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
                                         // before comparison, and items at or above 600000000 are
                                         // ignored. The first clash found ends the check with one
                                         // message.
-                                        if ((tci.CodeNumber < 600000000) && (iCode == GetGovernmentMasterCode(tci.CodeNumber)))
+                                        if ((0 != iCode) && (tci.CodeNumber < 600000000) && (iCode == GetGovernmentMasterCode(tci.CodeNumber)))
                                         {
                                             return "「" + cr.GetContentString(CombinationRuleField.ShortName) + "」と「" + cr.GetContentString(names[i]) + "」の同時算定があります。";
                                         }
