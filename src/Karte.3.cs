@@ -39,7 +39,7 @@ namespace GarreRen.AllaRa
                 foreach (CureUnit cuSource in duSource.CureUnitList)
                 {
                     CureUnit cuNew = null;
-                    if (cuSource.DiagnosisUnitList.Count == 0)
+                    if (cuSource.DiagnosisUnitList.Count == 0 && duSource.CureDate.Date >= dtCure.Date)
                     {
                         // The shared counter moves each added row later by one more millisecond
                         // than the last, e.g. 0, 1, 2 ms, so rows from the same day still get

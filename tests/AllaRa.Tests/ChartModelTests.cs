@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace GarreRen.AllaRa.Tests
@@ -287,6 +288,26 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Single(cu.PlanRow);
 			Assert.Single(cu.DiagnosisUnitList);
 			Assert.NotSame(cu.ExtraFeeRow[0], cuCopy.ExtraFeeRow[0]);
+		}
+
+		/// <summary>
+		/// The chart that deleting a visit's date works on holds that visit and later ones only,
+		/// also where the visits carry a basic fee and no diagnosis.
+		/// </summary>
+		[Fact]
+		public void ChartOfAVisitLeavesOutEarlierVisits()
+		{
+			Karte karte = new Karte();
+			foreach (DateTime dt in new DateTime[] { new DateTime(2010, 5, 10), new DateTime(2010, 5, 17) })
+			{
+				DailyUnit du = karte.NewDailyUnit();
+				du.CureDate = dt;
+				du.CureUnitList[0].DiagnosisUnitList.Clear();
+				karte.AddDailyUnit(du);
+			}
+
+			Karte karteDelete = karte.GenerateKarte(new DateTime(2010, 5, 17));
+			Assert.Equal(new DateTime[] { new DateTime(2010, 5, 17) }, karteDelete.Rows.Cast<DailyUnit>().Select(du => du.CureDate));
 		}
 	}
 }
