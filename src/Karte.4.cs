@@ -268,9 +268,9 @@ namespace GarreRen.AllaRa
                 {
                     foreach (TreatmentRow tr in di.TreatmentRow)
                     {
-                        if ((mt == MedicineType.None
-                            && tr.MedicineType != MedicineType.None)
-                            || (tr.MedicineType == mt && tr.ExtraData != null))
+                        if (tr.MedicineType != MedicineType.None
+                            && (mt == MedicineType.None || tr.MedicineType == mt)
+                            && tr.ExtraData != null)
                             i += ((MedicineRecordBaseCollection)tr.ExtraData).Count;
                     }
                 }
@@ -292,9 +292,9 @@ namespace GarreRen.AllaRa
                 {
                     foreach (TreatmentRow tr in di.TreatmentRow)
                     {
-                        if ((mt == MedicineType.None
-                            && tr.MedicineType != MedicineType.None)
-                            || (tr.MedicineType == mt && tr.ExtraData != null))
+                        if (tr.MedicineType != MedicineType.None
+                            && (mt == MedicineType.None || tr.MedicineType == mt)
+                            && tr.ExtraData != null)
                             trc.Add(tr);
                     }
                 }
@@ -475,7 +475,8 @@ namespace GarreRen.AllaRa
         }
         /// <summary>
         /// Uses the same medicine type rule as GetMedicineBlock. The returned j starts after the
-        /// cure unit's basic fee rows plus the offset of di, then advances for each row that stays.
+        /// cure unit's basic fee and objective rows plus the offset of di, then advances for each
+        /// row that stays.
         /// </summary>
         public int DeleteMedicineBlock(int iRowCur)
         {
@@ -484,7 +485,7 @@ namespace GarreRen.AllaRa
 
             DiagnosisUnit di = GetDiagnosisUnit(iRowCur);
             CureUnit cu = GetCureUnit(di);
-            int j = GetStartRow(iRowCur, di) + cu.BasicFeeRow.Count;
+            int j = GetStartRow(iRowCur, di) + cu.BasicFeeRow.Count + cu.ObjectiveRow.Count;
 
             // Delete 
             foreach (TreatmentRow tr in di.TreatmentRow)
