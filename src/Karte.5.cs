@@ -258,8 +258,8 @@ namespace GarreRen.AllaRa
                     }
 
                     // Extra fee rows are skipped without a hit test, so deleting at those
-                    // positions does nothing. Plan is tested before medicine even though medicine
-                    // comes first in row order.
+                    // positions does nothing. Plan rows come before medicine rows, as in
+                    // GetTreatmentRow.
                     iCount += cu.ExtraFeeRow.Count;
                     if (iCount <= iRowCur && iRowCur < iCount + cu.PlanRow.Count)
                     {
@@ -267,9 +267,10 @@ namespace GarreRen.AllaRa
                         cu.PlanRow.Clear();
                         return;
                     }
-                    else if (iCount <= iRowCur && iRowCur < iCount + cu.MedicineRow.Count)
+                    else if (iCount + cu.PlanRow.Count <= iRowCur &&
+                        iRowCur < iCount + cu.PlanRow.Count + cu.MedicineRow.Count)
                     {
-                        cu.MedicineRow.RemoveAt(iRowCur - iCount);
+                        cu.MedicineRow.RemoveAt(iRowCur - iCount - cu.PlanRow.Count);
                         return;
                     }
                     else
@@ -734,11 +735,10 @@ namespace GarreRen.AllaRa
                         }
                         iRow += di.TreatmentRow.Count;
                     }
-                    // Extra fee, plan and account rows report the start of the last diagnosis, but
-                    // medicine rows are left out of this range. A cure unit without diagnoses
-                    // reports the previous value of iDi.
+                    // Extra fee, plan, medicine and account rows report the start of the last
+                    // diagnosis. A cure unit without diagnoses reports the previous value of iDi.
                     if (iRow <= iRowCur &&
-                        iRowCur < iRow + cu.ExtraFeeRow.Count + cu.PlanRow.Count + cu.AccountRow.Count)
+                        iRowCur < iRow + cu.ExtraFeeRow.Count + cu.MedicineRow.Count + cu.PlanRow.Count + cu.AccountRow.Count)
                     {
                         return iDi;
                     }
