@@ -991,8 +991,7 @@ namespace GarreRen.AllaRa
 			if (di != null && dtCure.Ticks > 0)
 			{
 				// Any other activity gathers every unit with the same CureID on or after dtCure.
-				// AddDailyUnit is called once for each match, so a day with several matches adds
-				// the same DailyUnit more than once.
+				// AddDailyUnit is called once for each day that has at least one match.
 				foreach (DailyUnit du in Rows)
 				{
 					DailyUnit duLast = null;
@@ -1017,10 +1016,13 @@ namespace GarreRen.AllaRa
 									AddDiagnosisUnit(cuLast, diTemp);
 									cuLast.AccountRow.Clear();
 									duLast.CureDate = du.CureDate;
-									kaOut.AddDailyUnit(duLast);
 								}
 							}
 						}
+					}
+					if (duLast != null)
+					{
+						kaOut.AddDailyUnit(duLast);
 					}
 				}
 			}
