@@ -300,13 +300,13 @@ namespace GarreRen.AllaRa {
 
         protected override void OnClosed( System.EventArgs e ) {
             // SelectedItem is null when OnLoad found no matching cylinder text and nothing was
-            // picked since, and ToString then throws before anything is saved.
-            MasterBase.Master.LaughingGas.OxygenCylinder = _cbBombe.SelectedItem.ToString();
+            // picked since, and the stored cylinder is then kept.
+            if( _cbBombe.SelectedItem != null ) MasterBase.Master.LaughingGas.OxygenCylinder = _cbBombe.SelectedItem.ToString();
             // TryParse writes zero into the master field when the text does not parse, so an empty
             // or malformed box saves 0 rather than keeping the old price.
             float.TryParse( _tbOxygenPrice.Text, out MasterBase.Master.LaughingGas.OxygenPrice );
-            float.TryParse( _cbDensity.SelectedItem.ToString(), out MasterBase.Master.LaughingGas.Density );
-            float.TryParse( _cbLiterPerMinute.SelectedItem.ToString(), out MasterBase.Master.LaughingGas.LiterPerMinute );
+            if( _cbDensity.SelectedItem != null ) float.TryParse( _cbDensity.SelectedItem.ToString(), out MasterBase.Master.LaughingGas.Density );
+            if( _cbLiterPerMinute.SelectedItem != null ) float.TryParse( _cbLiterPerMinute.SelectedItem.ToString(), out MasterBase.Master.LaughingGas.LiterPerMinute );
             float.TryParse( _tbNitrogenPrice.Text, out MasterBase.Master.LaughingGas.NitrogenPrice );
             float.TryParse( _tbDuration.Text, out MasterBase.Master.LaughingGas.Duration );
             // The cast yields null when nothing is selected, and then the stored GasMaker is left
