@@ -223,13 +223,14 @@ namespace GarreRen.AllaRa
 
         /// <summary>
         /// Rewrites the user comment file. Empty pairs are first removed from the in-memory
-        /// collection itself, not only from the file. Any I/O or serialization error is swallowed.
+        /// collection itself, not only from the file. An I/O or serialization error is reported in a
+        /// message and leaves the previous file whole.
         /// </summary>
         public void SaveCommentMaster()
         {
             try
             {
-                using (FileStream fs = new FileStream(UserDefinedFolder.CommentMasterPathName, FileMode.Create))
+                using (MemoryStream ms = new MemoryStream())
                 {
                     Type[] types = { typeof(CommentItem), typeof(CommentPlaceHolder), typeof(AlternateActivityComment) };
                     XmlSerializer xs = new XmlSerializer(typeof(CommentMaster), types);
@@ -247,11 +248,13 @@ namespace GarreRen.AllaRa
                     {
                         _cm.CommentPairs.Remove(remove);
                     }
-                    xs.Serialize(fs, _cm);
+                    xs.Serialize(ms, _cm);
+                    WriteFileSafely(UserDefinedFolder.CommentMasterPathName, ms.ToArray());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Util.ShowErrorMessage("コメントマスターを保存できませんでした。" + ex.Message);
             }
         }
         /// <summary>
@@ -318,17 +321,31 @@ namespace GarreRen.AllaRa
         {
             try
             {
-                using (FileStream fs = new FileStream(UserDefinedFolder.LaughingGasTablePathName, FileMode.Create))
+                using (MemoryStream ms = new MemoryStream())
                 {
                     Type[] types = { typeof(CommentItem) };
                     XmlSerializer xs = new XmlSerializer(typeof(LaughingGasTable), types);
-                    xs.Serialize(fs, _lg);
-                    fs.Close();
+                    xs.Serialize(ms, _lg);
+                    WriteFileSafely(UserDefinedFolder.LaughingGasTablePathName, ms.ToArray());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Util.ShowErrorMessage("笑気設定を保存できませんでした。" + ex.Message);
+            }
+        }
 
+        private static void WriteFileSafely(string strPath, byte[] data)
+        {
+            string strTmp = strPath + ".tmp";
+            File.WriteAllBytes(strTmp, data);
+            if (File.Exists(strPath))
+            {
+                File.Replace(strTmp, strPath, null);
+            }
+            else
+            {
+                File.Move(strTmp, strPath);
             }
         }
 
