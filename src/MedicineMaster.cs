@@ -48,8 +48,8 @@ namespace GarreRen.AllaRa
 		}
 
 		/// <summary>
-		/// Writes the whole list over the previous file. Any failure is swallowed, so callers get
-		/// no sign that the save did not happen.
+		/// Writes the whole list over the previous file. Any failure is reported in a message,
+		/// so a save that did not happen is not taken for one that did.
 		/// </summary>
 		public void SaveMedicine()
 		{
@@ -63,8 +63,9 @@ namespace GarreRen.AllaRa
 				// reflect the list as it was before the last load or save.
 				BuildOActRow();
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				Util.ShowErrorMessage("薬剤マスターを保存できませんでした。" + ex.Message);
 			}
 		}
 
