@@ -54,7 +54,7 @@ namespace GarreRen.AllaRa{
 			MultipleCheckItem mci=this.CheckItem as MultipleCheckItem;
 			if(this._comMultiple.SelectedIndex>=0){
 				if(this._comMultiple.SelectedIndex==7){
-					mci.Value=-1;
+					mci.Value=7;
 				}else{
 					mci.Value=this._comMultiple.SelectedIndex;
 				}
