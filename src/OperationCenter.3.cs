@@ -1055,13 +1055,13 @@ namespace GarreRen.AllaRa
 				_di = null;
 				// A special-medicine activity is flagged either by its assumption or by its name
 				// containing "特定薬剤".
-				ar.PSpecialMedicine = (ap.Assumption == ActivityAssumption.PSpecailMedicine
-					|| ap.ActivityName.IndexOf("特定薬剤") >= 0);
+				ar.PSpecialMedicine = (ap != null && (ap.Assumption == ActivityAssumption.PSpecailMedicine
+					|| ap.ActivityName.IndexOf("特定薬剤") >= 0));
 				// The fee behavior starts at Ask. Each later check can only force Normal, so their
 				// order does not matter except for the first-time branch.
 				FeeBehavior fb = FeeBehavior.Ask;
 
-				if (_ps.FirstTime && ai.IsPActivity(ap.Assumption))
+				if (_ps.FirstTime && ap != null && ai.IsPActivity(ap.Assumption))
 				{
 					if (ap.Assumption == ActivityAssumption.PExamine || ap.Assumption == ActivityAssumption.SPTExamine)
 					{
@@ -1090,7 +1090,7 @@ namespace GarreRen.AllaRa
 
 				// The denture option is consumed by this commit and cleared right after, so it
 				// cannot leak into the next diagnosis.
-				di = DiagnosisCommit(ar, ap.Assumption, fb, _trsOption, _ts.InvalidTeeth);
+				di = DiagnosisCommit(ar, ap != null ? ap.Assumption : ActivityAssumption.None, fb, _trsOption, _ts.InvalidTeeth);
 				_trsOption = null;
 
 				RefreshData();

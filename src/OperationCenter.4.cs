@@ -752,7 +752,7 @@ namespace GarreRen.AllaRa
                     {
                         fb = FeeBehavior.Normal;
                     }
-                    DiagnosisUnit di = DiagnosisCommit(ar, ap.Assumption, fb, _trsOption, this._ts.InvalidTeeth);
+                    DiagnosisUnit di = DiagnosisCommit(ar, ap != null ? ap.Assumption : ActivityAssumption.None, fb, _trsOption, this._ts.InvalidTeeth);
                     if (null != di)
                     {
                         di.Completed = true;
