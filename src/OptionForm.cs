@@ -732,6 +732,11 @@ namespace GarreRen.AllaRa
 		/// -----------------------------------------------
 		private void _btnOK_Click(object sender, System.EventArgs e)
 		{
+			// 患者コードが数値でない場合は保存しない（OnClosing で通知して閉じない）
+			if ( !(reg.IsMatch(_tbSeed.Text)) ||  !(reg.IsMatch(_tbStep.Text)))
+			{
+				return;
+			}
 			Global.Setting.Clinic.ProsthesisManagement = _cbProsthesisManagement.Checked;   // 補綴物管理
 			Global.Setting.Clinic.R1 = _cbR1.Checked;					   	// 後期高齢者在宅診療口腔機能管理料（補管の届出で取れる）
 			Global.Setting.Clinic.R2 = _cbR2.Checked;						// 歯科外来診療環境加算

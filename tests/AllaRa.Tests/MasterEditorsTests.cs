@@ -318,7 +318,7 @@ namespace GarreRen.AllaRa.Tests
 		/// <summary>
 		/// 色設定, アクティビティー設定 and オプション: OK saves what was changed and keeps every
 		/// setting the dialog was opened with; a patient-code seed that is not a number is refused
-		/// when the dialog closes and the saved seed stays.
+		/// when the dialog closes, and nothing is saved until it is corrected.
 		/// </summary>
 		[Fact]
 		public void SettingsDialogsSaveTheChangeAndKeepTheRest()
@@ -354,6 +354,9 @@ namespace GarreRen.AllaRa.Tests
 				CancelEventArgs cea = new CancelEventArgs();
 				Answering(frm => { }, () => Invoke(of, "OnClosing", cea));
 				Assert.True(cea.Cancel);
+				Assert.False(Global.Setting.Orthodontic);
+				Field<TextBox>(of, "_tbSeed").Text = "5001";
+				Invoke(of, "_btnOK_Click");
 			}
 			Assert.Equal(new string[] { "患者コードの初期値、ステップは数値のみ登録可能です。" }, this._messages);
 
