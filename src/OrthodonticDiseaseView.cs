@@ -35,8 +35,9 @@ namespace GarreRen.AllaRa
         /// </summary>
         public void SetSites(SiteUnit su)
         {
-            // Nothing is repainted here, so the label shows the new value on its next paint.
+            // The label is invalidated so that it shows the new value.
             _su = su;
+            _laDisease.Invalidate();
 
         }
 
