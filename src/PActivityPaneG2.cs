@@ -110,7 +110,7 @@ namespace GarreRen.AllaRa
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			SetBasicTreamtment(_comSRPCur1, true);
+			SetBasicTreamtment(_comSRPCur1, !(!_ptp.IsEmpty && _ptp.SPTCount == 0 && _ptp.ExamineCount == 3 && _ptp.SRP == PTreatmentState.OK && _ptp.PCur == PTreatmentState.OK));
 			SetBasicTreamtment(_comSRPCur2, true);
 			SetBasicTreamtment(_comSRPCur3, true);
 			SetBasicTreamtment(_comSRPCurExt, true);
