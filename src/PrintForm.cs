@@ -191,7 +191,8 @@ namespace GarreRen.AllaRa
 			Font font;
 			string fontName;
 			// Any explicit size, style or name builds a font from those values, with size in
-			// tenths. Otherwise the default font's family and size are used.
+			// tenths, or the default size when none is given. Otherwise the default font's
+			// family and size are used.
 			if(iFontSize >0 || bBold||bItalic ||strFontName!="")
 			{
 				FontStyle fs =FontStyle.Regular;
@@ -220,7 +221,7 @@ namespace GarreRen.AllaRa
 					// glyphs.
 					fontName = "@"+ fontName;
 				}
-				font = new Font(fontName,iFontSize/10f,fs);
+				font = new Font(fontName,iFontSize >0 ? iFontSize/10f : _font.Size,fs);
 			}
 			else
 			{
