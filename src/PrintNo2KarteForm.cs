@@ -358,14 +358,18 @@ namespace GarreRen.AllaRa
 
 		private void SetKartePrintStatus()
 		{
-			// If a box does not hold an integer, the fields after it and the three print flags
-			// keep their old values.
+			// If a box does not hold an integer, nothing is changed and the dialog stays open.
 			try
 			{
-				this._kps.StartLine = int.Parse(this._tbFrom.Text);
-				this._kps.EndLine = int.Parse(this._tbTo.Text);
-				this._kps.Page = int.Parse(this._tbPage.Text);
-				this._kps.PrintRow = int.Parse(this._tbRow.Text);
+				int startLine = int.Parse(this._tbFrom.Text);
+				int endLine = int.Parse(this._tbTo.Text);
+				int page = int.Parse(this._tbPage.Text);
+				int printRow = int.Parse(this._tbRow.Text);
+
+				this._kps.StartLine = startLine;
+				this._kps.EndLine = endLine;
+				this._kps.Page = page;
+				this._kps.PrintRow = printRow;
 
 				this._kpd.Overlay = this._cbPrintFrame.Checked;
 				this._kpd.Overlay2 = this._cbPrintFrameEx.Checked;
@@ -373,6 +377,7 @@ namespace GarreRen.AllaRa
 			}
 			catch
 			{
+				this.DialogResult = DialogResult.None;
 			}
 		}
 
