@@ -2183,9 +2183,9 @@ namespace GarreRen.AllaRa
                         list.Add(CsvReceUtil.GenerateSIRecord(iDistCode, ch, x1710_2290_Score, 1, x1710_2290, tu.CureDate));
                         for (int i = iRecord + 1; i < ti.UniversalTreatmentRecords.Length; i++)
                         {
-                          if (ti.UniversalTreatmentRecords.Length > 0 && ti.UniversalTreatmentRecords[0].CodeNumber == 170028810)
+                          if (ti.UniversalTreatmentRecords.Length > 0 && ti.UniversalTreatmentRecords[i].CodeNumber == 170028810)
                           {
-                            ti.DistinctionCode = 0;
+                            iRecord = ti.UniversalTreatmentRecords.Length;
                           }
                         }
                         continue;
