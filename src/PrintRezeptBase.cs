@@ -1699,7 +1699,7 @@ namespace GarreRen.AllaRa
 
 		public static PrintRezept.RezeptTreatmentPrintngData[] LoadTreatmentData(System.IO.FileStream fs)
 		{
-			int iLength = ((int)(fs.Length-(int)fs.Position))/16;
+			int iLength = ((int)(fs.Length-6000))/16;
 			PrintRezept.RezeptTreatmentPrintngData[] rtpd = 
 				new PrintRezept.RezeptTreatmentPrintngData[iLength];
 			fs.Seek(6000,System.IO.SeekOrigin.Begin);
