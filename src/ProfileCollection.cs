@@ -175,9 +175,9 @@ namespace GarreRen.AllaRa
 						Profile pr = this[i];
 						DateTime dt = new DateTime(
 							pr.ValidDate.Year, pr.ValidDate.Month, 1);
-						// Versions whose valid date falls in or after this month are collected; j
+						// Versions whose valid date falls in this month are collected; j
 						// ends at the newest one collected.
-						if( dtStart <= dt )
+						if( dtStart == dt )
 						{
 							prs.Add(pr);
 							j = i;
@@ -192,6 +192,10 @@ namespace GarreRen.AllaRa
 						{
 							prs.Add( this[j-1] );
 						}
+					}
+					else
+					{
+						prs.Add( GetProfile(dtStart) );
 					}
 					prs.Sort();
 				}

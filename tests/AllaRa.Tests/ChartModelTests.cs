@@ -309,5 +309,22 @@ namespace GarreRen.AllaRa.Tests
 			Karte karteDelete = karte.GenerateKarte(new DateTime(2010, 5, 17));
 			Assert.Equal(new DateTime[] { new DateTime(2010, 5, 17) }, karteDelete.Rows.Cast<DailyUnit>().Select(du => du.CureDate));
 		}
+
+		/// <summary>
+		/// A month's claims go under the insurance versions in force in that month: the version
+		/// that ended in it and the one after, and no version that ended in a later month.
+		/// </summary>
+		[Fact]
+		public void MonthHoldsOnlyTheInsuranceVersionsInForce()
+		{
+			ProfileCollection prs = new ProfileCollection();
+			prs.Add(new Profile());
+			prs.Add(new Profile() { ValidDate = new DateTime(2010, 6, 15) });
+			prs.Add(new Profile() { ValidDate = new DateTime(2010, 3, 10) });
+
+			Assert.Equal(2, prs.GetProfileCount(2010, 3));
+			Assert.Equal(1, prs.GetProfileCount(2010, 4));
+			Assert.Same(prs[1], prs.GetProfile(2010, 4, 0));
+		}
 	}
 }
