@@ -2166,6 +2166,9 @@ namespace GarreRen.AllaRa
 					if(vmf.SelectedItem.Items.Count == 1)
 						str	= vmf.SelectedItem.Items[0].ToString();
 
+			if(DialogResult.OK != dr)
+				return;
+
 			ProfileItem pi	= _pr.GetProfileItem("PublicType");
 
 			pi.Value = str;
