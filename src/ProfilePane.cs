@@ -231,6 +231,8 @@ namespace GarreRen.AllaRa
 			{
 				this._ps = new ProfileCollection(k.Profiles);
 
+				ResetTab();
+
 				AddTabs();
 			}
 			else
