@@ -111,14 +111,13 @@ namespace GarreRen.AllaRa
                 {
                     int iCodeNumber = (int)al[i];
                     string strName = MasterBase.Master.GetDiseaseName( iCodeNumber, MasterName.Rezept );
-                    if ( iCodeNumber == this._iCodeNumber )
+                    if ( iCodeNumber == this._iCodeNumber && strName.IndexOf( "フテキ" ) >= 0 )
                     {
-                        ii = i;
+                        ii = this._com.Items.Count;
                     }
 
-                    // Only names containing the marker get an item, so ii is a position in al, not
-                    // in the combo; when some names are skipped it can select a different item or
-                    // pass the item count.
+                    // Only names containing the marker get an item, so ii is taken from the combo
+                    // item count just before that item is added.
                     if ( strName.IndexOf( "フテキ" ) >= 0 )
                     {
                         strName = strName.Replace( "フテキ", "" );
