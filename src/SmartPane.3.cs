@@ -456,7 +456,7 @@ namespace GarreRen.AllaRa
 					}
 
 					// 末尾に加えるなら判定用
-					bool bAddIf = iDiagnosisUnitPosition == cuCurrent.DiagnosisUnitList.Count - 1;
+					bool bAddIf = iDiagnosisUnitPosition < 0 || iDiagnosisUnitPosition == cuCurrent.DiagnosisUnitList.Count - 1;
 
 					foreach(DiagnosisUnit duCopy in du.CureUnitList[0].DiagnosisUnitList)
 					{
@@ -466,8 +466,8 @@ namespace GarreRen.AllaRa
 						}
 						else
 						{
-							cuCurrent.DiagnosisUnitList.Insert(iDiagnosisUnitPosition, duCopy);
 							iDiagnosisUnitPosition++;
+							cuCurrent.DiagnosisUnitList.Insert(iDiagnosisUnitPosition, duCopy);
 						}
 					}
 				}
