@@ -863,7 +863,7 @@ namespace GarreRen.AllaRa
 			if (wheelValue < 0)
 			{
 				// The <= lets the view scroll one row past the exact end, leaving a blank row.
-				if (_iRowStart <= _karte.GetRowCount() - _cRow)
+				if (_karte != null && _iRowStart <= _karte.GetRowCount() - _cRow)
 				{
 					_iRowStart += 1;
 					bCanScroll = true;
