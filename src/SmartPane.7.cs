@@ -765,6 +765,7 @@ namespace GarreRen.AllaRa
 								{
 									mrbcTmp.Add(mrTmp);
 									bInsert = true;
+									break;
 								}
 							}
 						}
