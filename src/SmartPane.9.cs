@@ -219,6 +219,7 @@ namespace GarreRen.AllaRa
                 return;
             }
             site.NotPrintRezept = !site.NotPrintRezept;
+            SetDirty();
             this.Invalidate();
         }
 
@@ -251,6 +252,7 @@ namespace GarreRen.AllaRa
             if (du != null)
             {
                 du.ExcludePublicInsuranceTarget = !du.ExcludePublicInsuranceTarget;
+                SetDirty();
                 this.Invalidate();
             }
         }
