@@ -34,6 +34,7 @@ namespace GarreRen.AllaRa
       // The era and year are formatted here and the rest left as picker format codes, so the
       // picker shows the Japanese era year.
       dtp.CustomFormat = dtp.Value.ToString("gg yy", ci) + "年MM月dd日";
+      dtp.Format = DateTimePickerFormat.Custom;
     }
   }
 }
