@@ -154,6 +154,7 @@ namespace GarreRen.AllaRa
 			this._cbSpecialPublic.Size = new System.Drawing.Size(158, 23);
 			this._cbSpecialPublic.TabIndex = 2;
 			this._cbSpecialPublic.Text = "公費併用患者リスト(&L)";
+			this._cbSpecialPublic.CheckedChanged += new System.EventHandler(this._CheckedChanged);
 			// 
 			// _cbSocial
 			// 
