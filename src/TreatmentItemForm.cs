@@ -367,10 +367,9 @@ namespace GarreRen.AllaRa {
 		}
 
 		/// <summary>
-		/// Rebuilds the view from _aItem, which was made once in the constructor. Items added,
-		/// edited or deleted in the list view are therefore lost when the filter radio button
-		/// changes. This is why editing is disabled under the filters and why switching back to All
-		/// shows the original rows.
+		/// Rebuilds the view from _aItem, which is refreshed from the list view whenever the
+		/// unfiltered view is left. Editing is disabled under the filters, so switching back to
+		/// All shows the rows as they were when the filter was chosen.
 		/// </summary>
 		void SetList() {
 			_lv.Items.Clear();
@@ -548,6 +547,10 @@ namespace GarreRen.AllaRa {
 			RadioButton rb = (RadioButton)sender;
 			if (rb.Checked) {
 				bool disableFlag = (rb==_rbDisable || rb==_rbEnable);
+				if (_btnOK.Enabled) {
+					_aItem = new ListViewItem[_lv.Items.Count];
+					_lv.Items.CopyTo(_aItem, 0);
+				}
 				_btnDelete.Enabled = !disableFlag;
 				_btnEdit.Enabled = !disableFlag;
 				_btnCopy.Enabled = !disableFlag;
@@ -753,10 +756,12 @@ namespace GarreRen.AllaRa {
 			int dx = e.MarginBounds.X;
 			int dy = e.MarginBounds.Y;
 			// Skips rows below the range start. This relies on the list being sorted ascending by
-			// code; with no row at or above _iItemStart the index runs past the end.
+			// code; with no row at or above _iItemStart nothing is printed.
+			if (_iItem >= _lv.Items.Count) { _iItem = 0; return; }
 			int ii = int.Parse(_lv.Items[_iItem].SubItems[1].Text);
 			while (ii < _iItemStart) {
 				_iItem++;
+				if (_iItem >= _lv.Items.Count) { _iItem = 0; return; }
 				ii = int.Parse(_lv.Items[_iItem].SubItems[1].Text);
 			}
 			if (ii >= _iItemStart && ii <= _iItemEnd) {
