@@ -269,7 +269,8 @@ namespace GarreRen.AllaRa
 
 					stream.Close();
 				}
-			} catch(Exception) {
+			} catch(Exception ex) {
+				Util.ShowErrorMessage("処置マスターを保存できませんでした。" + ex.Message);
 			}
 		}
 
