@@ -430,6 +430,12 @@ namespace GarreRen.AllaRa
 				DrawMoveButton(g);
 			}
 
+			if( 0 == count )
+			{
+				stringFormat.Dispose();
+				return;
+			}
+
 			// The day-name band spans from the first header to the right edge of the last one.
 			Rectangle rc = new Rectangle(rcHeaders[0].X, rcHeaders[0].Y, rcHeaders[count-1].X+rcHeaders[count-1].Width, rcHeaders[count-1].Height);
 			brush = new SolidBrush(SystemColors.InactiveCaptionText);
