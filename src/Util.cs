@@ -146,8 +146,12 @@ namespace GarreRen.AllaRa
 
         public static string EraYearMonth(DateTime dt)
         {
-            // The era year is hard-wired to 平成, with year = Western year − 1988. For example, 2005
-            // gives 平成17年.
+            // Dates before May 2019 use 平成, with year = Western year − 1988. For example, 2005
+            // gives 平成17年. Later dates use 令和, with year = Western year − 2018.
+            if (dt >= new DateTime(2019, 5, 1))
+            {
+                return "令和" + (dt.Year - 2018).ToString() + "年" + dt.Month.ToString() + "月";
+            }
             return "平成" + (dt.Year - 1988).ToString() + "年" + dt.Month.ToString() + "月";
         }
 
@@ -157,6 +161,10 @@ namespace GarreRen.AllaRa
             if (dt.Ticks == 0)
             {
                 return "";
+            }
+            if (dt >= new DateTime(2019, 5, 1))
+            {
+                return "令和" + (dt.Year - 2018).ToString() + "年" + dt.Month.ToString() + "月" + dt.Day.ToString() + "日";
             }
 
             return "平成" + (dt.Year - 1988).ToString() + "年" + dt.Month.ToString() + "月" + dt.Day.ToString() + "日";
@@ -209,12 +217,13 @@ namespace GarreRen.AllaRa
                 }
             }
 
-            // Each byte with the high bit set is read as the lead byte of a two-byte code page 932
-            // character and joined with the next byte into one 16-bit value, which is then checked
-            // against fixed ranges. The loop index then skips the trail byte.
+            // Each byte with the high bit set, other than one-byte katakana (0xA1–0xDF), is read as
+            // the lead byte of a two-byte code page 932 character and joined with the next byte into
+            // one 16-bit value, which is then checked against fixed ranges. The loop index then
+            // skips the trail byte.
             for (int i = 0; i < bytes.Length; i++)
             {
-                if ((bytes[i] & 0x80) == 0x80)
+                if ((bytes[i] & 0x80) == 0x80 && !(bytes[i] >= 0xA1 && bytes[i] <= 0xDF))
                 {
                     // 全角文字のチェック
 

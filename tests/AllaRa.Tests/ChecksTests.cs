@@ -273,6 +273,11 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Empty(alProfile);
 			// A month without a visit is not checked at all.
 			Assert.Null(clean.Karte.GetCheckResult(new DateTime(2024, 6, 1), false, false));
+			// Half-width katakana is a valid name on an electronic claim.
+			PatientData kana = NewPatient("2004", "ﾔﾏﾀﾞ ﾊﾅｺ", "やまだ はなこ");
+			AddVisit(kana.Karte, new DateTime(2024, 5, 13), "充填", 1, 1);
+			Assert.Empty(kana.Karte.GetCheckResult(_dtMay, false, false));
+			kana.Abort();
 
 			PatientData faulty = NewPatient("2002", "佐藤花子", "");
 			AddVisit(faulty.Karte, new DateTime(2024, 5, 20), "充填", 1, 0).TreatmentRow[0].ErrorMessage = "直接入力で登録された処置です";
