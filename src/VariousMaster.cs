@@ -133,13 +133,16 @@ namespace GarreRen.AllaRa
 		public void Save()
 		{
 			try {
-				// FileMode.Create truncates an existing file. Errors are swallowed, so a failed
-				// save goes unreported.
+				// Serialize into memory first so a serialization error leaves the existing file intact.
+				// FileMode.Create truncates an existing file. A failed save is reported in a message.
+				MemoryStream ms = new MemoryStream();
+				_xs.Serialize(ms, _alMaster);
 				using(FileStream fs = new FileStream(UserDefinedFolder.VariousMasterPathName, FileMode.Create)) {
-					_xs.Serialize(fs, _alMaster);
+					ms.WriteTo(fs);
 				}
 			}
-			catch {
+			catch(Exception ex) {
+				Util.ShowErrorMessage("各種マスターを保存できませんでした。" + ex.Message);
 			}
 		}
 	}
