@@ -107,7 +107,7 @@ namespace GarreRen.AllaRa
 
         /// <summary>
         /// Clears everything first, so the list always holds only the pieces of the given result. A
-        /// null result is dereferenced further down.
+        /// null result leaves the control empty.
         /// </summary>
         private void SetActivityResultCore(ActivityResult ar)
         {
@@ -120,7 +120,7 @@ namespace GarreRen.AllaRa
             }
             this._lb.Items.Clear();
             // With a single disease there is nothing to choose, so the disease list stays hidden.
-            if (this._ar.DiseaseList.Count > 1)
+            if (this._ar != null && this._ar.DiseaseList.Count > 1)
             {
                 foreach (DiseaseInfo item in this._ar.DiseaseList)
                 {
@@ -151,7 +151,7 @@ namespace GarreRen.AllaRa
             }
             this._tr.AllowMark = false;
             this.ResumeLayout();
-            this._tr.Sites = ar.Diagnosis.Sites;
+            this._tr.Sites = ar != null ? ar.Diagnosis.Sites : null;
             this._tr.Invalidate();
         }
 
@@ -413,6 +413,7 @@ namespace GarreRen.AllaRa
 		{
 			// The chosen disease is stored on the first site only and replaces any earlier choice.
 			// With no selection, the list is left empty.
+			if (this._ar == null) return;
 			this._ar.Diagnosis.Sites[0].DiseaseUnitList.Clear();
 			if (this._lb.SelectedIndex >= 0)
 			{
