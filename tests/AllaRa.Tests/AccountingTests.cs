@@ -12,7 +12,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// The main window as a user meets it, for the menu jobs of issue 17: a FrameForm shown on a
+	/// The main window as a user meets it, for its menu jobs: a FrameForm shown on a
 	/// user folder of its own (the pointer file, which under Mono lives below XDG_DATA_HOME, moved
 	/// into a temporary folder), patients saved there through PatientData, the menu handlers called
 	/// as their items call them, and each dialog they open answered in turn by a timer.

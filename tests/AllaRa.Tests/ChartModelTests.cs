@@ -6,7 +6,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// The 2号カルテ model (issue 7): a visit saved and loaded through PatientData, and the rules the
+	/// The 2号カルテ model: a visit saved and loaded through PatientData, and the rules the
 	/// chart jobs rest on.
 	/// The tests that move the user data folder share a collection so they never run at the same
 	/// time as each other.

@@ -9,7 +9,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// Charting on the 2号カルテ (issue 16) through the code the panes call: the operation center's
+	/// Charting on the 2号カルテ through the code the panes call: the operation center's
 	/// commit into KarteView.DiagnosisCommit, and the chart pane's menu commands with their
 	/// dialogs answered as a user would. The user data folder is moved into a temporary folder
 	/// through the pointer file, kept under a temporary XDG_DATA_HOME.

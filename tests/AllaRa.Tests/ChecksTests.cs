@@ -11,7 +11,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// Issue 14: the chart check (集計>チェック), the unvisited-claim list (未来院請求可能患者一覧), the
+	/// The chart check (集計>チェック), the unvisited-claim list (未来院請求可能患者一覧), the
 	/// recall search (リコール検索) and the user disease groups (傷病名グループマスター), each run
 	/// through the FrameForm code its menu calls, on patients made here; and the check rules they
 	/// rest on. The user folder is a temporary one reached through the pointer file, which under

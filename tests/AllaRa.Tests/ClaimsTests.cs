@@ -11,7 +11,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// Claims and printing (issue 13): the claim issue of a month through PrintRezept (its
+	/// Claims and printing: the claim issue of a month through PrintRezept (its
 	/// RECEIPTS.UKE records and its page data), the summary sheets, the print layouts the jobs
 	/// read. The user data folder is moved into a temporary folder through the pointer file
 	/// (XDG_DATA_HOME under Mono), as the settings tests do; the layouts and masters are the

@@ -9,7 +9,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// Issue 15: the settings, master, licence and patient-data dialogs. Each job runs its dialog
+	/// The settings, master, licence and patient-data dialogs. Each job runs its dialog
 	/// as the menu does, with a timer acting for the user on each window that comes up: it fills
 	/// the boxes and presses the buttons, message boxes included. The user folder is a temporary
 	/// one, reached through the pointer file, which under Mono lives below XDG_DATA_HOME.

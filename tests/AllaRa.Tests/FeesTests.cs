@@ -6,7 +6,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// Fees and treatment kinds (issue 8): what GlobalMethod tells of a code or a row, read off the
+	/// Fees and treatment kinds: what GlobalMethod tells of a code or a row, read off the
 	/// shipped masters, and the chart, dialog and claim jobs that ask it.
 	/// </summary>
 	[Collection("UserFolder")]

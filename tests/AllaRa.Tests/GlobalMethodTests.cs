@@ -7,7 +7,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// Issue 9: GlobalMethod's medicine, receipt and drawing helpers, ColorScheme.
+	/// GlobalMethod's medicine, receipt and drawing helpers, ColorScheme.
 	/// </summary>
 	public class GlobalMethodTests
 	{

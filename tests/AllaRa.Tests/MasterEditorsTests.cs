@@ -12,7 +12,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// The masters and settings of the ツール menu and the hidden 開発 menu (issue 17), each edited
+	/// The masters and settings of the ツール menu and the hidden 開発 menu, each edited
 	/// through its dialog's own handlers and saved as the main window's handler saves it, then read
 	/// back from the file. The user folder is a temporary one reached through the pointer file, and
 	/// each test starts from masters freshly loaded from it, as the program does at its start; the

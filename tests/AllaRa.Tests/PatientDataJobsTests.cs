@@ -10,7 +10,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// The patient data jobs of the main window (issue 17): CSV にエクスポート, 送信用患者データの作成
+	/// The patient data jobs of the main window: CSV にエクスポート, 送信用患者データの作成
 	/// (.ebk) and its reading back (開発 > ebkファイルのデスクリプト), the patient search and the
 	/// external-program CSV lines written on every patient save. The user folder is a temporary one
 	/// reached through the pointer file, which under Mono lives below XDG_DATA_HOME.

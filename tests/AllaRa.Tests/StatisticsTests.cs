@@ -11,7 +11,7 @@ using Xunit;
 namespace GarreRen.AllaRa.Tests
 {
 	/// <summary>
-	/// 集計 > 統計表 > 地域別 / 年齢別 (issue 17), run through the main window's own handlers: the
+	/// 集計 > 統計表 > 地域別 / 年齢別, run through the main window's own handlers: the
 	/// date range is answered in DateRangeForm, the patients are tallied on the background worker,
 	/// the CSV is written into the α folder beside the program, and the hand-over to the Excel macro
 	/// book (jikkou.vbs, another program that is not here) fails with a message that says where the
