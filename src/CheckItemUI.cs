@@ -27,7 +27,7 @@ namespace GarreRen.AllaRa
             MasterInfo mi = new MasterInfo();
             // Codes above 600000000 are resolved against the current medicine rows; all others go
             // to the treatment master.
-            if ( 600000000 < i )
+            if ( SystemLiteral.MEDICINENUMBER < i )
             {
                foreach ( MedicineRecordBase mr in mrArray )
                {

@@ -922,7 +922,7 @@ namespace GarreRen.AllaRa
 
 								// Codes above 600000000 are named from the medicine master. Other
 								// codes are named from the treatment master.
-								if(c.CodeNumber > 600000000)
+								if(c.CodeNumber > SystemLiteral.MEDICINENUMBER)
 								{
 									foreach(MedicineRecordBase mrb in mr)
 									{

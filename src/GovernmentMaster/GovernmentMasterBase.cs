@@ -836,7 +836,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
             public CountCheckRange GetCountCheckRange(int iCodeNumber)
             {
                 // Only codes below 600000000 are checked. Larger codes always give None.
-                if (iCodeNumber < 600000000)
+                if (iCodeNumber < SystemLiteral.MEDICINENUMBER)
                 {
                     Load(GenerationFolder.GovernmentCountCheckTablePathName(_dtTarget));
                     iCodeNumber = GetGovernmentMasterCode(iCodeNumber);
@@ -905,7 +905,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
 
             public override string DoCheck(int iCodeNumber, int iMul, object oTag)
             {
-                if (iCodeNumber < 600000000)
+                if (iCodeNumber < SystemLiteral.MEDICINENUMBER)
                 {
                     Load(GenerationFolder.GovernmentDaysCheckTablePathName(_dtTarget));
                     // oTag must be a boxed int holding the number of actual visit days. Any other
@@ -937,7 +937,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
 
             public override string DoCheck(int iCodeNumber, int iMul, object oTag)
             {
-                if (iCodeNumber < 600000000)
+                if (iCodeNumber < SystemLiteral.MEDICINENUMBER)
                 {
                     Load(GenerationFolder.GovernmentAgeCheckTablePathName(_dtTarget));
                     // oTag must be a boxed int holding the age; otherwise no check is made.
@@ -980,7 +980,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
 
             public override string DoCheck(int iCodeNumber, int iMul, object oTag)
             {
-                if (iCodeNumber < 600000000)
+                if (iCodeNumber < SystemLiteral.MEDICINENUMBER)
                 {
                     Load(GenerationFolder.GovernmentCombinationCheckTablePathName(_dtTarget));
                     // oTag must be an ArrayList of Karte.CheckData holding the other items on the
@@ -1048,7 +1048,7 @@ namespace GarreRen.AllaRa.GovernmentMaster
                                         // before comparison, and items at or above 600000000 are
                                         // ignored. The first clash found ends the check with one
                                         // message.
-                                        if ((0 != iCode) && (tci.CodeNumber < 600000000) && (iCode == GetGovernmentMasterCode(tci.CodeNumber)))
+                                        if ((0 != iCode) && (tci.CodeNumber < SystemLiteral.MEDICINENUMBER) && (iCode == GetGovernmentMasterCode(tci.CodeNumber)))
                                         {
                                             return "「" + cr.GetContentString(CombinationRuleField.ShortName) + "」と「" + cr.GetContentString(names[i]) + "」の同時算定があります。";
                                         }
