@@ -498,7 +498,7 @@ namespace GarreRen.AllaRa
             }
         }
 
-        public static string Csv22Header(int SEIDO_NO, int CNT, DateTime TESISYUYSU_DATE)
+        public static string Csv22Header(int SEIDO_NO, int CNT, DateTime TEISHUTSU_DATE)
         {
             StringBuilder sb = new StringBuilder();
 
@@ -510,7 +510,7 @@ namespace GarreRen.AllaRa
                 sb.Append(',');
                 // The ID is looked up for the month before the given date, while the trailing date
                 // field uses the given date itself.
-                DateTime dt = TESISYUYSU_DATE.AddMonths(-1);
+                DateTime dt = TEISHUTSU_DATE.AddMonths(-1);
                 sb.Append(EagleLicense.GetID(dt));		// 都道府県番号
                 sb.Append(',');
                 sb.Append("3,");
@@ -526,7 +526,7 @@ namespace GarreRen.AllaRa
                 sb.Append(',');
                 sb.Append(CNT.ToString());			// 請求レコード件数(20以下)
                 sb.Append(',');
-                sb.Append(ToDateString(TESISYUYSU_DATE, "GYYMMDD"));
+                sb.Append(ToDateString(TEISHUTSU_DATE, "GYYMMDD"));
             }
             return sb.ToString();
         }

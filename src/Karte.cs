@@ -818,9 +818,9 @@ namespace GarreRen.AllaRa
 						arlKarteError.Add(new KarteCheckItem(new DateTime(), strRes));
 				}
 
-				List<CheckItem> lll = Check.GetList();
+				List<CheckItem> checkItems = Check.GetList();
 			
-				foreach(CheckItem ci in lll)
+				foreach(CheckItem ci in checkItems)
 				{
 					bool bIgnoreDisease = false;
 

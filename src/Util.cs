@@ -228,16 +228,16 @@ namespace GarreRen.AllaRa
                     // 全角文字のチェック
 
                     {
-                        char hnch = (char)(((bytes[i] << 8) | bytes[i + 1]));
+                        char chCode = (char)(((bytes[i] << 8) | bytes[i + 1]));
                         i++;
                         bool bValid = false;
                         // Accepts two-byte codes from 0x8140 through 0x9FFC, one 0x100 row at a
                         // time. Each row runs from xx40 to xxFC, and the xx7F position in every
                         // row is excluded.
-                        for (int iii = 0; iii < 31; iii++)
+                        for (int iRow = 0; iRow < 31; iRow++)
                         {
-                            int iiii1 = 0x100 * iii;
-                            if (hnch >= (0x8140 + iiii1) && hnch <= (0x81FC + iiii1) && hnch != ((0x817F) + iiii1))
+                            int iRowOffset = 0x100 * iRow;
+                            if (chCode >= (0x8140 + iRowOffset) && chCode <= (0x81FC + iRowOffset) && chCode != ((0x817F) + iRowOffset))
                             {
                                 bValid = true;
                                 break;
@@ -246,10 +246,10 @@ namespace GarreRen.AllaRa
 
                         // Accepts the same row pattern from 0xE040 through 0xEFFC. Any two-byte
                         // code outside both range sets makes the whole string invalid.
-                        for (int iii = 0; iii < 16; iii++)
+                        for (int iRow = 0; iRow < 16; iRow++)
                         {
-                            int iiii1 = 0x100 * iii;
-                            if (hnch >= (0xe040 + iiii1) && hnch <= (0xe0fc + iiii1) && hnch != ((0xe07f) + iiii1))
+                            int iRowOffset = 0x100 * iRow;
+                            if (chCode >= (0xe040 + iRowOffset) && chCode <= (0xe0fc + iRowOffset) && chCode != ((0xe07f) + iRowOffset))
                             {
                                 bValid = true;
                                 break;
@@ -265,15 +265,15 @@ namespace GarreRen.AllaRa
                 {
                     // Single bytes must lie between a space (0x20) and 0xDF. Control characters
                     // are rejected here.
-                    char hnch = (char)bytes[i];
-                    if (hnch < ' ' || hnch > '\u00df')
+                    char ch = (char)bytes[i];
+                    if (ch < ' ' || ch > '\u00df')
                     {
                         return false;
                     }
 
                     // Bytes from 0x7F to 0xA0 are rejected, so only ASCII printable characters and
                     // one-byte katakana (0xA1–0xDF) pass as single bytes.
-                    if (hnch > '~' && hnch < '\u00a1')
+                    if (ch > '~' && ch < '\u00a1')
                     {// 半角カナ以外で、全角変換された文字
                         return false;
                     }
