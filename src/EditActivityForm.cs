@@ -188,7 +188,7 @@ namespace GarreRen.AllaRa
             // from whatever the list holds at that point.
             foreach (ActivityCureDescriptionItem cdi in _ap.CureDescription.ToArray())
             {
-                _lbTreatment.Items.Add(new ActivityCureDescriptionItem(cdi.Name, cdi.Definition, cdi.PrimaryTreatment, cdi.IgnoreScore));
+                _lbTreatment.Items.Add(new ActivityCureDescriptionItem(cdi));
             }
 
             _iImpression = _ap.ImpressionCommentID;
