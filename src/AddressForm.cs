@@ -11,8 +11,8 @@ namespace GarreRen.AllaRa
 		{
 			get
 			{
-				// Throws when no row is selected. MultiSelect is off, so there is at most one.
-				return _lv.SelectedIndices[0];
+				// -1 when no row is selected. MultiSelect is off, so there is at most one.
+				return (_lv.SelectedIndices.Count > 0) ? _lv.SelectedIndices[0] : -1;
 			}
 		}
 		private System.Windows.Forms.Button _btnCancel;

@@ -174,6 +174,7 @@ namespace GarreRen.AllaRa
 			_bd		= new BurdenData(source.BurdenData);
 			_items.Copy( source.Items );
 			_valid	= source.ValidDate;
+			_cer	= source.Certificate;
 			// The copy's lookup table must be rebuilt here, because it is not carried over from
 			// the source.
 			SetupCache();
@@ -378,11 +379,10 @@ namespace GarreRen.AllaRa
 			//書き換えます．
 			foreach(ProfileItem pi in _items)
 			{
-				// Run this only once per loaded profile, because a second pass would turn "\r\n"
-				// into "\r\r\n".
+				// "\r\n" is first made "\n", so a profile already converted (a copy) is left as it is.
 				if( pi.Value is String )
 				{
-					pi.Value = pi.Value.ToString().Replace("\n","\r\n");
+					pi.Value = pi.Value.ToString().Replace("\r\n","\n").Replace("\n","\r\n");
 				}
 			}
 

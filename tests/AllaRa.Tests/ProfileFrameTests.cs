@@ -55,10 +55,48 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal(30, ((ComboBox)Field<ProfileControl>(pf, "_pcBurdenRate").GetControl()).SelectedItem);
 		}
 
+		/// <summary>
+		/// An insurer of the shipped symbol list with two addresses: OK in the address chooser
+		/// with no row selected fills in no address.
+		/// </summary>
+		[Fact]
+		public void InsurerAddressLeftUnchosenFillsNothingIn()
+		{
+			// the list the start loads in the background
+			typeof(ConvenienceDictionary).GetMethod("LoadSymbolDictionaryCore", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			MakePatient("1005", "住所 一郎", "", "", "", k => { });
+			Open("1005");
+			Invoke(this.Frame, "ChangeKarteView", 1);
+			ProfileFrame pf = Tab(0);
+
+			Dialogs(() => TypeInsurer(pf, "06139999"),
+				f => Press(f, "OK"),
+				f =>
+				{
+					Assert.IsType<AddressForm>(f);
+					Field<ListView>(f, "_lv").SelectedItems.Clear();
+					Press(f, "OK");
+				});
+
+			Assert.Equal("06139999", Item(pf, "InsuranceNumber"));
+			Assert.Equal("", Item(pf, "InsurerAddress"));
+		}
+
+		/// <summary>
+		/// 保険証の追加 with the insurance copied: the new period keeps the 認定証 and the notes'
+		/// lines as they were, and each period its own insurer after the save.
+		/// </summary>
 		[Fact]
 		public void EachInsurancePeriodKeepsItsOwnInsurerAfterSave()
 		{
-			MakePatient("1002", "保険 二郎", "社保", "01130012", "", k => { });
+			MakePatient("1002", "保険 二郎", "社保", "01130012", "", k =>
+			{
+				Profile p = k.Profiles[0];
+				p.GetProfileItem("Notes1").Value = "一行目\r\n二行目";
+				p.BurdenData.LimitPayment = 44400;
+				p.BurdenData.LimitTimes = 3;
+				p.Certificate = Certificates.Normal;
+			});
 			Open("1002");
 			Invoke(this.Frame, "ChangeKarteView", 1);
 			DateTime dtStart = new DateTime(Today.Year, Today.Month, 1);
@@ -70,6 +108,8 @@ namespace GarreRen.AllaRa.Tests
 					Press(f, "OK");
 				});
 			Assert.Equal("01130012", Item(Tab(0), "InsuranceNumber"));
+			Assert.Equal("一行目\r\n二行目", Item(Tab(0), "Notes1"));
+			Assert.Equal(Certificates.Normal, Field<Profile>(Tab(0), "_pr").Certificate);
 
 			TypeInsurer(Tab(0), "138107");
 			Assert.Equal("国保", Item(Tab(0), "InsuranceType"));
