@@ -179,7 +179,7 @@ namespace GarreRen.AllaRa
                 {
                     fBase *= 2.0f;
                 }
-                // This write stays on the record, and OK sets Value itself only for counts over 1.
+                // OK sets Value too, because with 点数なし checked this method returns early.
                 mr1.Value = _comMultiple.SelectedIndex + 1;
                 int iTotal = (int)(System.Math.Ceiling((fBase + mr1.GetPrice(_dt) * mr1.Value - 40.0f) / 10.0f));
                 _laScore.Text = iTotal.ToString() + "点";
@@ -391,10 +391,10 @@ namespace GarreRen.AllaRa
                     mr1.BaseScore *= 2.0f;
                 }
                 mr1.Text = mr2.Text + " + " + mr1.Text;
+                mr1.Value = _comMultiple.SelectedIndex + 1;
                 if (_comMultiple.SelectedIndex > 0)
                 {
                     mr1.Text += "×" + (_comMultiple.SelectedIndex + 1).ToString() ;
-                    mr1.Value = _comMultiple.SelectedIndex + 1;
                 }
                 _mrs = new MedicineRecordBaseCollection();
                 _mrs.Add(mr1);

@@ -462,8 +462,7 @@ namespace GarreRen.AllaRa
                     bool bHospital = true;
 
                     MedicineSelector med = new MedicineSelector(mcy, bHospital, bPrescription, dateCurrent, this._karte);
-                    // The checked items are read at _iRowCur, not at the adjusted i.
-                    MedicineRecordBaseCollection rec = this._karte.GetMedicineCollection(this._iRowCur, bPrescription ? MedicineType.Prescription : MedicineType.Dose);
+                    MedicineRecordBaseCollection rec = this._karte.GetMedicineCollection(i, bPrescription ? MedicineType.Prescription : MedicineType.Dose);
                     med.SetCheckedItems(rec);
                     DailyUnit du = _karte.GetDailyUnit(i);
                     Profile pf = this._karte.Profiles.GetProfile(dateCurrent);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -216,6 +217,15 @@ namespace GarreRen.AllaRa.Tests
 						}
 					}
 				}, delegate { this._kv.EditMedicine(); });
+				// 院内投薬 again with the cursor on the blank line below the visit: the day's drug
+				// comes up ticked
+				this.Pane.SetRowIndex(this._pd.Karte.GetRowCount());
+				bool bTicked = false;
+				Answering<MedicineSelector>(delegate(MedicineSelector ms)
+				{
+					bTicked = FindControls<MedicineItem>(ms).Exists(mi => mi.MedicineRecord.CodeNumber == umr.CodeNumber && mi.Checked);
+				}, delegate { this._kv.EditMedicine(); });
+				Assert.True(bTicked);
 			}
 			finally
 			{
@@ -239,6 +249,48 @@ namespace GarreRen.AllaRa.Tests
 			// offered to a patient who has not had it yet
 			Assert.True(cu.MedicineRow.Contain(199));
 			Assert.True(cu.MedicineRow.Contain(222));
+		}
+
+		/// <summary>
+		/// 麻酔 on a treatment row: the OA and a cartridge of the clinic's list; three cartridges
+		/// taken back to one under 点数なし chart one cartridge.
+		/// </summary>
+		[Fact]
+		public void AnesthesiaChartsTheCartridgeCountChosen()
+		{
+			MedicineMaster mm = MasterBase.Master.MedicineMaster;
+			foreach (UnifiedMedicineRecord umr in new UnifiedMedicineRecord[] {
+				new UnifiedMedicineRecord() { CodeNumber = 990000201, Text = "カートリッジ", Classify = MedicineClassify.OAct, Unit = "管", Price = 60f, AbolishDate = new DateTime(2099, 12, 31) },
+				new UnifiedMedicineRecord() { CodeNumber = 990000202, Text = "浸潤麻酔", Classify = MedicineClassify.OA, Unit = "回", Price = 30f, AbolishDate = new DateTime(2099, 12, 31) } })
+			{
+				mm.GetUnifiedMaster(_dt).Add(umr);
+				mm.AddMedicineRow(new MedicineRecord(umr));
+			}
+			mm.SaveMedicine();
+			DiagnosisUnit di = CommitActivity("CR充填", ToothTypes.T6);
+			try
+			{
+				SelectRow(di.TreatmentRow[0]);
+				Answering<OActPicker>(delegate(OActPicker op)
+				{
+					CheckBox cbIgnoreScore = FindControls<CheckBox>(op).Find(cb => cb.Name == "_cbIgnoreScore");
+					ComboBox comMultiple = FindControls<ComboBox>(op).Find(com => com.Name == "_comMultiple");
+					cbIgnoreScore.Checked = false;
+					comMultiple.SelectedIndex = 2;
+					cbIgnoreScore.Checked = true;
+					comMultiple.SelectedIndex = 0;
+				}, delegate { ChooseMenu("_tsmiAnesthesia"); });
+			}
+			finally
+			{
+				mm.ClearMedicineRow();
+				mm.SaveMedicine();
+			}
+
+			TreatmentRow trOAct = di.TreatmentRow.Cast<TreatmentRow>().First(tr => tr.MedicineType == MedicineType.OAct);
+			MedicineRecordBase mrbCartridge = ((MedicineRecordBaseCollection)trOAct.ExtraData)[0];
+			Assert.Equal("浸潤麻酔 + カートリッジ", mrbCartridge.Text);
+			Assert.Equal(1f, mrbCartridge.Value);
 		}
 
 		[Fact]
