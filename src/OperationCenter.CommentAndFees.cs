@@ -86,7 +86,7 @@ namespace GarreRen.AllaRa
                 lvi.Selected = false;
                 lvi.Focused = false;
             }
-            _susComment = _kcOrg.Sites;
+            _kc.Sites = _susComment = new SiteUnitCollection(_kcOrg.Sites);
             _kc.ID = _kcOrg.ID;
             _sp.SetDirty();
         }

@@ -792,8 +792,8 @@ namespace GarreRen.AllaRa
                 // 総合診療コメントの当初保存用変数の設定
                 this._kcOrg.Copy(this._kc);
 
-                // Sites is reassigned so it points at the same collection as the live comment.
-                this._kcOrg.Sites = this._susComment;
+                // Sites is a copy of its own, so editing the live comment's sites leaves it as it was.
+                this._kcOrg.Sites = new SiteUnitCollection(this._susComment);
             }
 
             this.SetNode(iID, MasterBase.Master.Comment.Comments);

@@ -227,7 +227,7 @@ namespace GarreRen.AllaRa.Tests
 
 		/// <summary>
 		/// コメント: on a treatment row, a comment picked from the master's 所見 goes onto the row, and
-		/// 摘要欄に印刷 marks it for the claim.
+		/// 摘要欄に印刷 marks it for the claim; 元に戻す takes the row's comment back to how it was.
 		/// </summary>
 		[Fact]
 		public void CommentTabPutsThePickedCommentOnTheRow()
@@ -247,6 +247,21 @@ namespace GarreRen.AllaRa.Tests
 			Assert.Equal("打診痛あり", tr.Comment.Text);
 			Assert.True(tr.Comment.PrintSummary);
 			Assert.True(Field<KarteView>(this.Frame, "_kv").IsDirty);
+
+			// a tooth added with 部位 is taken back by 元に戻す, each time
+			for (int i = 0; i < 2; i++)
+			{
+				Dialogs(() => Invoke(oc, "_btnCommentTeeth_Click", oc, EventArgs.Empty),
+					f =>
+					{
+						((ToothNumberForm)f).Teeth = new ToothCollection() { Tooth(JawParts.TopRight, ToothTypes.T6) };
+						Press(f, "OK");
+					});
+				Assert.Single(tr.Comment.Sites);
+				Invoke(oc, "_btnCommentUndo_Click", oc, EventArgs.Empty);
+				Assert.Empty(tr.Comment.Sites);
+				Assert.Equal("", tr.Comment.Text);
+			}
 		}
 
 		/// <summary>
