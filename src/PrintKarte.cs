@@ -574,17 +574,17 @@ namespace GarreRen.AllaRa
 				_color = ColorScheme.GetKartePrintColor(_kpd.Karte, _kpd.ValidDate);
 			}
 			
-			//裏面なら
-			if (_kpd.Obverse == false)
-			{
-				// Back printing resumes from the stored page and row, so entries are added below
-				// the last printed line.
-				_iKartePage = data.Karte.PrintStatus.Page;
-				_bPrintPage = (data.Karte.PrintStatus.PrintRow==1);
-				_sp.BeginPrint(GetKartePrintTreatmentArea(),_kpd.PrintMonthTotal,_kpd.AddPrintMode);
-			}
 			try
 			{
+				//裏面なら
+				if (_kpd.Obverse == false)
+				{
+					// Back printing resumes from the stored page and row, so entries are added below
+					// the last printed line.
+					_iKartePage = data.Karte.PrintStatus.Page;
+					_bPrintPage = (data.Karte.PrintStatus.PrintRow==1);
+					_sp.BeginPrint(GetKartePrintTreatmentArea(),_kpd.PrintMonthTotal,_kpd.AddPrintMode);
+				}
 				//プレビュー
 				if (bPreview)
 				{
@@ -628,7 +628,8 @@ namespace GarreRen.AllaRa
 			}
 			catch
 			{
-				// Any failure while printing, not only a missing printer, ends up in this message.
+				// Any failure while printing, not only a missing printer (a missing layout too),
+				// ends up in this message.
 				GlobalMethod.ShowNoPrinter(PrinterDocumentType.Karte);
 			}
 			pd.PrintPage -= new PrintPageEventHandler(Karte_PrintPage);

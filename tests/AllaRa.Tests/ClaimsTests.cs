@@ -377,6 +377,38 @@ namespace GarreRen.AllaRa.Tests
 			// one page, and the chart remembers the row the next print goes on from
 			Assert.Contains("%%Pages: 1", File.ReadAllText(doc.PrinterSettings.PrintFileName));
 			Assert.True(pd.Karte.PrintStatus.PrintRow > iRow + 2);
+
+			// without the chart's layout file the job ends at the print error message
+			string strLayout = PrintDataFolder.KartePrintngData + pd.Karte.GetPrintKarteID(kpd.ValidDate) + ".dat";
+			string strTitle = null;
+			File.Move(strLayout, strLayout + ".away");
+			using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer())
+			{
+				t.Interval = 100;
+				t.Tick += delegate
+				{
+					foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+					{
+						if (f.Visible)
+						{
+							t.Stop();
+							strTitle = f.Text;
+							f.BeginInvoke((Action)f.Close);
+							break;
+						}
+					}
+				};
+				t.Start();
+				try
+				{
+					new PrintKarte(sp).Execute(doc, pd, kpd, false);
+				}
+				finally
+				{
+					File.Move(strLayout + ".away", strLayout);
+				}
+			}
+			Assert.Equal(Global.ProductName + ":エラー", strTitle);
 		}
 
 		#region summary sheets
