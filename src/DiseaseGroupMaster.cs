@@ -230,8 +230,8 @@ namespace GarreRen.AllaRa
 
 						stream.Close();
 						// The file name is remembered on a successful read or a missing file; Save
-						// after a failed read gets a null name, and SaveAs swallows the
-						// resulting exception.
+						// after a failed read gets a null name, and SaveAs reports the resulting
+						// exception.
 						_strFileName = strFileName;
 						return true;
 					}
@@ -259,7 +259,7 @@ namespace GarreRen.AllaRa
 		public void SaveAs(string strFileName) {
 			try {
 				// FileMode.Create truncates an existing file, so a serializer failure partway can
-				// leave it incomplete; all errors are swallowed.
+				// leave it incomplete; every error is reported in a message.
 				using(Stream stream = File.Open(strFileName, FileMode.Create)) {
 				
 					Type[] rgtItems = new Type[1];
@@ -270,7 +270,8 @@ namespace GarreRen.AllaRa
 
 					stream.Close();
 				}
-			} catch(Exception) {
+			} catch(Exception ex) {
+				Util.ShowErrorMessage("傷病名グループマスターを保存できませんでした。" + ex.Message);
 			}
 		}
 	}

@@ -450,6 +450,16 @@ namespace GarreRen.AllaRa.Tests
 				Assert.True(dg.UserDefined);
 				Assert.Equal(new int[] { 7, 10 }, dgm.GetDiseaseCodeNumbers("インプラント"));
 				Assert.NotNull(MasterBase.Master.UserDefinedDiseaseGroup.GetDiseaseGroup("インプラント"));
+
+				// a save that cannot be written is reported
+				Directory.CreateDirectory(strFile + ".dir");
+				string strTitle = null;
+				Driving(delegate(Form frm)
+				{
+					strTitle = frm.Text;
+					Press(frm, "OK");
+				}, delegate { dgm.SaveAs(strFile + ".dir"); });
+				Assert.Equal(Global.ProductName + ":エラー", strTitle);
 			}
 			finally
 			{
